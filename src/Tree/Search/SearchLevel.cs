@@ -1,0 +1,203 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using Quest.Shared;
+using Quest.Shared.Serialization;
+
+namespace Quest.Schema.Common.Interfaces.Tree.Search
+{
+	[Serializable]
+	[SerializableFormatter(typeof(Formatter))]
+	public sealed class SearchLevel<T> : IEquatable<SearchLevel<T>>
+		where T : IEquatable<T>
+	{
+		/// <summary>
+		/// Writes the index with the formatter for T and then TypeIndex as Int32; the compatibility
+		/// byte is always 1 and is not checked on reading.
+		/// </summary>
+		public sealed class Formatter : CompatibilityByteClassFormatter<SearchLevel<T>>
+		{
+			private static readonly Formatter<T> ms_formatter;
+
+			/// <summary>
+			/// Fails on first use of the formatter, not at serialization time, when no formatter
+			/// exists for T.
+			/// </summary>
+			static Formatter()
+			{
+				SearchLevel<T>.Formatter.ms_formatter = Formatters.GetFormatter<T>();
+				if (SearchLevel<T>.Formatter.ms_formatter == null)
+				{
+					throw new ApplicationException("Formatter is null");
+				}
+			}
+
+			protected override void ProtectedSerializeTo(SearchLevel<T> value, BinaryWriter writer)
+			{
+				SearchLevel<T>.Formatter.ms_formatter.SerializeTo(value.Index, writer);
+				writer.Write(value.TypeIndex);
+			}
+
+			protected override SearchLevel<T> ProtectedDeserializeFrom(byte compatibility, BinaryReader reader)
+			{
+				T index = SearchLevel<T>.Formatter.ms_formatter.DeserializeFrom(reader);
+				int typeIndex = reader.ReadInt32();
+				return new SearchLevel<T>(index, typeIndex);
+			}
+
+			protected override byte GetCompatibilityVersion(SearchLevel<T> value)
+			{
+				return 1;
+			}
+		}
+
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private readonly int m_typeIndex;
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private readonly T m_index;
+
+		public SearchLevel(T index, int typeIndex)
+		{
+			m_index = index;
+			m_typeIndex = typeIndex;
+		}
+
+		/// <summary>
+		/// True only when the index is null, so it is always false for a value type T.
+		/// </summary>
+		public bool IsDefaultIndex
+		{
+			[DebuggerStepThrough]
+			get
+			{
+				return m_index == null;
+			}
+		}
+
+		public T Index
+		{
+			[DebuggerStepThrough]
+			get
+			{
+				return m_index;
+			}
+		}
+
+		public int TypeIndex
+		{
+			[DebuggerStepThrough]
+			get
+			{
+				return m_typeIndex;
+			}
+		}
+
+		public int StrongTypeIndex
+		{
+			[DebuggerStepThrough]
+			get
+			{
+				// Same mask as DirectLink.StrongTypeIndex, so strong-type comparisons ignore the
+				// low 14 sub-type bits.
+				return m_typeIndex & 0x7FFFC000;
+			}
+		}
+
+		public override string ToString()
+		{
+      var toString = string.Format("name=\"{0}\" type=\"{1}\"", Index, SearchLevels.ResolveTypeIndex(m_typeIndex));
+			return toString;
+		}
+
+		public bool Equals(SearchLevel<T> other)
+		{
+			// Exact match: TypeIndex must match in full, sub-type bits included.
+			if (other == null || !SearchLevel<T>.Equals(Index, other.Index) || !TypeIndex.Equals(other.m_typeIndex))
+			{
+				return false;
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// Looser match that compares only the strong-type bits of the type index.
+		/// </summary>
+		public bool EqualsByStrongType(SearchLevel<T> other)
+		{
+			if (other == null || !SearchLevel<T>.Equals(Index, other.Index) || !StrongTypeIndex.Equals(other.StrongTypeIndex))
+			{
+				return false;
+			}
+			return true;
+		}
+
+		public bool EqualsByStrongType(SearchLevel<T> other, IEqualityComparer<T> comparer)
+		{
+			if (other == null || !comparer.Equals(Index, other.Index) || !StrongTypeIndex.Equals(other.StrongTypeIndex))
+			{
+				return false;
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// Null-tolerant equality; two nulls are caught by the reference check, so a null first
+		/// argument is only compared against a non-null second.
+		/// </summary>
+		public static bool Equals(T one, T other)
+		{
+			if (object.ReferenceEquals(one, other))
+			{
+				return true;
+			}
+			if (one != null)
+			{
+				return one.Equals(other);
+			}
+			return other.Equals(one);
+		}
+
+		public override bool Equals(object obj)
+		{
+			if (object.ReferenceEquals(this, obj))
+			{
+				return true;
+			}
+			return Equals(obj as SearchLevel<T>);
+		}
+
+		/// <summary>
+		/// Built from Index only, so levels whose types differ can still share a hash code; a null
+		/// Index throws here.
+		/// </summary>
+		public override int GetHashCode()
+		{
+			return Index.GetHashCode();
+		}
+
+		public bool Equals(SearchLevel<T> other, IEqualityComparer<T> comparer)
+		{
+			if (other == null || !comparer.Equals(Index, other.Index) || !TypeIndex.Equals(other.m_typeIndex))
+			{
+				return false;
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// Copy with the sub-type bits cleared, for use where only the strong type should count.
+		/// </summary>
+		public SearchLevel<T> StrongTypeCopy()
+		{
+			SearchLevel<T> result = new SearchLevel<T>(Index, StrongTypeIndex);
+			return result;
+		}
+
+		public int GetHashCode(IEqualityComparer<T> comparer)
+		{
+			int result = comparer.GetHashCode(Index).GetHashCode();
+			return result;
+		}
+	}
+}
