@@ -11,7 +11,7 @@ namespace Quest.Schema.Common.Interfaces.Messaging
     /// </summary>
     /// <typeparam name="T">The type of key for message.</typeparam>
     [Serializable]
-    [SerializableFormatter(typeof(Formatter))]
+    [SerializableFormatter(typeof(MessageRecord<>.Formatter))]
     public sealed class MessageRecord<T>
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]

@@ -8,7 +8,7 @@ using Quest.Shared.Serialization;
 namespace Quest.Schema.Common.Interfaces.Tree.Search
 {
 	[Serializable]
-	[SerializableFormatter(typeof(Formatter))]
+	[SerializableFormatter(typeof(SearchLevel<>.Formatter))]
 	public sealed class SearchLevel<T> : IEquatable<SearchLevel<T>>
 		where T : IEquatable<T>
 	{
