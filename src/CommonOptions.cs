@@ -510,7 +510,7 @@ namespace Quest.Schema.Common.Interfaces
 					// The default is DateTime.MinValue. DateTime.Now is taken only by the
 					// start-initialization method, so an option that has been set up carries the
 					// local time of that moment.
-					CommonOptions.Snapshot.Header.DataCreated = CommonOptions.Create(CommonOptions.Indexes.Snapshot.Header.DataCreated, "DataCreated", CommonOptions.Snapshot.Header.ms_group, p_platform => DateTime.MinValue, p_platform => DateTime.Now);
+					CommonOptions.Snapshot.Header.DataCreated = CommonOptions.Create(CommonOptions.Indexes.Snapshot.Header.DataCreated, "DataCreated", CommonOptions.Snapshot.Header.ms_group, p_platform => DateTime.MinValue, (ProviderPlatforms p_platform) => DateTime.Now);
 					CommonOptions.Snapshot.Header.ProductName = CommonOptions.Create(CommonOptions.Indexes.Snapshot.Header.ProductName, "ProductName", CommonOptions.Snapshot.Header.ms_group, p_platform => null, p_platform =>
 					{
 						// GetEntryAssembly returns null when the process has no managed entry

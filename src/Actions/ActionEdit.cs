@@ -150,7 +150,7 @@ namespace Quest.Schema.Common.Interfaces.Actions
 
       public override bool IsContainer { get { return false; } }
       public bool BeginGroup { get { return Content.BeginGroup; } }
-      public bool EndGroup { get { return Content.BeginGroup; } }
+      public bool EndGroup { get { return Content.EndGroup; } }
 
       public EditableObject<ScriptLocation> Location { get { return m_location; } }
       public EditableMessageList<int> Messages { get { return m_messages; } }

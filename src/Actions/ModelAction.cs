@@ -76,7 +76,7 @@ namespace Quest.Schema.Common.Interfaces.Actions {
             get { return m_subActions ?? (IList<ModelAction>) NullList<ModelAction>.Instance; }
         }
         bool IModelAction.IsNew { get { return false; } }
-        IEnumerable<IModelAction> IModelAction.SubActions { get { return Shared.Collections.Enumerable.Convert<ModelAction, IModelAction>(SubActions); } }
+        IEnumerable<IModelAction> IModelAction.SubActions { get { return Quest.Shared.Collections.Enumerable.Convert<ModelAction, IModelAction>(SubActions); } }
         #endregion
 
         internal void SetId(int id) {

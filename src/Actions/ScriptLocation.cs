@@ -14,7 +14,7 @@ namespace Quest.Schema.Common.Interfaces.Actions {
         public sealed class OffsetComparer: Comparer<ScriptLocation> {
             public static readonly IComparer<ScriptLocation>
                 Ascending = new OffsetComparer(),
-                Descending = Shared.Collections.Comparers.GetBackwardComparer(Ascending);
+                Descending = Quest.Shared.Collections.Comparers.GetBackwardComparer(Ascending);
 
             private OffsetComparer() { }
 
@@ -26,7 +26,7 @@ namespace Quest.Schema.Common.Interfaces.Actions {
             }
         }
 
-        public sealed class Formatter: Shared.Serialization.Formatter<ScriptLocation> {
+        public sealed class Formatter: Quest.Shared.Serialization.Formatter<ScriptLocation> {
             public override void SerializeTo(ScriptLocation value, BinaryWriter writer) {
                 writer.Write(value.m_offset);
                 writer.Write(value.m_length);

@@ -1,3 +1,5 @@
+using Quest.Shared;
+
 namespace Quest.Schema.Common.Interfaces.Parser
 {
     /// <summary>

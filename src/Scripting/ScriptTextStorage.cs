@@ -27,7 +27,7 @@ namespace Quest.Schema.Common.Interfaces.Scripting
 				writer.Write(value.m_stream.Length);
 				long position = value.m_stream.Position;
 				value.m_stream.Position = 0L;
-				StreamHelper.StreamToStreamAppend(writer.BaseStream, value.m_stream);
+				StreamHelper.StreamToStreamAppend(value.m_stream, writer.BaseStream);
 				value.m_stream.Position = position;
 			}
 
@@ -37,7 +37,9 @@ namespace Quest.Schema.Common.Interfaces.Scripting
 				// included, fill the new file from offset zero.
 				ScriptTextStorage scriptTextStorage = new ScriptTextStorage(string.Empty);
 				long len = reader.ReadInt64();
-				StreamHelper.StreamToStreamAppend(scriptTextStorage.m_stream, reader.BaseStream, len);
+				StreamHelper.StreamToStreamAppend(reader.BaseStream, scriptTextStorage.m_stream, len);
+				// A writer made past offset zero owes no preamble, so the copied one stays the only one.
+				scriptTextStorage.m_writer = new StreamWriter(scriptTextStorage.m_stream, Encoding.Unicode);
 				// Appends must resume at the end of the copied bytes, not at zero.
 				scriptTextStorage.m_lastPosition = scriptTextStorage.m_stream.Position;
 				return scriptTextStorage;
@@ -155,9 +157,10 @@ namespace Quest.Schema.Common.Interfaces.Scripting
 		{
 			get
 			{
-				// The file position is in bytes, and each UTF-16 char takes 2. The count still
-				// includes the 2-byte preamble, so it is one char more than the text holds.
-				return (int)(m_lastPosition / 2);
+				// The file length is in bytes, and each UTF-16 char takes 2. The flushed file
+				// starts with the 2-byte preamble, which is one char less.
+				Flush();
+				return (int)(m_stream.Length / 2) - 1;
 			}
 		}
 
@@ -202,7 +205,7 @@ namespace Quest.Schema.Common.Interfaces.Scripting
 
 			foreach (KeyValuePair<int, ScriptLocation> item in m_lineMap)
 			{
-				if (item.Value.Offset <= offset && offset < item.Value.EndOffset)
+				if (item.Value.Offset <= offset && offset <= item.Value.EndOffset)
 				{
 					int num = item.Key;
 					offset -= item.Value.Offset;
@@ -228,7 +231,7 @@ namespace Quest.Schema.Common.Interfaces.Scripting
 			// on the first lookup. This call must come before AppendString.
 			if (m_lineMap != null)
 			{
-				FillMap(m_lineMap, value);
+				FillMap(m_lineMap, value.Replace("\r", string.Empty));
 			}
 			AppendString(value);
 		}

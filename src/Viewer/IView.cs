@@ -7,6 +7,13 @@ using Quest.Schema.Common.Interfaces.Viewer.Template;
 namespace Quest.Schema.Common.Interfaces.Viewer
 {
     /// <summary>
+    /// Base of the model views whose nodes are keyed by TIndex.
+    /// </summary>
+    public interface IView<TIndex> where TIndex : IEquatable<TIndex>
+    {
+    }
+
+    /// <summary>
     /// Content type is covariant (out), so a view producing a derived content type can be used
     /// where a base content type is expected.
     /// </summary>

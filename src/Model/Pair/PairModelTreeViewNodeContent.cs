@@ -1,3 +1,4 @@
+using System;
 using System.Diagnostics;
 using Quest.Schema.Common.Interfaces.Compare;
 using Quest.Schema.Common.Interfaces.Viewer;
@@ -7,6 +8,7 @@ namespace Quest.Schema.Common.Interfaces.Model.Pair
 	/// <summary>
 	/// Content of a node of a pair model tree: the compare status and the type of its object.
 	/// </summary>
+	[Serializable]
 	public class PairModelTreeViewNodeContent : ViewNodeContent
 	{
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]

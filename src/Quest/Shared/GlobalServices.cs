@@ -11,7 +11,9 @@ namespace Quest.Shared
 		static readonly ConcurrentDictionary<(Type, ProviderPlatforms), GlobalService> ms_services = new ConcurrentDictionary<(Type, ProviderPlatforms), GlobalService>();
 
 		/// <summary>
-		/// Registers the service for the platform, replacing any earlier one of the same type.
+		/// Registers the service for the platform under <typeparamref name="TService"/> and under
+		/// each class of the service from its own up to <see cref="GlobalService"/>, replacing any
+		/// earlier one registered under these types.
 		/// </summary>
 		public static void Register<TService>(ProviderPlatforms platform, TService service)
 			where TService : GlobalService
@@ -19,6 +21,8 @@ namespace Quest.Shared
 			if (service == null)
 				throw new ArgumentNullException("service");
 			ms_services[(typeof(TService), platform)] = service;
+			for (Type type = service.GetType(); type != typeof(GlobalService); type = type.BaseType)
+				ms_services[(type, platform)] = service;
 		}
 
 		/// <summary>

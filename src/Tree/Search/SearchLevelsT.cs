@@ -15,7 +15,6 @@ namespace Quest.Schema.Common.Interfaces.Tree.Search
 	/// </summary>
 	[Serializable]
 	[SerializableFormatter(typeof(SearchLevels<>.Formatter))]
-	[DebuggerDisplay("{ToString()}")]
 	public sealed class SearchLevels<T> : SearchLevels, IEnumerable<SearchLevel<T>>, IEquatable<SearchLevels<T>>, ICloneable
 		where T : IEquatable<T>
 	{

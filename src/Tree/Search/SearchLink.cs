@@ -14,7 +14,6 @@ namespace Quest.Schema.Common.Interfaces.Tree.Search
 	/// </summary>
 	[Serializable]
 	[SerializableFormatter(typeof(SearchLink.Formatter))]
-	[DebuggerDisplay("{ToString()}")]
 	public sealed class SearchLink : SearchLevels, IEnumerable<DirectLink>, IEquatable<SearchLink>, ICloneable
 	{
 		/// <summary>

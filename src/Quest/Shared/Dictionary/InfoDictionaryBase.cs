@@ -18,7 +18,6 @@ namespace Quest.Shared.Dictionary
 		readonly Dictionary<TIndex, TInfo> m_infos = new Dictionary<TIndex, TInfo>();
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		readonly List<TInfo> m_list = new List<TInfo>();
-		readonly object m_sync = new object();
 
 		public InfoDictionaryBase(string name)
 		{
@@ -48,17 +47,13 @@ namespace Quest.Shared.Dictionary
 
 		public int Count
 		{
-			get
-			{
-				lock (m_sync)
-					return m_list.Count;
-			}
+			[DebuggerStepThrough]
+			get { return m_list.Count; }
 		}
 
 		public bool TryGetValue(TIndex index, out TInfo info)
 		{
-			lock (m_sync)
-				return m_infos.TryGetValue(index, out info);
+			return m_infos.TryGetValue(index, out info);
 		}
 
 		/// <summary>
@@ -68,21 +63,15 @@ namespace Quest.Shared.Dictionary
 		{
 			if (info == null)
 				throw new ArgumentNullException("info");
-			lock (m_sync)
-			{
-				if (m_infos.ContainsKey(info.Index))
-					throw new ArgumentException(string.Format("'{0}' already has an info with index {1}.", m_name, info.Index), "info");
-				m_infos.Add(info.Index, info);
-				m_list.Add(info);
-			}
+			if (m_infos.ContainsKey(info.Index))
+				throw new ArgumentException(string.Format("'{0}' already has an info with index {1}.", m_name, info.Index), "info");
+			m_infos.Add(info.Index, info);
+			m_list.Add(info);
 		}
 
 		public IEnumerator<TInfo> GetEnumerator()
 		{
-			TInfo[] infos;
-			lock (m_sync)
-				infos = m_list.ToArray();
-			return ((IEnumerable<TInfo>)infos).GetEnumerator();
+			return m_list.GetEnumerator();
 		}
 
 		IEnumerator IEnumerable.GetEnumerator()

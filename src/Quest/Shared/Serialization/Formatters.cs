@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 
 namespace Quest.Shared.Serialization
 {
@@ -10,7 +11,7 @@ namespace Quest.Shared.Serialization
 	/// Registry of formatters, one per type, created on first request and then reused.
 	/// </summary>
 	/// <remarks>
-	/// Covers the primitive types, string, DateTime, TimeSpan, Guid, enums (written as their
+	/// Covers the primitive types, string, DateTime, TimeSpan, Guid, Version, enums (written as their
 	/// underlying value), Nullable, one-dimensional arrays, List, Dictionary and every type marked
 	/// with <see cref="SerializableFormatterAttribute"/>. The attribute is taken from the type
 	/// itself; a base type's attribute serves only when its formatter is one for the requested type.
@@ -44,6 +45,7 @@ namespace Quest.Shared.Serialization
 			Add(new DelegateFormatter<Guid>((v, w) => w.Write(v.ToByteArray()), r => new Guid(r.ReadBytes(16))));
 			Add(new StringFormatter());
 			Add(new ByteArrayFormatter());
+			Add(new VersionFormatter());
 		}
 
 		static void Add<T>(Formatter<T> formatter)
@@ -151,7 +153,8 @@ namespace Quest.Shared.Serialization
 			}
 			catch (TargetInvocationException e)
 			{
-				throw e.InnerException;
+				ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+				throw;
 			}
 		}
 
@@ -190,6 +193,33 @@ namespace Quest.Shared.Serialization
 			protected override string DeserializeNotNullFrom(BinaryReader reader)
 			{
 				return reader.ReadString();
+			}
+		}
+
+		/// <summary>
+		/// Writes the four components of a version; the unset ones are written as -1.
+		/// </summary>
+		sealed class VersionFormatter : ClassFormatter<Version>
+		{
+			protected override void SerializeNotNullTo(Version value, BinaryWriter writer)
+			{
+				writer.Write(value.Major);
+				writer.Write(value.Minor);
+				writer.Write(value.Build);
+				writer.Write(value.Revision);
+			}
+
+			protected override Version DeserializeNotNullFrom(BinaryReader reader)
+			{
+				int major = reader.ReadInt32();
+				int minor = reader.ReadInt32();
+				int build = reader.ReadInt32();
+				int revision = reader.ReadInt32();
+				if (build < 0)
+					return new Version(major, minor);
+				if (revision < 0)
+					return new Version(major, minor, build);
+				return new Version(major, minor, build, revision);
 			}
 		}
 

@@ -1,0 +1,4 @@
+namespace Quest.Schema.Common.Interfaces.Actions.Contents.Regular.PLSQL
+{
+	// Contents of platform procedural code actions; the platform modules declare them.
+}

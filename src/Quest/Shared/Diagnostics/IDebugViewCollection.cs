@@ -1,0 +1,10 @@
+namespace Quest.Shared.Diagnostics
+{
+	/// <summary>
+	/// Debugger view of a collection.
+	/// </summary>
+	public interface IDebugViewCollection
+	{
+		DebugItem[] Items { get; }
+	}
+}

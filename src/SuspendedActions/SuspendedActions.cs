@@ -1,0 +1,3 @@
+namespace Quest.Schema.Common.Interfaces.SuspendedActions
+{
+}
