@@ -18,12 +18,12 @@ namespace Quest.Schema.Common.Interfaces.Messaging
         protected MessageArgumentInfo(short index, string name, InfoDictionaryBase<short, MessageArgumentInfo> dictionary)
             : base(index, dictionary, name)
         {
-            m_messageReplaceName = "%" + name + "%";
+            m_messageReplaceName = "{" + name + "}";
         }
 
         /// <summary>
-        /// Gets the placeholder that message templates hold for this argument: its name between
-        /// percent signs, as <c>%Obj%</c>.
+        /// Gets the placeholder that message templates hold for this argument: its name in braces,
+        /// as <c>{Obj}</c>.
         /// </summary>
         public string MessageReplaceName
         {
