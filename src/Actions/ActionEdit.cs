@@ -478,10 +478,10 @@ namespace Quest.Schema.Common.Interfaces.Actions
          {
          m_properties = new ThreadSafeObjectHolder< IPropertyCollection >( CreatePropertiesMethod );
 
-         // A clone copies the properties only if the original had loaded them; otherwise the clone
-         // builds them lazily from its own copied content.
+         // The copied content carries a copy of the properties; the clone takes them at once only
+         // if the original had loaded them, otherwise it builds them lazily from that content.
          if( original.m_properties.IsInitialized )
-            m_properties.SetDirectly( original.Properties.Clone() );
+            m_properties.SetDirectly( Content.GetPropertiesEdit() );
          }
 
       bool IPropertyHolder.IsFake { get { return false; } }

@@ -86,9 +86,7 @@ namespace Quest.Schema.Common.Interfaces.Compare
         /// <param name="original"> Коллекция  для копирования</param>
         private SelectedObjectCollection(SelectedObjectCollection original)
         {
-            // The dictionary still holds the original instances while _list holds clones, so the
-            // two stores of the copy refer to different objects.
-            _dict = new Dictionary<SearchLevels<string>, SelectedObject>(original._dict);
+            _dict = new Dictionary<SearchLevels<string>, SelectedObject>(original._dict.Count);
             _list = new ObjectCache<int, List<SelectedObject>>(i => new List<SelectedObject>());
             foreach (var pair in original._list.RawDictionary)
             {
@@ -96,6 +94,8 @@ namespace Quest.Schema.Common.Interfaces.Compare
                     pair.Key,
                     new List<SelectedObject>(pair.Value.Select(selObj => selObj.Clone()))
                 );
+                foreach (var selObj in _list.RawDictionary[pair.Key])
+                    _dict.Add(selObj.Levels, selObj);
             }
         }
 
@@ -192,16 +192,14 @@ namespace Quest.Schema.Common.Interfaces.Compare
             {
                 if (avaliableTypes == null || avaliableTypes.Contains(pair.Key))
                 {
-                    // Both results share the SelectedObject instances with this collection, and
-                    // only their _list is filled; _dict stays empty, so Contains, TryGetValue,
-                    // Remove and serialization see nothing in them.
-                    var listItems = current._list.GetValue(pair.Key);
-                    listItems.AddRange(pair.Value);
+                    // Both results share the SelectedObject instances with this collection.
+                    foreach (var selObj in pair.Value)
+                        current.Add(selObj);
                 }
                 else
                 {
-                    var listItems = other._list.GetValue(pair.Key);
-                    listItems.AddRange(pair.Value);
+                    foreach (var selObj in pair.Value)
+                        other.Add(selObj);
                 }
             }
 
@@ -490,8 +488,7 @@ namespace Quest.Schema.Common.Interfaces.Compare
             /// <inheritdoc cref="CompatibilityByteClassFormatter{T}.ProtectedSerializeTo"/>
             protected override void ProtectedSerializeTo(SelectedObjectCollection value, BinaryWriter writer)
             {
-                // Serializes from _dict, so a collection whose _list is filled but whose _dict is
-                // empty, such as the results of Split, writes as empty.
+                // Serializes from _dict, which holds the same objects as _list.
                 List<SelectedObject> lst = new List<SelectedObject>(value._dict.Values);
                 _mListFormatter.SerializeTo(lst, writer);
             }

@@ -80,11 +80,12 @@ namespace Quest.Schema.Common.Interfaces.Compare
         {
             if(!m_currentViewOverview.ContainsKey(levels.LastLevelStrongTypeIndex))
             {
-                m_currentViewOverview.Add(levels.LastLevelStrongTypeIndex, 1);
-            }
-            else
-            {
                 throw new System.ApplicationException("Try remove empty overview!");
+            }
+            else if(--m_currentViewOverview[levels.LastLevelStrongTypeIndex] == 0)
+            {
+                // The last object of a type removes its count, as overviews hold no zero counts.
+                m_currentViewOverview.Remove(levels.LastLevelStrongTypeIndex);
             }
         }
 
