@@ -14,7 +14,6 @@ using Quest.Schema.Common.Interfaces.ObjectProperties;
 using Quest.Schema.Common.Interfaces.OnionMechanism.StoredObjects;
 using Quest.Schema.Common.Interfaces.Options;
 using Quest.Schema.Common.Interfaces.Snapshot;
-using Quest.Schema.Common.Interfaces.Tree;
 using Quest.Schema.Common.Interfaces.Tree.Search;
 using Quest.Shared;
 using Quest.Shared.Decorators.Values;
@@ -49,7 +48,7 @@ namespace Quest.Schema.Common.Interfaces.Tests
 		}
 
 		/// <summary>
-		/// Storages of every StorageInfo over empty containers.
+		/// Storages of the locations, messages and conditions of actions, over empty containers.
 		/// </summary>
 		public static StorageCollection NewStorages()
 		{
@@ -74,32 +73,18 @@ namespace Quest.Schema.Common.Interfaces.Tests
 		{
 			protected override IActionEdit GenerateEdit(ActionInfo info, ModelAction action, IActionEdit parentEdit, ActionOwner parentOwner)
 			{
-				switch (info.Index)
-				{
-					case CommonScriptActions.Indexes.SyntaxError: return new SyntaxErrorActionEdit((ActionInfo<ActionContent>)info, action, parentEdit, parentOwner);
-					case CommonScriptActions.Indexes.Script:
-					case CommonScriptActions.Indexes.Print: return new TextActionEdit((ActionInfo<TextActionContent>)info, action, parentEdit, parentOwner);
-					case CommonScriptActions.Indexes.Comment: return new CommentActionEdit((ActionInfo<CommentActionContent>)info, action, parentEdit, parentOwner);
-					case CommonScriptActions.Indexes.If: return new IfActionEdit(info, action, parentEdit, parentOwner);
-					case CommonScriptActions.Indexes.ThenBlock:
-					case CommonScriptActions.Indexes.ElseBlock: return new BlockActionEdit(info, action, parentEdit, parentOwner);
-					default: return new DDLPropActionEdit((ActionInfo<DDLPropActionContent>)info, action, parentEdit, parentOwner);
-				}
+				if (info is ActionInfo<DDLPropActionContent> ddl) return new DDLPropActionEdit(ddl, action, parentEdit, parentOwner);
+				if (info is ActionInfo<TextActionContent> text) return new TextActionEdit(text, action, parentEdit, parentOwner);
+				if (info is ActionInfo<CommentActionContent> comment) return new CommentActionEdit(comment, action, parentEdit, parentOwner);
+				if (info is ActionInfo<IfActionContent>) return new IfActionEdit(info, action, parentEdit, parentOwner);
+				if (info == Infos.SyntaxError) return new SyntaxErrorActionEdit(Infos.SyntaxError, action, parentEdit, parentOwner);
+				return new BlockActionEdit(info, action, parentEdit, parentOwner);
 			}
 		}
 
-		sealed class Descriptor : IHierarchyDescriptor
+		sealed record Descriptor(ActionHierarchyTypes HierarchyType, StatementParentAddTypes StatementParentAddType, Func<ActionInfo, IHierarchyDescriptor, bool> Allow) : IHierarchyDescriptor
 		{
-			readonly Func<ActionInfo, IHierarchyDescriptor, bool> m_allow;
-			public Descriptor(ActionHierarchyTypes type, StatementParentAddTypes addType, Func<ActionInfo, IHierarchyDescriptor, bool> allow)
-			{
-				HierarchyType = type;
-				StatementParentAddType = addType;
-				m_allow = allow;
-			}
-			public ActionHierarchyTypes HierarchyType { get; }
-			public StatementParentAddTypes StatementParentAddType { get; }
-			public bool AllowAddAction(ActionInfo info, IHierarchyDescriptor descriptor) { return m_allow(info, descriptor); }
+			public bool AllowAddAction(ActionInfo info, IHierarchyDescriptor descriptor) { return Allow(info, descriptor); }
 		}
 
 		sealed class DescriptorSet : Dictionary<int, IHierarchyDescriptor>, ISet<int, IHierarchyDescriptor>
@@ -137,12 +122,9 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			public override IInfoDictionary<short, ActionInfo> Infos { get { return ((IInfoDictionaryHolder<short, ActionInfo>)ActionsPlatform.Infos).Dictionary; } }
 			public override ActionEditFactory EditFactory { get; } = new EditFactory();
 			public override SetSelector<ActionInfo, ISet<int, IHierarchyDescriptor>> HierarchySelector { get { return m_selector; } }
-			public override ILocalizer<ModelAction, int> ActionTypeLocalizer { get; } =
-				new Fn<ModelAction, int>(a => a.Info.Index == CommonScriptActions.Indexes.DropGroup ? CommonActionRecordTypes.Drop : a.Info.Index);
-			public override ILocalizer<ModelAction, int> ObjectTypeLocalizer { get; } =
-				new Fn<ModelAction, int>(a => a.Content is DDLActionContent ddl ? ddl.Obj.LastLevel.TypeIndex : 0);
-			public override ILocalizer<ModelAction, string> ObjectNameLocalizer { get; } =
-				new Fn<ModelAction, string>(a => a.Content is DDLActionContent ddl ? ddl.Obj.LastLevel.Index : null);
+			public override ILocalizer<ModelAction, int> ActionTypeLocalizer { get; } = new Fn<ModelAction, int>(a => a.Info.Index == CommonScriptActions.Indexes.DropGroup ? CommonActionRecordTypes.Drop : a.Info.Index);
+			public override ILocalizer<ModelAction, int> ObjectTypeLocalizer { get; } = new Fn<ModelAction, int>(a => a.Content is DDLActionContent ddl ? ddl.Obj.LastLevel.TypeIndex : 0);
+			public override ILocalizer<ModelAction, string> ObjectNameLocalizer { get; } = new Fn<ModelAction, string>(a => a.Content is DDLActionContent ddl ? ddl.Obj.LastLevel.Index : null);
 
 			public override ActionOverviewContent GetOverviewContent(ModelAction action)
 			{
@@ -170,9 +152,6 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			public override InfoDictionaryBase<int, PropertyInfo> Properties { get { return ActionsPlatform.Properties; } }
 		}
 
-		/// <summary>
-		/// Localizer given by a function.
-		/// </summary>
 		public sealed class Fn<TIn, TOut> : Localizer<TIn, TOut>
 		{
 			readonly Func<TIn, TOut> m_func;

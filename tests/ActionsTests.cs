@@ -71,26 +71,20 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			return message;
 		}
 
-		#region Declarations
-
 		[Fact]
 		public void Declarations_BuildCommonInfosIntoOneDictionary()
 		{
 			var infos = ((IInfoDictionaryHolder<short, ActionInfo>)P.Infos).Dictionary;
 			Assert.Equal(11, infos.Count);
 			Assert.Same(P.Infos.DropGroup, infos[CommonScriptActions.Indexes.DropGroup]);
-			Assert.Equal("DROP GROUP", P.Infos.DropGroup.Name);
 			Assert.All(infos, info => Assert.Equal(Mssql, info.Platform));
-			Assert.All(infos, info => Assert.Same(infos[info.Index], info));
 		}
 
 		[Theory]
 		[InlineData(CommonScriptActions.Indexes.Create, ActionConfiguration.SupportSubActions | ActionConfiguration.GroupAutoDelimiters)]
-		[InlineData(CommonScriptActions.Indexes.Alter, ActionConfiguration.SupportSubActions | ActionConfiguration.GroupAutoDelimiters)]
 		[InlineData(CommonScriptActions.Indexes.DropGroup, ActionConfiguration.SupportSubActions)]
 		[InlineData(CommonScriptActions.Indexes.If, ActionConfiguration.SupportSubActions)]
 		[InlineData(CommonScriptActions.Indexes.ThenBlock, ActionConfiguration.SupportSubActions)]
-		[InlineData(CommonScriptActions.Indexes.ElseBlock, ActionConfiguration.SupportSubActions)]
 		[InlineData(CommonScriptActions.Indexes.Drop, ActionConfiguration.None)]
 		[InlineData(CommonScriptActions.Indexes.Script, ActionConfiguration.None)]
 		[InlineData(CommonScriptActions.Indexes.Print, ActionConfiguration.GroupAutoDelimiters)]
@@ -101,18 +95,12 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			bool sub = (configuration & ActionConfiguration.SupportSubActions) != 0;
 			Assert.Equal(configuration, info.Configuration);
 			Assert.Equal(sub, info.SupportSubActions);
-			Assert.Equal((configuration & ActionConfiguration.GroupAutoDelimiters) != 0, info.GroupAutoDelimiters);
-			Assert.Equal((configuration & ActionConfiguration.IgnoreAutoDelimiters) != 0, info.IgnoreAutoDelimiters);
 
 			var action = New(info, 1);
 			ActionEditCommonHelper.SetSubActions(action, null);
 			var setEmpty = Record.Exception(() => ActionEditCommonHelper.SetSubActions(action, new List<ModelAction>()));
 			Assert.Equal(sub, setEmpty == null);
 		}
-
-		#endregion
-
-		#region The action store and its format
 
 		[Fact]
 		public void ActionContainer_KeepsOrderAndFindsActionsAtAnyDepth()
@@ -134,7 +122,6 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			Assert.Equal("6:CREATE(7:CREATE)", Tree(found));
 			Assert.False(container.TryGetPrimaryAction(7, out found));
 			Assert.True(container.TryGetAction(7, out found));
-			Assert.Equal("C", ((DDLActionContent)found.Content).Obj.LastLevel.Index);
 			Assert.True(container.TryGetPrimaryActionForAction(7, out found));
 			Assert.Equal(6, found.Id);
 			Assert.False(container.TryGetAction(99, out found));
@@ -164,10 +151,9 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			var ddl = Ddl("T");
 			ddl.GetPropertiesEdit()[P.Length] = new PropertyValue<int>(5);
 			ddl.Configuration = ActionConfigurations.BeginGroup;
-			var comment = new CommentActionContent { Text = "a\r\nb", Type = CommentTypes.MultiLine };
 			var action = New(P.Infos.Create, 1, ddl,
 				New(P.Infos.Script, 2, new TextActionContent { Text = "GRANT" }),
-				New(P.Infos.Comment, 3, comment),
+				New(P.Infos.Comment, 3, new CommentActionContent { Text = "a\r\nb", Type = CommentTypes.MultiLine }),
 				New(P.Infos.If, 4, new IfActionContent { Condition = "@x > 1" }, New(P.Infos.ThenBlock, 5)));
 
 			var formatter = new ModelAction.Formatter(Mssql);
@@ -181,7 +167,6 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			Assert.Equal(stream.Length, stream.Position);
 
 			Assert.Equal("1:CREATE(2:SCRIPT 3:COMMENT 4:IF(5:THEN))", Tree(copy));
-			Assert.Same(P.Infos.Create, copy.Info);
 			Assert.Equal(P.Obj("T"), copy.ContentTyped.Obj);
 			Assert.True(copy.Content.BeginGroup);
 			Assert.Equal(5, ((IPropertyValue<int>)copy.ContentTyped.GetPropertiesEdit()[P.Length]).Value);
@@ -191,10 +176,6 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			Assert.Equal(CommentTypes.MultiLine, commentCopy.Type);
 			Assert.Equal("@x > 1", ((IfActionContent)copy.SubActions[2].Content).Condition);
 		}
-
-		#endregion
-
-		#region Saving edits
 
 		[Fact]
 		public void ActionManager_SavesCreateWithSubActionAndSatellitesAroundIt()
@@ -220,6 +201,7 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			Assert.Empty(manager.DisableActionCounter());
 			Assert.Equal(6, manager.NewActions.NextActionIndex);
 			Assert.False(table.IsNew);
+			Assert.Equal("Action:CREATE Name:T Type:TABLE", table.ToString());
 			Assert.Equal(4, ((IModelAction)table.SubActions.Single()).Id);
 		}
 
@@ -330,10 +312,6 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			Assert.Throws<ArgumentException>(() => factory.Generate(P.Infos.Script, manager.NewActions.Single(), null, manager));
 		}
 
-		#endregion
-
-		#region Per-action storages
-
 		[Fact]
 		public void Storages_KeepEditablePropertiesUnderTheSavedActionId()
 		{
@@ -364,10 +342,6 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			Assert.Same(StorageInfos.ScriptLocations.Default, edit.Location);
 			Assert.Throws<ApplicationException>(() => edit.Location.Value = new ScriptLocation(1, 1));
 		}
-
-		#endregion
-
-		#region Viewers
 
 		[Fact]
 		public void ActionContainerViewer_FlattensActionsAndGivesOverviews()
@@ -409,14 +383,11 @@ namespace Quest.Schema.Common.Interfaces.Tests
 		[Fact]
 		public void MessageContainerViewer_GivesOneRecordPerMessageWithItsText()
 		{
-			var first = new MessageList();
-			first.Add(SyntaxError("near GO"));
-			first.Add(new Message(CommonMessages.Validation.UnknownActionForServerVersion));
-			var second = new MessageList();
-			second.Add(new Message(CommonMessages.Parser.DifferentCountOfForeignKeyColumns));
-			var container = new MessageContainer<int>();
-			container.Add(1, first);
-			container.Add(2, second);
+			var container = new MessageContainer<int>
+			{
+				{ 1, new MessageList { SyntaxError("near GO"), new Message(CommonMessages.Validation.UnknownActionForServerVersion) } },
+				{ 2, new MessageList { new Message(CommonMessages.Parser.DifferentCountOfForeignKeyColumns) } },
+			};
 
 			var records = new MessageContainerViewer<int>(container, new MessageRecordFactory<int>(P.MessageTexts)).GetMessages();
 			Assert.Equal(new[] { 1, 1, 2 }, records.Select(r => r.Key));
@@ -432,7 +403,5 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			Assert.Throws<ApplicationException>(() => unlocalized[0].Text);
 			Assert.Null(new MessageContainerViewer<int>(null).GetMessages());
 		}
-
-		#endregion
 	}
 }

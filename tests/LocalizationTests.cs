@@ -33,7 +33,7 @@ using Quest.Schema.Common.Interfaces.Options;
 using Quest.Schema.Common.Interfaces.Scripter;
 using Quest.Schema.Common.Interfaces.Searching;
 using Quest.Schema.Common.Interfaces.Tree.Search;
-using Quest.Schema.Common.Interfaces.Types;
+using TypeInfo = Quest.Schema.Common.Interfaces.Types.TypeInfo;
 using Quest.Schema.Common.Interfaces.Viewer;
 using Quest.Schema.Common.Interfaces.Viewer.Template;
 using Quest.Shared;

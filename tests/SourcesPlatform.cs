@@ -20,53 +20,40 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			RegisterIfMissing(new SnapshotService(ProviderPlatforms.MSSQL));
 		}
 
-		/// <summary>
-		/// Runs the static constructor.
-		/// </summary>
-		public static void Initialize()
-		{
-		}
+		public static void Initialize() { }
 
 		static void RegisterIfMissing<TService>(TService service) where TService : GlobalService
 		{
-			try
-			{
-				GlobalServices.Get<TService>(ProviderPlatforms.MSSQL);
-			}
-			catch (ApplicationException)
-			{
-				GlobalServices.Register(ProviderPlatforms.MSSQL, service);
-			}
+			try { GlobalServices.Get<TService>(ProviderPlatforms.MSSQL); }
+			catch (ApplicationException) { GlobalServices.Register(ProviderPlatforms.MSSQL, service); }
 		}
 
 		/// <summary>
-		/// Snapshot of the platform whose header describes it by <paramref name="description"/>.
+		/// Snapshot whose header describes it by <paramref name="description"/>.
 		/// </summary>
-		public static SchemaSnapshot NewSnapshot(string description, ProviderPlatforms platform = ProviderPlatforms.MSSQL, params byte[] data)
+		public static SchemaSnapshot NewSnapshot(string description, ProviderPlatforms platform, params byte[] data)
 		{
 			var metadata = new OptionsStorage(platform, OptionGroups.Snapshot.Header);
 			metadata.SetValue(CommonOptions.Snapshot.Header.Description, description);
 			return new SchemaSnapshot(metadata, data);
 		}
 
-		/// <summary>
-		/// Live connection of the platform, known by its name.
-		/// </summary>
 		public sealed class Conn : IScriptRunner
 		{
 			public Conn(string name) { FriendlyName = name; }
-			public ProviderPlatforms Platform { get { return ProviderPlatforms.MSSQL; } }
+			public ProviderPlatforms Platform => ProviderPlatforms.MSSQL;
 			public string FriendlyName { get; }
 		}
 
+		/// <summary>
+		/// Saves a connection by its name; names a source by its type and the description option.
+		/// </summary>
 		sealed class MssqlSourceInfoService : SourceInfoService
 		{
-			public override void Serialize(IScriptRunner conn, BinaryWriter writer) { writer.Write(conn.FriendlyName); }
-			public override IScriptRunner DeserializeConn(BinaryReader reader) { return new Conn(reader.ReadString()); }
-			public override string GetFriendlyNameFromOptions(SourceInfoTypes type, OptionsStorage options)
-			{
-				return type + ":" + options.GetValue(CommonOptions.Snapshot.Header.Description);
-			}
+			public override void Serialize(IScriptRunner conn, BinaryWriter writer) => writer.Write(conn.FriendlyName);
+			public override IScriptRunner DeserializeConn(BinaryReader reader) => new Conn(reader.ReadString());
+			public override string GetFriendlyNameFromOptions(SourceInfoTypes type, OptionsStorage options) =>
+				type + ":" + options.GetValue(CommonOptions.Snapshot.Header.Description);
 		}
 	}
 }

@@ -48,15 +48,12 @@ namespace Quest.Schema.Common.Interfaces.Sources
 
                 // The length is written ahead of the bytes so the reader knows how many bytes
                 // belong to this file; the field after it starts right at the end of that count.
-                writer.Write(value.m_holderStream.Length);
-                // Position is reset under a lock so that two serializations of the same reader
-                // cannot move the shared holder stream under each other.
-                lock (value.m_holderStream)
+                // A stream of its own is opened, as a reader made from a caller's path has no
+                // holder stream, and two serializations of one reader do not share a position.
+                using (var source = value.GetData())
                 {
-                    value.m_holderStream.Position = 0;
-                    // This assumes a holder stream exists, which is only so for readers built with
-                    // deleteOnClose, as Convert and deserialization do.
-                    StreamHelper.StreamToStreamAppend(value.m_holderStream, writer.BaseStream);
+                    writer.Write(source.Length);
+                    StreamHelper.StreamToStreamAppend(source, writer.BaseStream);
                 }
             }
 

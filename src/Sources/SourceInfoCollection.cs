@@ -398,9 +398,9 @@ namespace Quest.Schema.Common.Interfaces.Sources
 			for(; i < numbers.Count; i++)
 			{
 				int oldSlot = numbers[i];
-				// The clone's own SlotNumber is not updated here, so it can differ from its new
-				// key i.
+				// The clone drops the slot number, so it is given its new key i.
 				var item = m_dict[oldSlot].Clone();
+				item.SetSlotNumber(i);
 				info.Add(i, item);
 
 				if(!sourceMoved && m_sourceSlotNumber.HasValue && m_sourceSlotNumber.Value == oldSlot)

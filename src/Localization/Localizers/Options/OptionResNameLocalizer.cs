@@ -39,7 +39,7 @@ namespace Quest.Schema.Common.Interfaces.Localization.Localizers.Options
                 case -10802:
                     return Names.Model_Load_StoreInMemory;
                 case -10803:
-                    return Names.Model_Load_StoreInMemory;
+                    return Names.Model_Load_Merge;
                 case -11001:
                     return Names.Model_Sync_PrintScriptHeader;
                 case -11002:

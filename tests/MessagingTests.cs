@@ -1,0 +1,359 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Quest.Schema.Common.Interfaces.Messaging;
+using Quest.Schema.Common.Interfaces.Scripting;
+using Quest.Schema.Common.Interfaces.Tree.Search;
+using Quest.Shared;
+using Quest.Shared.Decorators.Values;
+using Quest.Shared.Serialization;
+using Xunit;
+
+namespace Quest.Schema.Common.Interfaces.Tests
+{
+	public class MessagingTests
+	{
+		const int Sentinel = 0x5EA1ED;
+
+		static SearchLevels<string> Levels(string name)
+		{
+			return new SearchLevels<string>(1, new SearchLevel<string>("dbo", 0x8001), new SearchLevel<string>(name, 0xC000));
+		}
+
+		static Message Make(MessageInfo info, string name)
+		{
+			var message = new Message(info);
+			message.Add(CommonMsgArguments.Obj, Levels(name));
+			if (info == CommonMessages.Synchronizer.RequiredObjectNotExists)
+				message.Add(CommonMsgArguments.RequiredForObj, Levels(name + "_user"));
+			return message;
+		}
+
+		static Message Required(string name) { return Make(CommonMessages.Synchronizer.RequiredObjectNotExists, name); }
+
+		static Message Dropped(string name) { return Make(CommonMessages.Synchronizer.TableDrop, name); }
+
+		static MessageList List(params Message[] messages)
+		{
+			var list = new MessageList();
+			foreach (var message in messages)
+				list.Add(message);
+			return list;
+		}
+
+		/// <summary>
+		/// Writes the values and a sentinel, reads them back and checks the sentinel is intact.
+		/// </summary>
+		static T[] RoundTrip<T>(Formatter<T> formatter, params T[] values)
+		{
+			var stream = new MemoryStream();
+			var writer = new BinaryWriter(stream);
+			foreach (var value in values)
+				formatter.SerializeTo(value, writer);
+			writer.Write(Sentinel);
+			stream.Position = 0;
+			var reader = new BinaryReader(stream);
+			var result = values.Select(v => formatter.DeserializeFrom(reader)).ToArray();
+			Assert.Equal(Sentinel, reader.ReadInt32());
+			return result;
+		}
+
+		#region Message
+
+		[Fact]
+		public void Message_IsCompleteOnceEveryDeclaredArgumentIsAdded()
+		{
+			var message = new Message(CommonMessages.Synchronizer.RequiredObjectNotExists);
+			Assert.False(message.CheckArguments());
+
+			message.Add(CommonMsgArguments.Obj, Levels("T"));
+			Assert.False(message.CheckArguments());
+
+			message.Add(CommonMsgArguments.RequiredForObj, Levels("V"));
+			Assert.True(message.CheckArguments());
+			Assert.Equal(Levels("T"), message.Arguments.GetArgument(CommonMsgArguments.Obj).Value);
+			Assert.Equal(Levels("V"), message.Arguments.GetArgument(CommonMsgArguments.RequiredForObj).Value);
+			Assert.Equal(new MessageArgumentInfo[] { CommonMsgArguments.Obj, CommonMsgArguments.RequiredForObj }, message.Select(a => a.Key));
+		}
+
+		[Fact]
+		public void Message_RefusesUndeclaredAndRepeatedArguments()
+		{
+			var message = new Message(CommonMessages.Synchronizer.RequiredObjectNotExists);
+			message.Add(CommonMsgArguments.Obj, Levels("T"));
+
+			Assert.Throws<ArgumentException>(() => message.Add(CommonMsgArguments.UsedByObj, Levels("U")));
+			Assert.Throws<ArgumentException>(() => message.Add(CommonMsgArguments.Obj, Levels("T2")));
+			Assert.Equal(Levels("T"), message.Arguments.GetArgument(CommonMsgArguments.Obj).Value);
+
+			IValue<SearchLevels<string>> missing;
+			Assert.False(message.Arguments.TryGetArgument(CommonMsgArguments.RequiredForObj, out missing));
+			Assert.Null(missing);
+			Assert.Throws<KeyNotFoundException>(() => message.Arguments.GetArgument(CommonMsgArguments.RequiredForObj));
+
+			// A message without arguments is complete at once and takes none.
+			var plain = new Message(CommonMessages.Synchronizer.CannotSynchronizeFromHigherVersion);
+			Assert.True(plain.CheckArguments());
+			Assert.Throws<ArgumentException>(() => plain.Add(CommonMsgArguments.Obj, Levels("T")));
+			Assert.Equal(0, MessageArgumentCollection.Empty.Count);
+		}
+
+		#endregion
+
+		#region Message lists
+
+		[Fact]
+		public void MessageList_RefusesNullAndIncompleteMessages()
+		{
+			var list = new MessageList();
+			Assert.Throws<ArgumentNullException>(() => list.Add(null));
+			Assert.Throws<ArgumentException>(() => list.Add(new Message(CommonMessages.Synchronizer.TableDrop)));
+			Assert.Equal(0, list.Count);
+		}
+
+		[Fact]
+		public void MessageList_Merge_EnumeratesTheFirstListThenTheSecond()
+		{
+			Message a = Dropped("A"), b = Required("B"), c = Dropped("C"), d = Dropped("D");
+			var first = List(a, b);
+			var second = List(c);
+
+			IMessageList merged = first.Merge(second);
+			Assert.Equal(new[] { a, b, c }, merged);
+			Assert.Equal(3, merged.Count);
+			Assert.Equal(2, first.Count);
+
+			// Merging into a merged list appends to it and counts the new list too.
+			Assert.Same(merged, merged.Merge(List(d)));
+			Assert.Equal(new[] { a, b, c, d }, merged);
+			Assert.Equal(4, merged.Count);
+		}
+
+		#endregion
+
+		#region Binary round trips
+
+		[Fact]
+		public void Message_RoundTripsWithItsInfoAndArguments()
+		{
+			var syntax = new Message(CommonMessages.Parser.IncorrectSyntax);
+			syntax.Add(CommonMsgArguments.ErrorScriptPart, "selec");
+			syntax.Add(CommonMsgArguments.ScriptPoint, new ScriptPoint(3, 7));
+			var type = new Message(CommonMessages.CompatibilityChecker.SourceObjectTypeNotSupportedForThisServer);
+			type.Add(CommonMsgArguments.TypeIndex, 42);
+			var messages = new[] { Required("T"), new Message(CommonMessages.Synchronizer.CannotSynchronizeFromHigherVersion), syntax, type, null };
+
+			Message[] read = RoundTrip(Formatters.GetFormatter<Message>(), messages);
+
+			Assert.Null(read[4]);
+			for (int i = 0; i < 4; i++)
+			{
+				Assert.Same(messages[i].Info, read[i].Info);
+				Assert.Equal(messages[i].Select(a => (a.Key, a.Value.Value)), read[i].Select(a => (a.Key, a.Value.Value)));
+			}
+			Assert.Equal(Levels("T_user"), read[0].Arguments.GetArgument(CommonMsgArguments.RequiredForObj).Value);
+		}
+
+		[Fact]
+		public void MessageListAndRecord_RoundTrip()
+		{
+			var list = List(Required("T"), Dropped("U"));
+			MessageList[] lists = RoundTrip(new MessageList.Formatter(), list, null);
+			Assert.Null(lists[1]);
+			Assert.Equal(list.Select(m => m.Info), lists[0].Select(m => m.Info));
+			Assert.Equal(Levels("U"), lists[0].Last().Arguments.GetArgument(CommonMsgArguments.Obj).Value);
+
+			var record = new MessageRecord<SearchLevels<string>>(Levels("K"), Dropped("U"));
+			MessageRecord<SearchLevels<string>> read = RoundTrip(Formatters.GetFormatter<MessageRecord<SearchLevels<string>>>(), record)[0];
+			Assert.Equal(Levels("K"), read.Key);
+			Assert.Same(CommonMessages.Synchronizer.TableDrop, read.Info);
+			Assert.Equal(Levels("U"), read.Arguments.GetArgument(CommonMsgArguments.Obj).Value);
+		}
+
+		#endregion
+
+		#region Keyed containers
+
+		// Key 1 has key 2 as child; key 3 stands alone.
+		static MessageContainer<int> Container(out Message error1, out Message warning1, out Message error2, out Message warning3)
+		{
+			var container = new MessageContainer<int>();
+			container.Add(1, List(error1 = Required("E1"), warning1 = Dropped("W1")));
+			container.Add(2, List(error2 = Required("E2")));
+			container.Add(3, List(warning3 = Dropped("W3")));
+			container.AddChild(1, 2);
+			return container;
+		}
+
+		static void AssertOverview(SortedList<MessageTypes, int> overview, int errors, int warnings)
+		{
+			Assert.DoesNotContain(MessageTypes.None, overview.Keys);
+			Assert.Equal(Enum.GetValues<MessageTypes>().Length - 1, overview.Count);
+			Assert.Equal(errors, overview[MessageTypes.Error]);
+			Assert.Equal(warnings, overview[MessageTypes.Warning]);
+			Assert.Equal(errors + warnings, overview.Values.Sum());
+		}
+
+		[Fact]
+		public void MessageContainer_GivesMessagesOfAKeyWithOrWithoutItsChildren()
+		{
+			Message error1, warning1, error2, warning3;
+			var container = Container(out error1, out warning1, out error2, out warning3);
+
+			Assert.Equal(new[] { error1, warning1 }, container.GetMessages(1, false));
+			Assert.Equal(new[] { error1, warning1, error2 }, container.GetMessages(1, true));
+			Assert.Equal(new[] { error2 }, container.GetMessages(2, true));
+			Assert.Empty(container.GetMessages(9, true));
+
+			Assert.True(container.HasMessages(1, MessageTypes.Warning, false));
+			Assert.False(container.HasMessages(2, MessageTypes.Warning, true));
+			Assert.False(container.HasMessages(3, MessageTypes.Error, true));
+			Assert.False(container.HasMessages(9, MessageTypes.Error, true));
+
+			AssertOverview(container.GetMessagesOverview(), 2, 2);
+			AssertOverview(container.GetMessagesOverview(1, true), 2, 1);
+			AssertOverview(container.GetMessagesOverview(1, false), 1, 1);
+			AssertOverview(container.GetMessagesOverview(9, true), 0, 0);
+			AssertOverview(MessageContainer<int>.Empty.GetMessagesOverview(), 0, 0);
+		}
+
+		[Fact]
+		public void MergedMessageContainer_PutsThePreviousContainerFirst()
+		{
+			Message error1, warning1, error2, warning3;
+			var previous = Container(out error1, out warning1, out error2, out warning3);
+			var newer = new MessageContainer<int>();
+			Message error4 = Required("E4"), warning5 = Dropped("W5");
+			newer.Add(1, List(error4));
+			newer.Add(5, List(warning5));
+			var merged = new MergedMessageContainer<int>(newer, previous);
+
+			Assert.Equal(new[] { error1, warning1, error4 }, merged[1]);
+			Assert.Equal(new[] { error1, warning1, error4 }, merged[1]);
+			Assert.Equal(new[] { warning3 }, merged[3]);
+			Assert.Equal(new[] { warning5 }, merged[5]);
+			Assert.Throws<ArgumentOutOfRangeException>(() => merged[9]);
+			IMessageList none;
+			Assert.False(merged.TryGetValue(9, out none));
+
+			Assert.Equal(5, merged.Count);
+			Assert.Equal(new[] { error1, warning1, error2, warning3, error4, warning5 }, merged.SelectMany(list => list));
+			Assert.Equal(new[] { 1, 2, 3, 1, 5 }, merged.KeyValuePairs.Select(pair => pair.Key));
+			Assert.Equal(new[] { error1, warning1, error2, error4 }, merged.GetMessages(1, true));
+
+			Assert.True(merged.HasMessages(5, MessageTypes.Warning, false));
+			Assert.False(merged.HasMessages(5, MessageTypes.Error, true));
+			AssertOverview(merged.GetMessagesOverview(), 3, 3);
+			AssertOverview(merged.GetMessagesOverview(1, true), 3, 1);
+
+			// A merged container can itself be the previous one.
+			var outer = new MergedMessageContainer<int>(newer, merged);
+			Assert.Equal(new[] { error1, warning1, error4, error4 }, outer[1]);
+			AssertOverview(outer.GetMessagesOverview(), 4, 4);
+		}
+
+		#endregion
+
+		#region Message registry
+
+		static IEnumerable<FieldInfo> StaticFields(Type type, Type fieldType)
+		{
+			return type.GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => fieldType.IsAssignableFrom(f.FieldType));
+		}
+
+		[Fact]
+		public void CommonMessages_ResolvesEachDeclaredMessageByPlatformAndIndex()
+		{
+			var declared = typeof(CommonMessages).GetNestedTypes()
+				.SelectMany(type => StaticFields(type, typeof(MessageInfo)))
+				.ToDictionary(field => field.DeclaringType.Name + "." + field.Name, field => (MessageInfo)field.GetValue(null));
+			var dictionary = new ObjectWithMessageInfoContext().GetDictionary(ProviderPlatforms.PlatformIndependent);
+
+			Assert.Equal(declared.Count, CommonMessages.Dictionary.Count);
+			Assert.Equal(declared.Count, declared.Values.Distinct().Count());
+			foreach (var message in declared.Values)
+			{
+				Assert.Same(message, dictionary[message.Index]);
+				Assert.Equal(ProviderPlatforms.PlatformIndependent, message.Platform);
+				Assert.Same(ModuleInfos.Dictionary[CommonMessages.Indexes.GetModuleIndexFromMessageIndex(message.Index)], message.Module);
+			}
+
+			// Every index constant belongs to the message field of the same name (the emulator declares none).
+			foreach (var index in typeof(CommonMessages.Indexes).GetNestedTypes().Where(t => t.Name != "Emulator").SelectMany(t => StaticFields(t, typeof(int))).Where(f => f.IsLiteral))
+			{
+				Assert.Equal((index.Name, (int)index.GetValue(null)), (index.Name, declared[index.DeclaringType.Name + "." + index.Name].Index));
+			}
+
+			Assert.Throws<ArgumentException>(() => new ObjectWithMessageInfoContext().GetDictionary(ProviderPlatforms.MSSQL));
+		}
+
+		[Theory]
+		[InlineData(CommonMessages.Indexes.Synchronizer.RequiredObjectNotExists, ModuleInfos.Indexes.Synchronizer)]
+		[InlineData(CommonMessages.Indexes.CompatibilityChecker.ReferenceToNotSupportedSystemType, ModuleInfos.Indexes.CompatibilityChecker)]
+		[InlineData(0x09FFFFFF, ModuleInfos.Indexes.SourcesLoader)]
+		[InlineData(unchecked((int)0xFF000001), 0xFF)]
+		public void GetModuleIndexFromMessageIndex_TakesTheTopByte(int messageIndex, byte moduleIndex)
+		{
+			Assert.Equal(moduleIndex, CommonMessages.Indexes.GetModuleIndexFromMessageIndex(messageIndex));
+		}
+
+		[Fact]
+		public void CommonMsgArguments_HoldsEachDeclaredArgumentUnderItsIndex()
+		{
+			var arguments = StaticFields(typeof(CommonMsgArguments), typeof(MessageArgumentInfo)).ToList();
+			Assert.Equal(arguments.Count, CommonMsgArguments.Dictionary.Count);
+			foreach (var field in arguments)
+			{
+				var argument = (MessageArgumentInfo)field.GetValue(null);
+				Assert.Same(argument, CommonMsgArguments.Dictionary[(short)typeof(CommonMsgArguments.Indexes).GetField(field.Name).GetValue(null)]);
+				Assert.Equal("{" + field.Name + "}", argument.MessageReplaceName);
+			}
+		}
+
+		public static IEnumerable<object[]> ArgumentValues()
+		{
+			yield return new object[] { CommonMsgArguments.ErrorText, "near 'x'" };
+			yield return new object[] { CommonMsgArguments.Number, -5 };
+			yield return new object[] { CommonMsgArguments.UsedByObj, Levels("U") };
+			yield return new object[] { CommonMsgArguments.ScriptPoint, new ScriptPoint(2, 9) };
+		}
+
+		[Theory]
+		[MemberData(nameof(ArgumentValues))]
+		public void MessageArgument_ValueRoundTripsThroughItsFormatter(MessageArgumentInfo argument, object value)
+		{
+			var stream = new MemoryStream();
+			var writer = new BinaryWriter(stream);
+			argument.Serialize((IValue)Activator.CreateInstance(typeof(ValueDecorator<>).MakeGenericType(value.GetType()), value), writer);
+			writer.Write(Sentinel);
+			stream.Position = 0;
+			var reader = new BinaryReader(stream);
+
+			IValue read = argument.Deserialize(reader);
+			Assert.Equal(value, read.Value);
+			Assert.IsAssignableFrom(typeof(IValue<>).MakeGenericType(value.GetType()), read);
+			Assert.Equal(Sentinel, reader.ReadInt32());
+		}
+
+		[Fact]
+		public void ExceptionArgument_KeepsTypeNameAndMessage()
+		{
+			var message = new Message(CommonMessages.ScriptGenerator.RuntimeError);
+			message.Add(CommonMsgArguments.Exception, new InvalidOperationException("boom"));
+			var noException = new Message(CommonMessages.ScriptGenerator.RuntimeError);
+			noException.Add(CommonMsgArguments.Exception, (Exception)null);
+
+			Message[] read = RoundTrip(Formatters.GetFormatter<Message>(), message, noException);
+
+			Exception exception = read[0].Arguments.GetArgument(CommonMsgArguments.Exception).Value;
+			Assert.Equal("boom", exception.Message);
+			Assert.Equal(typeof(InvalidOperationException).FullName, exception.Data["ExceptionType"]);
+			Assert.Contains("boom", (string)exception.Data["Details"]);
+			Assert.Null(read[1].Arguments.GetArgument(CommonMsgArguments.Exception).Value);
+		}
+
+		#endregion
+	}
+}
