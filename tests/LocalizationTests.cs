@@ -159,13 +159,9 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			{
 				string expected = manager.GetString(key != null ? key(value) : value.ToString());
 				if (expected == null)
-				{
 					Assert.Throws<ApplicationException>(() => localizer.Localize(value));
-				}
 				else
-				{
 					Assert.Equal((value, expected), (value, localizer.Localize(value)));
-				}
 			}
 		}
 
@@ -182,56 +178,34 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			{ 2048, "Broken" }, { 3, "Strong" }, { 5, "Soft" }, { 16, "Property" }, { 32, "Snapshot" }, { 8, "Text" }, { 1, "None" }, { 2051, "StrongBroken" },
 		};
 
-		public static IEnumerable<object[]> NameLocalizers()
+		[Fact]
+		public void NameLocalizers_GiveTheResourceTextOfEachValueTheyMap()
 		{
-			yield return Case("CommentPrintType", () => CheckNames(new CommentPrintTypeResNameLocalizer(), "CommentPrintType.Names", ValuesOf<CommentPrintTypes>()));
-			yield return Case("CommentType", () => CheckNames(new CommentTypeResNameLocalizer(), "CommentType.Names", ValuesOf<CommentTypes>()));
-			yield return Case("CompareStatus", () => CheckNames(new CompareStatusNameLocalizer(), "CompareStatus.Names", ValuesOf<CompareStatuses>()));
-			yield return Case("CompareStatusOverview", () => CheckNames(new CompareStatusOverviewNameLocalizer(), "CompareStatus.OverviewNames", ValuesOf<CompareStatuses>(),
-				value => value == CompareStatuses.None ? "Total" : value.ToString()));
-			yield return Case("FolderPosition", () => CheckNames(new FolderPositionNameLocalizer(), "FolderPosition.Names", ValuesOf<FolderPositions>(),
-				value => value.ToString().Replace("Items", string.Empty)));
-			yield return Case("GridMessageType", () => CheckNames(new GridMessageTypeResNameLocalizer(), "GridMessageType.Names", ValuesOf<GridMessageTypes>()));
-			yield return Case("MappingRowState", () => CheckNames(new MappingRowStateResNameLocalizer(), "MappingRowState.Names", ValuesOf<MappingRowStates>()));
-			yield return Case("MappingRowStatus", () => CheckNames(new MappingRowStatusResNameLocalizer(), "MappingRowStatus.Names", new[] { false, true },
-				value => value ? "Required" : "Custom"));
-			yield return Case("MessageType", () => CheckNames(new MessageTypeResNameLocalizer(), "MessageType.Names", ValuesOf<MessageTypes>()));
-			yield return Case("NullToNotNullValueStrategy", () => CheckNames(new NullToNotNullValueStrategiesNameLocalizer(), "NullToNotNullValueStrategy.Names", ValuesOf<NullToNotNullValueStrategies>()));
-			yield return Case("PairModelDDLScriptView", () => CheckNames(new PairModelDDLScriptViewNameLocalizer(), "PairModelDDLScriptView.Names", ValuesOf<PairModelDDLScriptViews>()));
-			yield return Case("SearchingTextNameModifiers", () =>
-			{
-				CheckNames(SearchingTextNameModifiersResNameLocalizer.Instance, "SearchingTextNameModifiers.Names", ValuesOf<SearchingTextNameModifier>().Skip(1));
-				Assert.Equal(string.Empty, SearchingTextNameModifiersResNameLocalizer.Instance.Localize(SearchingTextNameModifier.None));
-			});
-			yield return Case("DataGroupInfo", () => CheckNames(new DataGroupInfoNameLocalizer(), "DataGrouping.Names",
-				new[] { DataGroupInfo.Type, DataGroupInfo.CompareStatus, DataGroupInfo.SyncStatus, new DataGroupInfo(-4, "Other") }, value => value.Name));
-			yield return Case("DependModifier", () => CheckNames(new DependModifierNameLocalizer(), "DependModifiers.Names", Modifiers.Keys, value => Modifiers[value]));
-			yield return Case("DependModifierToolStrip", () => CheckNames(new DependModifierToolStripNameLocalizer(), "DependModifiers.ToolStripNames", Modifiers.Keys, value => Modifiers[value]));
-			yield return Case("DependType", () =>
-			{
-				// A dependency type is a direction, optionally with a strength, optionally broken.
-				var types = new Dictionary<uint, string>();
-				foreach (var direction in new[] { (65536u, "Above"), (131072u, "Under") })
-					foreach (var strength in new[] { (0u, ""), (3u, "Strong"), (5u, "Soft"), (16u, "Property") })
-						foreach (var broken in new[] { (0u, ""), (2048u, "Broken") })
-							types.Add(direction.Item1 + strength.Item1 + broken.Item1, direction.Item2 + strength.Item2 + broken.Item2);
-				var localizer = new DependTypeNameLocalizer();
-				CheckNames(localizer, "DependTypes.Names", types.Keys, value => types[value]);
-				Assert.Equal(string.Empty, localizer.Localize(0));
-			});
-		}
+			CheckNames(new CommentPrintTypeResNameLocalizer(), "CommentPrintType.Names", ValuesOf<CommentPrintTypes>());
+			CheckNames(new CommentTypeResNameLocalizer(), "CommentType.Names", ValuesOf<CommentTypes>());
+			CheckNames(new CompareStatusNameLocalizer(), "CompareStatus.Names", ValuesOf<CompareStatuses>());
+			CheckNames(new CompareStatusOverviewNameLocalizer(), "CompareStatus.OverviewNames", ValuesOf<CompareStatuses>(), value => value == CompareStatuses.None ? "Total" : value.ToString());
+			CheckNames(new FolderPositionNameLocalizer(), "FolderPosition.Names", ValuesOf<FolderPositions>(), value => value.ToString().Replace("Items", string.Empty));
+			CheckNames(new GridMessageTypeResNameLocalizer(), "GridMessageType.Names", ValuesOf<GridMessageTypes>());
+			CheckNames(new MappingRowStateResNameLocalizer(), "MappingRowState.Names", ValuesOf<MappingRowStates>());
+			CheckNames(new MappingRowStatusResNameLocalizer(), "MappingRowStatus.Names", new[] { false, true }, value => value ? "Required" : "Custom");
+			CheckNames(new MessageTypeResNameLocalizer(), "MessageType.Names", ValuesOf<MessageTypes>());
+			CheckNames(new NullToNotNullValueStrategiesNameLocalizer(), "NullToNotNullValueStrategy.Names", ValuesOf<NullToNotNullValueStrategies>());
+			CheckNames(new PairModelDDLScriptViewNameLocalizer(), "PairModelDDLScriptView.Names", ValuesOf<PairModelDDLScriptViews>());
+			CheckNames(SearchingTextNameModifiersResNameLocalizer.Instance, "SearchingTextNameModifiers.Names", ValuesOf<SearchingTextNameModifier>().Skip(1));
+			Assert.Equal(string.Empty, SearchingTextNameModifiersResNameLocalizer.Instance.Localize(SearchingTextNameModifier.None));
+			CheckNames(new DataGroupInfoNameLocalizer(), "DataGrouping.Names", new[] { DataGroupInfo.Type, DataGroupInfo.CompareStatus, DataGroupInfo.SyncStatus, new DataGroupInfo(-4, "Other") }, value => value.Name);
+			CheckNames(new DependModifierNameLocalizer(), "DependModifiers.Names", Modifiers.Keys, value => Modifiers[value]);
+			CheckNames(new DependModifierToolStripNameLocalizer(), "DependModifiers.ToolStripNames", Modifiers.Keys, value => Modifiers[value]);
 
-		static object[] Case(string name, Action check)
-		{
-			return new object[] { name, check };
-		}
-
-		[Theory]
-		[MemberData(nameof(NameLocalizers))]
-		public void NameLocalizer_GivesTheResourceTextOfEachValueItMaps(string localizer, Action check)
-		{
-			Assert.NotNull(localizer);
-			check();
+			// A dependency type is a direction, optionally with a strength, optionally broken.
+			var types = new Dictionary<uint, string>();
+			foreach (var direction in new[] { (65536u, "Above"), (131072u, "Under") })
+				foreach (var strength in new[] { (0u, ""), (3u, "Strong"), (5u, "Soft"), (16u, "Property") })
+					foreach (var broken in new[] { (0u, ""), (2048u, "Broken") })
+						types.Add(direction.Item1 + strength.Item1 + broken.Item1, direction.Item2 + strength.Item2 + broken.Item2);
+			CheckNames(new DependTypeNameLocalizer(), "DependTypes.Names", types.Keys, value => types[value]);
+			Assert.Equal(string.Empty, new DependTypeNameLocalizer().Localize(0));
 		}
 
 		[Fact]

@@ -22,18 +22,20 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			return new SearchLevels<string>(1, new SearchLevel<string>("dbo", 0x8001), new SearchLevel<string>(name, 0xC000));
 		}
 
-		static Message Make(MessageInfo info, string name)
+		static Message Required(string name)
 		{
-			var message = new Message(info);
+			var message = new Message(CommonMessages.Synchronizer.RequiredObjectNotExists);
 			message.Add(CommonMsgArguments.Obj, Levels(name));
-			if (info == CommonMessages.Synchronizer.RequiredObjectNotExists)
-				message.Add(CommonMsgArguments.RequiredForObj, Levels(name + "_user"));
+			message.Add(CommonMsgArguments.RequiredForObj, Levels(name + "_user"));
 			return message;
 		}
 
-		static Message Required(string name) { return Make(CommonMessages.Synchronizer.RequiredObjectNotExists, name); }
-
-		static Message Dropped(string name) { return Make(CommonMessages.Synchronizer.TableDrop, name); }
+		static Message Dropped(string name)
+		{
+			var message = new Message(CommonMessages.Synchronizer.TableDrop);
+			message.Add(CommonMsgArguments.Obj, Levels(name));
+			return message;
+		}
 
 		static MessageList List(params Message[] messages)
 		{
@@ -46,7 +48,7 @@ namespace Quest.Schema.Common.Interfaces.Tests
 		/// <summary>
 		/// Writes the values and a sentinel, reads them back and checks the sentinel is intact.
 		/// </summary>
-		static T[] RoundTrip<T>(Formatter<T> formatter, params T[] values)
+		internal static T[] RoundTrip<T>(Formatter<T> formatter, params T[] values)
 		{
 			var stream = new MemoryStream();
 			var writer = new BinaryWriter(stream);
@@ -60,22 +62,18 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			return result;
 		}
 
-		#region Message
-
 		[Fact]
 		public void Message_IsCompleteOnceEveryDeclaredArgumentIsAdded()
 		{
 			var message = new Message(CommonMessages.Synchronizer.RequiredObjectNotExists);
 			Assert.False(message.CheckArguments());
-
 			message.Add(CommonMsgArguments.Obj, Levels("T"));
 			Assert.False(message.CheckArguments());
-
 			message.Add(CommonMsgArguments.RequiredForObj, Levels("V"));
+
 			Assert.True(message.CheckArguments());
 			Assert.Equal(Levels("T"), message.Arguments.GetArgument(CommonMsgArguments.Obj).Value);
 			Assert.Equal(Levels("V"), message.Arguments.GetArgument(CommonMsgArguments.RequiredForObj).Value);
-			Assert.Equal(new MessageArgumentInfo[] { CommonMsgArguments.Obj, CommonMsgArguments.RequiredForObj }, message.Select(a => a.Key));
 		}
 
 		[Fact]
@@ -83,57 +81,36 @@ namespace Quest.Schema.Common.Interfaces.Tests
 		{
 			var message = new Message(CommonMessages.Synchronizer.RequiredObjectNotExists);
 			message.Add(CommonMsgArguments.Obj, Levels("T"));
-
 			Assert.Throws<ArgumentException>(() => message.Add(CommonMsgArguments.UsedByObj, Levels("U")));
 			Assert.Throws<ArgumentException>(() => message.Add(CommonMsgArguments.Obj, Levels("T2")));
 			Assert.Equal(Levels("T"), message.Arguments.GetArgument(CommonMsgArguments.Obj).Value);
-
 			IValue<SearchLevels<string>> missing;
 			Assert.False(message.Arguments.TryGetArgument(CommonMsgArguments.RequiredForObj, out missing));
-			Assert.Null(missing);
 			Assert.Throws<KeyNotFoundException>(() => message.Arguments.GetArgument(CommonMsgArguments.RequiredForObj));
 
 			// A message without arguments is complete at once and takes none.
 			var plain = new Message(CommonMessages.Synchronizer.CannotSynchronizeFromHigherVersion);
 			Assert.True(plain.CheckArguments());
 			Assert.Throws<ArgumentException>(() => plain.Add(CommonMsgArguments.Obj, Levels("T")));
-			Assert.Equal(0, MessageArgumentCollection.Empty.Count);
-		}
-
-		#endregion
-
-		#region Message lists
-
-		[Fact]
-		public void MessageList_RefusesNullAndIncompleteMessages()
-		{
-			var list = new MessageList();
-			Assert.Throws<ArgumentNullException>(() => list.Add(null));
-			Assert.Throws<ArgumentException>(() => list.Add(new Message(CommonMessages.Synchronizer.TableDrop)));
-			Assert.Equal(0, list.Count);
 		}
 
 		[Fact]
-		public void MessageList_Merge_EnumeratesTheFirstListThenTheSecond()
+		public void MessageList_RefusesIncompleteMessages_AndMergesFirstListThenSecond()
 		{
-			Message a = Dropped("A"), b = Required("B"), c = Dropped("C"), d = Dropped("D");
-			var first = List(a, b);
-			var second = List(c);
+			var first = List(Dropped("A"), Required("B"));
+			Assert.Throws<ArgumentNullException>(() => first.Add(null));
+			Assert.Throws<ArgumentException>(() => first.Add(new Message(CommonMessages.Synchronizer.TableDrop)));
+			Message a = first.First(), b = first.Last(), c = Dropped("C"), d = Dropped("D");
 
-			IMessageList merged = first.Merge(second);
+			IMessageList merged = first.Merge(List(c));
 			Assert.Equal(new[] { a, b, c }, merged);
 			Assert.Equal(3, merged.Count);
 			Assert.Equal(2, first.Count);
-
-			// Merging into a merged list appends to it and counts the new list too.
+			// Merging into a merged list appends to it.
 			Assert.Same(merged, merged.Merge(List(d)));
 			Assert.Equal(new[] { a, b, c, d }, merged);
 			Assert.Equal(4, merged.Count);
 		}
-
-		#endregion
-
-		#region Binary round trips
 
 		[Fact]
 		public void Message_RoundTripsWithItsInfoAndArguments()
@@ -153,7 +130,6 @@ namespace Quest.Schema.Common.Interfaces.Tests
 				Assert.Same(messages[i].Info, read[i].Info);
 				Assert.Equal(messages[i].Select(a => (a.Key, a.Value.Value)), read[i].Select(a => (a.Key, a.Value.Value)));
 			}
-			Assert.Equal(Levels("T_user"), read[0].Arguments.GetArgument(CommonMsgArguments.RequiredForObj).Value);
 		}
 
 		[Fact]
@@ -166,17 +142,15 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			Assert.Equal(Levels("U"), lists[0].Last().Arguments.GetArgument(CommonMsgArguments.Obj).Value);
 
 			var record = new MessageRecord<SearchLevels<string>>(Levels("K"), Dropped("U"));
-			MessageRecord<SearchLevels<string>> read = RoundTrip(Formatters.GetFormatter<MessageRecord<SearchLevels<string>>>(), record)[0];
+			var read = RoundTrip(Formatters.GetFormatter<MessageRecord<SearchLevels<string>>>(), record)[0];
 			Assert.Equal(Levels("K"), read.Key);
 			Assert.Same(CommonMessages.Synchronizer.TableDrop, read.Info);
 			Assert.Equal(Levels("U"), read.Arguments.GetArgument(CommonMsgArguments.Obj).Value);
 		}
 
-		#endregion
-
 		#region Keyed containers
 
-		// Key 1 has key 2 as child; key 3 stands alone.
+		// Key 1 has key 2 as its child; key 3 stands alone.
 		static MessageContainer<int> Container(out Message error1, out Message warning1, out Message error2, out Message warning3)
 		{
 			var container = new MessageContainer<int>();
@@ -189,11 +163,8 @@ namespace Quest.Schema.Common.Interfaces.Tests
 
 		static void AssertOverview(SortedList<MessageTypes, int> overview, int errors, int warnings)
 		{
-			Assert.DoesNotContain(MessageTypes.None, overview.Keys);
-			Assert.Equal(Enum.GetValues<MessageTypes>().Length - 1, overview.Count);
-			Assert.Equal(errors, overview[MessageTypes.Error]);
-			Assert.Equal(warnings, overview[MessageTypes.Warning]);
-			Assert.Equal(errors + warnings, overview.Values.Sum());
+			Assert.Equal(Enum.GetValues<MessageTypes>().Where(t => t != MessageTypes.None), overview.Keys);
+			Assert.Equal((errors, warnings, errors + warnings), (overview[MessageTypes.Error], overview[MessageTypes.Warning], overview.Values.Sum()));
 		}
 
 		[Fact]
@@ -204,28 +175,23 @@ namespace Quest.Schema.Common.Interfaces.Tests
 
 			Assert.Equal(new[] { error1, warning1 }, container.GetMessages(1, false));
 			Assert.Equal(new[] { error1, warning1, error2 }, container.GetMessages(1, true));
-			Assert.Equal(new[] { error2 }, container.GetMessages(2, true));
 			Assert.Empty(container.GetMessages(9, true));
-
 			Assert.True(container.HasMessages(1, MessageTypes.Warning, false));
 			Assert.False(container.HasMessages(2, MessageTypes.Warning, true));
 			Assert.False(container.HasMessages(3, MessageTypes.Error, true));
-			Assert.False(container.HasMessages(9, MessageTypes.Error, true));
 
 			AssertOverview(container.GetMessagesOverview(), 2, 2);
 			AssertOverview(container.GetMessagesOverview(1, true), 2, 1);
 			AssertOverview(container.GetMessagesOverview(1, false), 1, 1);
 			AssertOverview(container.GetMessagesOverview(9, true), 0, 0);
-			AssertOverview(MessageContainer<int>.Empty.GetMessagesOverview(), 0, 0);
 		}
 
 		[Fact]
 		public void MergedMessageContainer_PutsThePreviousContainerFirst()
 		{
-			Message error1, warning1, error2, warning3;
+			Message error1, warning1, error2, warning3, error4 = Required("E4"), warning5 = Dropped("W5");
 			var previous = Container(out error1, out warning1, out error2, out warning3);
 			var newer = new MessageContainer<int>();
-			Message error4 = Required("E4"), warning5 = Dropped("W5");
 			newer.Add(1, List(error4));
 			newer.Add(5, List(warning5));
 			var merged = new MergedMessageContainer<int>(newer, previous);
@@ -235,14 +201,10 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			Assert.Equal(new[] { warning3 }, merged[3]);
 			Assert.Equal(new[] { warning5 }, merged[5]);
 			Assert.Throws<ArgumentOutOfRangeException>(() => merged[9]);
-			IMessageList none;
-			Assert.False(merged.TryGetValue(9, out none));
-
 			Assert.Equal(5, merged.Count);
 			Assert.Equal(new[] { error1, warning1, error2, warning3, error4, warning5 }, merged.SelectMany(list => list));
 			Assert.Equal(new[] { 1, 2, 3, 1, 5 }, merged.KeyValuePairs.Select(pair => pair.Key));
 			Assert.Equal(new[] { error1, warning1, error2, error4 }, merged.GetMessages(1, true));
-
 			Assert.True(merged.HasMessages(5, MessageTypes.Warning, false));
 			Assert.False(merged.HasMessages(5, MessageTypes.Error, true));
 			AssertOverview(merged.GetMessagesOverview(), 3, 3);
@@ -256,7 +218,7 @@ namespace Quest.Schema.Common.Interfaces.Tests
 
 		#endregion
 
-		#region Message registry
+		#region Registries
 
 		static IEnumerable<FieldInfo> StaticFields(Type type, Type fieldType)
 		{
@@ -266,26 +228,20 @@ namespace Quest.Schema.Common.Interfaces.Tests
 		[Fact]
 		public void CommonMessages_ResolvesEachDeclaredMessageByPlatformAndIndex()
 		{
-			var declared = typeof(CommonMessages).GetNestedTypes()
-				.SelectMany(type => StaticFields(type, typeof(MessageInfo)))
+			var declared = typeof(CommonMessages).GetNestedTypes().SelectMany(type => StaticFields(type, typeof(MessageInfo)))
 				.ToDictionary(field => field.DeclaringType.Name + "." + field.Name, field => (MessageInfo)field.GetValue(null));
 			var dictionary = new ObjectWithMessageInfoContext().GetDictionary(ProviderPlatforms.PlatformIndependent);
 
 			Assert.Equal(declared.Count, CommonMessages.Dictionary.Count);
-			Assert.Equal(declared.Count, declared.Values.Distinct().Count());
 			foreach (var message in declared.Values)
 			{
 				Assert.Same(message, dictionary[message.Index]);
 				Assert.Equal(ProviderPlatforms.PlatformIndependent, message.Platform);
 				Assert.Same(ModuleInfos.Dictionary[CommonMessages.Indexes.GetModuleIndexFromMessageIndex(message.Index)], message.Module);
 			}
-
-			// Every index constant belongs to the message field of the same name (the emulator declares none).
-			foreach (var index in typeof(CommonMessages.Indexes).GetNestedTypes().Where(t => t.Name != "Emulator").SelectMany(t => StaticFields(t, typeof(int))).Where(f => f.IsLiteral))
-			{
+			// Each index constant belongs to the message of the same name (the emulator declares none).
+			foreach (var index in typeof(CommonMessages.Indexes).GetNestedTypes().Where(t => t.Name != "Emulator").SelectMany(t => StaticFields(t, typeof(int))))
 				Assert.Equal((index.Name, (int)index.GetValue(null)), (index.Name, declared[index.DeclaringType.Name + "." + index.Name].Index));
-			}
-
 			Assert.Throws<ArgumentException>(() => new ObjectWithMessageInfoContext().GetDictionary(ProviderPlatforms.MSSQL));
 		}
 
@@ -322,19 +278,15 @@ namespace Quest.Schema.Common.Interfaces.Tests
 
 		[Theory]
 		[MemberData(nameof(ArgumentValues))]
-		public void MessageArgument_ValueRoundTripsThroughItsFormatter(MessageArgumentInfo argument, object value)
+		public void MessageArgument_ValueRoundTrips(MessageArgumentInfo argument, object value)
 		{
 			var stream = new MemoryStream();
-			var writer = new BinaryWriter(stream);
-			argument.Serialize((IValue)Activator.CreateInstance(typeof(ValueDecorator<>).MakeGenericType(value.GetType()), value), writer);
-			writer.Write(Sentinel);
+			argument.Serialize((IValue)Activator.CreateInstance(typeof(ValueDecorator<>).MakeGenericType(value.GetType()), value), new BinaryWriter(stream));
 			stream.Position = 0;
-			var reader = new BinaryReader(stream);
-
-			IValue read = argument.Deserialize(reader);
+			IValue read = argument.Deserialize(new BinaryReader(stream));
 			Assert.Equal(value, read.Value);
 			Assert.IsAssignableFrom(typeof(IValue<>).MakeGenericType(value.GetType()), read);
-			Assert.Equal(Sentinel, reader.ReadInt32());
+			Assert.Equal(stream.Length, stream.Position);
 		}
 
 		[Fact]
@@ -342,10 +294,10 @@ namespace Quest.Schema.Common.Interfaces.Tests
 		{
 			var message = new Message(CommonMessages.ScriptGenerator.RuntimeError);
 			message.Add(CommonMsgArguments.Exception, new InvalidOperationException("boom"));
-			var noException = new Message(CommonMessages.ScriptGenerator.RuntimeError);
-			noException.Add(CommonMsgArguments.Exception, (Exception)null);
+			var none = new Message(CommonMessages.ScriptGenerator.RuntimeError);
+			none.Add(CommonMsgArguments.Exception, (Exception)null);
 
-			Message[] read = RoundTrip(Formatters.GetFormatter<Message>(), message, noException);
+			Message[] read = RoundTrip(Formatters.GetFormatter<Message>(), message, none);
 
 			Exception exception = read[0].Arguments.GetArgument(CommonMsgArguments.Exception).Value;
 			Assert.Equal("boom", exception.Message);

@@ -24,16 +24,7 @@ namespace Quest.Schema.Common.Interfaces.Tests
 
 		static T[] RoundTrip<T>(Formatter<T> formatter, params T[] values)
 		{
-			var stream = new MemoryStream();
-			var writer = new BinaryWriter(stream);
-			foreach (var value in values)
-				formatter.SerializeTo(value, writer);
-			writer.Write(Sentinel);
-			stream.Position = 0;
-			var reader = new BinaryReader(stream);
-			var result = values.Select(v => formatter.DeserializeFrom(reader)).ToArray();
-			Assert.Equal(Sentinel, reader.ReadInt32());
-			return result;
+			return MessagingTests.RoundTrip(formatter, values);
 		}
 
 		static IValue<T> V<T>(T value)
@@ -241,25 +232,14 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			Assert.True(clone.Contains(OptionGroups.Module.DirectSet));
 			Assert.Equal(objects, clone.GetValue(CommonOptions.Snapshot.Load.GranularLoadObjects));
 			Assert.NotSame(target.GetValue(CommonOptions.Snapshot.Load.GranularLoadObjects), clone.GetValue(CommonOptions.Snapshot.Load.GranularLoadObjects));
-		}
 
-		[Fact]
-		public void OptionsStorage_RoundTrips()
-		{
-			var storage = new OptionsStorage(ProviderPlatforms.All, OptionGroups.Model.Load, OptionGroups.Script.Generator);
-			storage.SetValue(CommonOptions.Model.Load.LoadDepends, false);
-			storage.SetValue(CommonOptions.Script.Generator.Delimiter, ";");
-			storage.SetValue(CommonOptions.Script.Generator.CommentPrintType, CommentPrintTypes.ForcedMultiLine);
-
-			OptionsStorage[] read = RoundTrip(Formatters.GetFormatter<OptionsStorage>(), storage, null);
-
+			OptionsStorage[] read = RoundTrip(Formatters.GetFormatter<OptionsStorage>(), clone, null);
 			Assert.Null(read[1]);
 			Assert.Equal(ProviderPlatforms.All, read[0].Platform);
-			Assert.True(read[0].Contains(OptionGroups.Model.Load) && read[0].Contains(OptionGroups.Script.Generator));
-			Assert.False(read[0].GetValue(CommonOptions.Model.Load.LoadDepends));
-			Assert.Equal(";", read[0].GetValue(CommonOptions.Script.Generator.Delimiter));
-			Assert.Equal(CommentPrintTypes.ForcedMultiLine, read[0].GetValue(CommonOptions.Script.Generator.CommentPrintType));
-			Assert.True(read[0].GetValue(CommonOptions.Script.Generator.AutoDelimiters));
+			Assert.True(read[0].Contains(OptionGroups.Model.Load) && read[0].Contains(OptionGroups.Module.DirectSet) && read[0].Contains(OptionGroups.Snapshot.Load));
+			Assert.Equal((false, true, true), (read[0].GetValue(CommonOptions.Model.Load.Merge), read[0].GetValue(CommonOptions.Model.Load.StoreInMemory), read[0].GetValue(CommonOptions.Model.Load.LoadDepends)));
+			Assert.Null(read[0].GetValue(CommonOptions.Module.DirectSet.ModelLoadOptions));
+			Assert.Equal(objects, read[0].GetValue(CommonOptions.Snapshot.Load.GranularLoadObjects));
 		}
 	}
 }

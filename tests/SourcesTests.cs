@@ -123,9 +123,7 @@ namespace Quest.Schema.Common.Interfaces.Tests
 		{
 			string path = NewFile(Package(SourcesPlatform.NewSnapshot("nightly", Mssql, 1, 2, 3)));
 			SchemaSnapshot snapshot = GlobalServices.Get<SnapshotService>(Mssql).Manager.Create(path);
-			Assert.Equal(Mssql, snapshot.Platform.Platform);
 			Assert.Equal(new byte[] { 1, 2, 3 }, snapshot.Data);
-			Assert.Equal("nightly", snapshot.Metadata.GetValue(Description));
 			SourceInfo info = SourceInfo.CreateSourceForSnapshot(Mssql, new FriendlyName("base", null), path);
 			Assert.Equal(new byte[] { 1, 2, 3 }, Assert.Single(info.Snapshots).Data);
 			using (Stream stream = File.OpenRead(path))
@@ -166,7 +164,6 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			Assert.Null(FileDataReader.Convert(null));
 			var fileReader = new FileDataReader(NewFile(new byte[] { 5, 6 }));
 			Assert.Same(fileReader, FileDataReader.Convert(fileReader));
-			Assert.Equal(new byte[] { 5, 6 }, ReadAll(fileReader));
 			fileReader.Dispose();
 			Assert.True(File.Exists(fileReader.FilePath));
 

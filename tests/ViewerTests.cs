@@ -57,10 +57,8 @@ namespace Quest.Schema.Common.Interfaces.Tests
 
 		static ItemsIndex Index(GroupInfo group, int[] types, params ItemsIndex[] subItems)
 		{
-			var index = new ItemsIndex(group.Index);
-			foreach (int type in types)
-				index.AddTypeIndex(type);
-			index.SubItemIndexes = subItems;
+			var index = new ItemsIndex(group.Index) { SubItemIndexes = subItems };
+			Array.ForEach(types, index.AddTypeIndex);
 			return index;
 		}
 
@@ -128,9 +126,8 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			raises(() => node.Sorting.Direction = SortDirections.Ascending);
 			raises(() => node.UseCustomSorting = true);
 			raises(() => node.AddFolder("Constraints"));
-			int total = changes;
 			node.UseCustomSorting = true;
-			Assert.Equal(total, changes);
+			Assert.Equal(8, changes);
 			node.Indexes.Add(new ItemsIndexEdit(Columns, 11));
 			node.Indexes.Add(new ItemsIndexEdit(Columns, 0));
 
