@@ -37,14 +37,6 @@ namespace Quest.Schema.Common.Interfaces.Model.Pair.Single.Mapping
 			m_rows.Add(row.Source, row);
 		}
 
-		/// <summary>
-		/// Finds the row of a source value.
-		/// </summary>
-		public bool TryGetRow(T source, out MappingRow<T> row)
-		{
-			return m_rows.TryGetValue(source, out row);
-		}
-
 		public IEnumerator<MappingRow<T>> GetEnumerator()
 		{
 			return m_rows.Values.GetEnumerator();
