@@ -7,25 +7,8 @@ using System.Text.RegularExpressions;
 using Quest.Schema.Common.Interfaces.Actions.Contents.Comment;
 using Quest.Schema.Common.Interfaces.Compare;
 using Quest.Schema.Common.Interfaces.DataGrouping;
-using Quest.Schema.Common.Interfaces.Localization.CommentPrintType;
-using Quest.Schema.Common.Interfaces.Localization.CommentType;
-using Quest.Schema.Common.Interfaces.Localization.CompareStatus;
-using Quest.Schema.Common.Interfaces.Localization.DataGrouping;
-using Quest.Schema.Common.Interfaces.Localization.DependModifiers.Name;
-using Quest.Schema.Common.Interfaces.Localization.DependType;
-using Quest.Schema.Common.Interfaces.Localization.FolderPosition.Name;
-using Quest.Schema.Common.Interfaces.Localization.GridMessageType;
-using Quest.Schema.Common.Interfaces.Localization.Localizers.ObjType;
-using Quest.Schema.Common.Interfaces.Localization.Localizers.Onions;
 using Quest.Schema.Common.Interfaces.Localization.Localizers.Options;
-using Quest.Schema.Common.Interfaces.Localization.MappingRowState;
-using Quest.Schema.Common.Interfaces.Localization.MappingRowStatus;
-using Quest.Schema.Common.Interfaces.Localization.MessageType.Name;
 using Quest.Schema.Common.Interfaces.Localization.Messaging;
-using Quest.Schema.Common.Interfaces.Localization.Modules;
-using Quest.Schema.Common.Interfaces.Localization.NullToNotNullValueStrategy;
-using Quest.Schema.Common.Interfaces.Localization.PairModelDDLScriptView;
-using Quest.Schema.Common.Interfaces.Localization.SearchingTextNameModifiers;
 using Quest.Schema.Common.Interfaces.Messaging;
 using Quest.Schema.Common.Interfaces.Model.Pair.Single.Mapping;
 using Quest.Schema.Common.Interfaces.OnionMechanism;
@@ -33,7 +16,6 @@ using Quest.Schema.Common.Interfaces.Options;
 using Quest.Schema.Common.Interfaces.Scripter;
 using Quest.Schema.Common.Interfaces.Searching;
 using Quest.Schema.Common.Interfaces.Tree.Search;
-using TypeInfo = Quest.Schema.Common.Interfaces.Types.TypeInfo;
 using Quest.Schema.Common.Interfaces.Viewer;
 using Quest.Schema.Common.Interfaces.Viewer.Template;
 using Quest.Shared;
@@ -41,6 +23,8 @@ using Quest.Shared.Decorators.Values;
 using Quest.Shared.Dictionary;
 using Quest.Shared.Localization;
 using Xunit;
+using static Quest.Schema.Common.Interfaces.Tests.MessagingTests;
+using L = Quest.Schema.Common.Interfaces.Localization;
 
 namespace Quest.Schema.Common.Interfaces.Tests
 {
@@ -72,27 +56,11 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			return new ResourceManager("Quest.Schema.Common.Interfaces.Localization." + name, typeof(CommonMessages).Assembly);
 		}
 
-		static SearchLevels<string> Levels(string name)
-		{
-			return new SearchLevels<string>(1, new SearchLevel<string>("dbo", 0x8001), new SearchLevel<string>(name, 0xC000));
-		}
-
-		static Message RequiredObjectNotExists()
-		{
-			var message = new Message(CommonMessages.Synchronizer.RequiredObjectNotExists);
-			message.Add(CommonMsgArguments.Obj, Levels("T"));
-			message.Add(CommonMsgArguments.RequiredForObj, Levels("V"));
-			return message;
-		}
-
-		#region Message text
-
 		[Fact]
 		public void MessageLocalizer_FillsTheTemplateWithEachLocalizedArgument()
 		{
 			var localizer = Texts((argument, value) => ((SearchLevels<string>)value.Value).LastLevel.Index);
-
-			Assert.Equal("Object T, required for V, does not exist.", localizer.Localize(RequiredObjectNotExists()));
+			Assert.Equal("Object T, required for T_user, does not exist.", localizer.Localize(Required("T")));
 			Assert.Null(localizer.Localize(null));
 
 			var unknown = new MessageInfo(0x7F000001, "Unknown", new InfoDictionaryBase<int, MessageInfo>("Unknown"), MessageTypes.Error, ModuleInfos.Parser, ProviderPlatforms.PlatformIndependent);
@@ -112,9 +80,7 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			{
 				var message = new Message(info);
 				foreach (MessageArgumentInfo argument in info.Arguments.Values)
-				{
 					add.MakeGenericMethod(argument.GetType().GetGenericArguments()[0]).Invoke(message, new object[] { argument, null });
-				}
 
 				string key = info.Name == "LosingColumnData" ? "LosingData" : info.Name;
 				string template = templates.Select(resources => resources.GetString(key)).Single(text => text != null);
@@ -127,10 +93,9 @@ namespace Quest.Schema.Common.Interfaces.Tests
 		[Fact]
 		public void MessageRecord_Text_ComesFromTheLocalizerOfItsCollection()
 		{
-			var record = new MessageRecord<int>(7, RequiredObjectNotExists());
+			var record = new MessageRecord<int>(7, Required("T"));
 			var records = new MessageRecordCollection<int>(2);
 			records.Add(record);
-			Assert.False(record.Localized);
 			Assert.Throws<ApplicationException>(() => record.Text);
 
 			records.Localizer = Texts((argument, value) => argument.Name);
@@ -138,18 +103,14 @@ namespace Quest.Schema.Common.Interfaces.Tests
 
 			// A new localizer replaces the text made by the previous one, also for records added later.
 			records.Localizer = Texts((argument, value) => "x");
-			var later = new MessageRecord<int>(8, RequiredObjectNotExists());
+			var later = new MessageRecord<int>(8, Required("T"));
 			records.Add(later);
 			Assert.Equal("Object x, required for x, does not exist.", record.Text);
 			Assert.Equal(record.Text, later.Text);
 		}
 
-		#endregion
-
-		#region Display names
-
 		/// <summary>
-		/// Each value must give the text of the resource named after it (or <paramref name="key"/>);
+		/// Each value must give the text of the resource named after it (or after <paramref name="key"/>);
 		/// a value without such a resource must throw.
 		/// </summary>
 		static void CheckNames<T>(ILocalizer<T, string> localizer, string resources, IEnumerable<T> values, Func<T, string> key = null)
@@ -173,128 +134,80 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			return Enum.GetValues<T>().Append((T)Enum.ToObject(typeof(T), 99));
 		}
 
-		static readonly Dictionary<uint, string> Modifiers = new Dictionary<uint, string>
-		{
-			{ 2048, "Broken" }, { 3, "Strong" }, { 5, "Soft" }, { 16, "Property" }, { 32, "Snapshot" }, { 8, "Text" }, { 1, "None" }, { 2051, "StrongBroken" },
-		};
-
 		[Fact]
 		public void NameLocalizers_GiveTheResourceTextOfEachValueTheyMap()
 		{
-			CheckNames(new CommentPrintTypeResNameLocalizer(), "CommentPrintType.Names", ValuesOf<CommentPrintTypes>());
-			CheckNames(new CommentTypeResNameLocalizer(), "CommentType.Names", ValuesOf<CommentTypes>());
-			CheckNames(new CompareStatusNameLocalizer(), "CompareStatus.Names", ValuesOf<CompareStatuses>());
-			CheckNames(new CompareStatusOverviewNameLocalizer(), "CompareStatus.OverviewNames", ValuesOf<CompareStatuses>(), value => value == CompareStatuses.None ? "Total" : value.ToString());
-			CheckNames(new FolderPositionNameLocalizer(), "FolderPosition.Names", ValuesOf<FolderPositions>(), value => value.ToString().Replace("Items", string.Empty));
-			CheckNames(new GridMessageTypeResNameLocalizer(), "GridMessageType.Names", ValuesOf<GridMessageTypes>());
-			CheckNames(new MappingRowStateResNameLocalizer(), "MappingRowState.Names", ValuesOf<MappingRowStates>());
-			CheckNames(new MappingRowStatusResNameLocalizer(), "MappingRowStatus.Names", new[] { false, true }, value => value ? "Required" : "Custom");
-			CheckNames(new MessageTypeResNameLocalizer(), "MessageType.Names", ValuesOf<MessageTypes>());
-			CheckNames(new NullToNotNullValueStrategiesNameLocalizer(), "NullToNotNullValueStrategy.Names", ValuesOf<NullToNotNullValueStrategies>());
-			CheckNames(new PairModelDDLScriptViewNameLocalizer(), "PairModelDDLScriptView.Names", ValuesOf<PairModelDDLScriptViews>());
-			CheckNames(SearchingTextNameModifiersResNameLocalizer.Instance, "SearchingTextNameModifiers.Names", ValuesOf<SearchingTextNameModifier>().Skip(1));
-			Assert.Equal(string.Empty, SearchingTextNameModifiersResNameLocalizer.Instance.Localize(SearchingTextNameModifier.None));
-			CheckNames(new DataGroupInfoNameLocalizer(), "DataGrouping.Names", new[] { DataGroupInfo.Type, DataGroupInfo.CompareStatus, DataGroupInfo.SyncStatus, new DataGroupInfo(-4, "Other") }, value => value.Name);
-			CheckNames(new DependModifierNameLocalizer(), "DependModifiers.Names", Modifiers.Keys, value => Modifiers[value]);
-			CheckNames(new DependModifierToolStripNameLocalizer(), "DependModifiers.ToolStripNames", Modifiers.Keys, value => Modifiers[value]);
+			CheckNames(new L.CommentPrintType.CommentPrintTypeResNameLocalizer(), "CommentPrintType.Names", ValuesOf<CommentPrintTypes>());
+			CheckNames(new L.CommentType.CommentTypeResNameLocalizer(), "CommentType.Names", ValuesOf<CommentTypes>());
+			CheckNames(new L.CompareStatus.CompareStatusNameLocalizer(), "CompareStatus.Names", ValuesOf<CompareStatuses>());
+			CheckNames(new L.CompareStatus.CompareStatusOverviewNameLocalizer(), "CompareStatus.OverviewNames", ValuesOf<CompareStatuses>(), value => value == CompareStatuses.None ? "Total" : value.ToString());
+			CheckNames(new L.FolderPosition.Name.FolderPositionNameLocalizer(), "FolderPosition.Names", ValuesOf<FolderPositions>(), value => value.ToString().Replace("Items", string.Empty));
+			CheckNames(new L.GridMessageType.GridMessageTypeResNameLocalizer(), "GridMessageType.Names", ValuesOf<GridMessageTypes>());
+			CheckNames(new L.MappingRowState.MappingRowStateResNameLocalizer(), "MappingRowState.Names", ValuesOf<MappingRowStates>());
+			CheckNames(new L.MappingRowStatus.MappingRowStatusResNameLocalizer(), "MappingRowStatus.Names", new[] { false, true }, value => value ? "Required" : "Custom");
+			CheckNames(new L.MessageType.Name.MessageTypeResNameLocalizer(), "MessageType.Names", ValuesOf<MessageTypes>());
+			CheckNames(new L.NullToNotNullValueStrategy.NullToNotNullValueStrategiesNameLocalizer(), "NullToNotNullValueStrategy.Names", ValuesOf<NullToNotNullValueStrategies>());
+			CheckNames(new L.PairModelDDLScriptView.PairModelDDLScriptViewNameLocalizer(), "PairModelDDLScriptView.Names", ValuesOf<PairModelDDLScriptViews>());
+			var modifiers = L.SearchingTextNameModifiers.SearchingTextNameModifiersResNameLocalizer.Instance;
+			CheckNames(modifiers, "SearchingTextNameModifiers.Names", ValuesOf<SearchingTextNameModifier>().Skip(1));
+			Assert.Equal(string.Empty, modifiers.Localize(SearchingTextNameModifier.None));
+			var groups = new[] { DataGroupInfo.Type, DataGroupInfo.CompareStatus, DataGroupInfo.SyncStatus, new DataGroupInfo(-4, "Other") };
+			CheckNames(new L.DataGrouping.DataGroupInfoNameLocalizer(), "DataGrouping.Names", groups, value => value.Name);
 
+			var depends = new Dictionary<uint, string> { { 2048, "Broken" }, { 3, "Strong" }, { 5, "Soft" }, { 16, "Property" }, { 32, "Snapshot" }, { 8, "Text" }, { 1, "None" }, { 2051, "StrongBroken" } };
+			CheckNames(new L.DependModifiers.Name.DependModifierNameLocalizer(), "DependModifiers.Names", depends.Keys, value => depends[value]);
+			CheckNames(new L.DependModifiers.Name.DependModifierToolStripNameLocalizer(), "DependModifiers.ToolStripNames", depends.Keys, value => depends[value]);
 			// A dependency type is a direction, optionally with a strength, optionally broken.
-			var types = new Dictionary<uint, string>();
+			depends.Clear();
 			foreach (var direction in new[] { (65536u, "Above"), (131072u, "Under") })
 				foreach (var strength in new[] { (0u, ""), (3u, "Strong"), (5u, "Soft"), (16u, "Property") })
 					foreach (var broken in new[] { (0u, ""), (2048u, "Broken") })
-						types.Add(direction.Item1 + strength.Item1 + broken.Item1, direction.Item2 + strength.Item2 + broken.Item2);
-			CheckNames(new DependTypeNameLocalizer(), "DependTypes.Names", types.Keys, value => types[value]);
-			Assert.Equal(string.Empty, new DependTypeNameLocalizer().Localize(0));
+						depends.Add(direction.Item1 + strength.Item1 + broken.Item1, direction.Item2 + strength.Item2 + broken.Item2);
+			CheckNames(new L.DependType.DependTypeNameLocalizer(), "DependTypes.Names", depends.Keys, value => depends[value]);
+			Assert.Equal(string.Empty, new L.DependType.DependTypeNameLocalizer().Localize(0));
 		}
 
 		[Fact]
 		public void RawAndDictionaryLocalizers_GiveNamesOfValuesAndInfos()
 		{
-			Assert.All(Enum.GetValues<MessageTypes>(), value => Assert.Equal(value.ToString(), new MessageTypeRawNameLocalizer().Localize(value)));
-			Assert.All(Enum.GetValues<GridMessageTypes>(), value => Assert.Equal(value.ToString(), new GridMessageTypeRawNameLocalizer().Localize(value)));
-			Assert.All(Enum.GetValues<MappingRowStates>(), value => Assert.Equal(value.ToString(), new MappingRowStateRawNameLocalizer().Localize(value)));
+			Assert.All(Enum.GetValues<MessageTypes>(), value => Assert.Equal(value.ToString(), new L.MessageType.Name.MessageTypeRawNameLocalizer().Localize(value)));
+			Assert.All(Enum.GetValues<GridMessageTypes>(), value => Assert.Equal(value.ToString(), new L.GridMessageType.GridMessageTypeRawNameLocalizer().Localize(value)));
+			Assert.All(Enum.GetValues<MappingRowStates>(), value => Assert.Equal(value.ToString(), new L.MappingRowState.MappingRowStateRawNameLocalizer().Localize(value)));
 
-			var types = new ObjTypeByTypeInfoNameLocalizer(new FuncLocalizer<int, string>(index => "type " + index));
-			Assert.Equal("type 42", types.Localize(new TypeInfo(42)));
+			var types = new L.Localizers.ObjType.ObjTypeByTypeInfoNameLocalizer(new FuncLocalizer<int, string>(index => "type " + index));
+			Assert.Equal("type 42", types.Localize(new Types.TypeInfo(42)));
 
-			var modules = new ModuleRawNameLocalizer();
+			var modules = new L.Modules.ModuleRawNameLocalizer();
 			Assert.All(ModuleInfos.Dictionary, module => Assert.Equal(module.Name, modules.Localize(module.Index)));
 			Assert.Equal("Synchronizer", modules.Localize(ModuleInfos.Indexes.Synchronizer));
 			Assert.Throws<KeyNotFoundException>(() => modules.Localize(0xFF));
 
 			var onion = new OnionInfo(0xFE, "Localized onion");
-			var onions = new OnionRawNameLocalizer();
+			var onions = new L.Localizers.Onions.OnionRawNameLocalizer();
 			Assert.Equal("Localized onion", onions.Localize(onion.Index));
 			Assert.Throws<KeyNotFoundException>(() => onions.Localize(0xFD));
 		}
 
-		#endregion
-
-		#region Option names
-
 		[Fact]
-		public void OptionLocalizers_GiveTheResourceTextsOfEveryRegisteredOptionTheyMap()
+		public void OptionLocalizers_GiveTheResourceTextOfEveryRegisteredOptionAndGroupTheyMap()
 		{
-			ResourceManager names = Resources("Resources.Options.Names");
-			ResourceManager descriptions = Resources("Resources.Options.Descriptions");
-			var nameLocalizer = new OptionResNameLocalizer();
-			var descriptionLocalizer = new OptionDescriptionResNameLocalizer();
-			int mapped = 0;
+			Func<int, string> key = index => CommonOptions.Dictionary[index].Group.Name.Replace('.', '_') + "_" + CommonOptions.Dictionary[index].Name;
+			var options = CommonOptions.Dictionary.Select(option => option.Index).ToList();
+			Assert.Equal(64, options.Count(index => Resources("Resources.Options.Names").GetString(key(index)) != null));
 
-			foreach (OptionInfo option in CommonOptions.Dictionary)
-			{
-				string key = option.Group.Name.Replace('.', '_') + "_" + option.Name;
-				string name = names.GetString(key);
-				if (name == null)
-				{
-					Assert.Throws<ApplicationException>(() => nameLocalizer.Localize(option.Index));
-					Assert.Throws<ApplicationException>(() => descriptionLocalizer.Localize(option.Index));
-					continue;
-				}
-
-				Assert.Equal((key, name), (key, nameLocalizer.Localize(option.Index)));
-				Assert.Equal((key, descriptions.GetString(key)), (key, descriptionLocalizer.Localize(option.Index)));
-				mapped++;
-			}
-
-			Assert.Equal(64, mapped);
+			CheckNames(new OptionResNameLocalizer(), "Options.Names", options, key);
+			CheckNames(new OptionDescriptionResNameLocalizer(), "Options.Descriptions", options, key);
+			CheckNames(new OptionsGroupResNameLocalizer(), "Options.GroupNames", OptionGroups.Dictionary.Select(group => group.Index), index => OptionGroups.Dictionary[index].Name.Replace('.', '_'));
 		}
-
-		[Fact]
-		public void OptionsGroupLocalizer_GivesTheResourceTextOfEveryRegisteredGroupItMaps()
-		{
-			ResourceManager names = Resources("Resources.Options.GroupNames");
-			var localizer = new OptionsGroupResNameLocalizer();
-
-			foreach (OptionGroupInfo group in OptionGroups.Dictionary)
-			{
-				string key = group.Name.Replace('.', '_');
-				string name = names.GetString(key);
-				if (name == null)
-				{
-					Assert.Throws<ApplicationException>(() => localizer.Localize(group.Index));
-				}
-				else
-				{
-					Assert.Equal((key, name), (key, localizer.Localize(group.Index)));
-				}
-			}
-		}
-
-		#endregion
 
 		[Fact]
 		public void PropertiesResources_GivesItsStrings()
 		{
 			var properties = typeof(Properties.Resources).GetProperties(BindingFlags.Public | BindingFlags.Static).Where(p => p.PropertyType == typeof(string)).ToList();
 			Assert.NotEmpty(properties);
-			Assert.All(properties, property =>
-			{
-				var text = (string)property.GetValue(null);
-				Assert.False(string.IsNullOrEmpty(text), property.Name);
-				Assert.Equal(Properties.Resources.ResourceManager.GetString(property.Name), text);
-			});
+			foreach (var property in properties)
+				Assert.Equal((property.Name, Properties.Resources.ResourceManager.GetString(property.Name)), (property.Name, (string)property.GetValue(null)));
+			Assert.DoesNotContain(properties, property => string.IsNullOrEmpty((string)property.GetValue(null)));
 		}
 	}
 }

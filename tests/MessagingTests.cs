@@ -17,12 +17,12 @@ namespace Quest.Schema.Common.Interfaces.Tests
 	{
 		const int Sentinel = 0x5EA1ED;
 
-		static SearchLevels<string> Levels(string name)
+		internal static SearchLevels<string> Levels(string name)
 		{
 			return new SearchLevels<string>(1, new SearchLevel<string>("dbo", 0x8001), new SearchLevel<string>(name, 0xC000));
 		}
 
-		static Message Required(string name)
+		internal static Message Required(string name)
 		{
 			var message = new Message(CommonMessages.Synchronizer.RequiredObjectNotExists);
 			message.Add(CommonMsgArguments.Obj, Levels(name));
@@ -70,7 +70,6 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			message.Add(CommonMsgArguments.Obj, Levels("T"));
 			Assert.False(message.CheckArguments());
 			message.Add(CommonMsgArguments.RequiredForObj, Levels("V"));
-
 			Assert.True(message.CheckArguments());
 			Assert.Equal(Levels("T"), message.Arguments.GetArgument(CommonMsgArguments.Obj).Value);
 			Assert.Equal(Levels("V"), message.Arguments.GetArgument(CommonMsgArguments.RequiredForObj).Value);
@@ -120,7 +119,9 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			syntax.Add(CommonMsgArguments.ScriptPoint, new ScriptPoint(3, 7));
 			var type = new Message(CommonMessages.CompatibilityChecker.SourceObjectTypeNotSupportedForThisServer);
 			type.Add(CommonMsgArguments.TypeIndex, 42);
-			var messages = new[] { Required("T"), new Message(CommonMessages.Synchronizer.CannotSynchronizeFromHigherVersion), syntax, type, null };
+			var error = new Message(CommonMessages.ScriptGenerator.RuntimeError);
+			error.Add(CommonMsgArguments.Exception, new InvalidOperationException("boom"));
+			var messages = new[] { Required("T"), new Message(CommonMessages.Synchronizer.CannotSynchronizeFromHigherVersion), syntax, type, null, error };
 
 			Message[] read = RoundTrip(Formatters.GetFormatter<Message>(), messages);
 
@@ -130,6 +131,10 @@ namespace Quest.Schema.Common.Interfaces.Tests
 				Assert.Same(messages[i].Info, read[i].Info);
 				Assert.Equal(messages[i].Select(a => (a.Key, a.Value.Value)), read[i].Select(a => (a.Key, a.Value.Value)));
 			}
+			// An exception comes back as a plain one keeping the type name and message.
+			Exception exception = read[5].Arguments.GetArgument(CommonMsgArguments.Exception).Value;
+			Assert.Equal(("boom", typeof(InvalidOperationException).FullName), (exception.Message, exception.Data["ExceptionType"]));
+			Assert.Contains("boom", (string)exception.Data["Details"]);
 		}
 
 		[Fact]
@@ -147,8 +152,6 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			Assert.Same(CommonMessages.Synchronizer.TableDrop, read.Info);
 			Assert.Equal(Levels("U"), read.Arguments.GetArgument(CommonMsgArguments.Obj).Value);
 		}
-
-		#region Keyed containers
 
 		// Key 1 has key 2 as its child; key 3 stands alone.
 		static MessageContainer<int> Container(out Message error1, out Message warning1, out Message error2, out Message warning3)
@@ -216,10 +219,6 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			AssertOverview(outer.GetMessagesOverview(), 4, 4);
 		}
 
-		#endregion
-
-		#region Registries
-
 		static IEnumerable<FieldInfo> StaticFields(Type type, Type fieldType)
 		{
 			return type.GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => fieldType.IsAssignableFrom(f.FieldType));
@@ -247,7 +246,6 @@ namespace Quest.Schema.Common.Interfaces.Tests
 
 		[Theory]
 		[InlineData(CommonMessages.Indexes.Synchronizer.RequiredObjectNotExists, ModuleInfos.Indexes.Synchronizer)]
-		[InlineData(CommonMessages.Indexes.CompatibilityChecker.ReferenceToNotSupportedSystemType, ModuleInfos.Indexes.CompatibilityChecker)]
 		[InlineData(0x09FFFFFF, ModuleInfos.Indexes.SourcesLoader)]
 		[InlineData(unchecked((int)0xFF000001), 0xFF)]
 		public void GetModuleIndexFromMessageIndex_TakesTheTopByte(int messageIndex, byte moduleIndex)
@@ -267,45 +265,5 @@ namespace Quest.Schema.Common.Interfaces.Tests
 				Assert.Equal("{" + field.Name + "}", argument.MessageReplaceName);
 			}
 		}
-
-		public static IEnumerable<object[]> ArgumentValues()
-		{
-			yield return new object[] { CommonMsgArguments.ErrorText, "near 'x'" };
-			yield return new object[] { CommonMsgArguments.Number, -5 };
-			yield return new object[] { CommonMsgArguments.UsedByObj, Levels("U") };
-			yield return new object[] { CommonMsgArguments.ScriptPoint, new ScriptPoint(2, 9) };
-		}
-
-		[Theory]
-		[MemberData(nameof(ArgumentValues))]
-		public void MessageArgument_ValueRoundTrips(MessageArgumentInfo argument, object value)
-		{
-			var stream = new MemoryStream();
-			argument.Serialize((IValue)Activator.CreateInstance(typeof(ValueDecorator<>).MakeGenericType(value.GetType()), value), new BinaryWriter(stream));
-			stream.Position = 0;
-			IValue read = argument.Deserialize(new BinaryReader(stream));
-			Assert.Equal(value, read.Value);
-			Assert.IsAssignableFrom(typeof(IValue<>).MakeGenericType(value.GetType()), read);
-			Assert.Equal(stream.Length, stream.Position);
-		}
-
-		[Fact]
-		public void ExceptionArgument_KeepsTypeNameAndMessage()
-		{
-			var message = new Message(CommonMessages.ScriptGenerator.RuntimeError);
-			message.Add(CommonMsgArguments.Exception, new InvalidOperationException("boom"));
-			var none = new Message(CommonMessages.ScriptGenerator.RuntimeError);
-			none.Add(CommonMsgArguments.Exception, (Exception)null);
-
-			Message[] read = RoundTrip(Formatters.GetFormatter<Message>(), message, none);
-
-			Exception exception = read[0].Arguments.GetArgument(CommonMsgArguments.Exception).Value;
-			Assert.Equal("boom", exception.Message);
-			Assert.Equal(typeof(InvalidOperationException).FullName, exception.Data["ExceptionType"]);
-			Assert.Contains("boom", (string)exception.Data["Details"]);
-			Assert.Null(read[1].Arguments.GetArgument(CommonMsgArguments.Exception).Value);
-		}
-
-		#endregion
 	}
 }

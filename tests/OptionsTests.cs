@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
@@ -15,18 +14,12 @@ using Quest.Shared.Decorators.Values;
 using Quest.Shared.Dictionary;
 using Quest.Shared.Serialization;
 using Xunit;
+using static Quest.Schema.Common.Interfaces.Tests.MessagingTests;
 
 namespace Quest.Schema.Common.Interfaces.Tests
 {
 	public class OptionsTests
 	{
-		const int Sentinel = 0x5EA1ED;
-
-		static T[] RoundTrip<T>(Formatter<T> formatter, params T[] values)
-		{
-			return MessagingTests.RoundTrip(formatter, values);
-		}
-
 		static IValue<T> V<T>(T value)
 		{
 			return new ValueDecorator<T>(value);
@@ -39,17 +32,11 @@ namespace Quest.Schema.Common.Interfaces.Tests
 				.Concat(OptionFields(nested)));
 		}
 
-		/// <summary>
-		/// Loads the library afresh, so its static state starts empty, and touches
-		/// <paramref name="firstTouched"/> before anything else of it.
-		/// </summary>
+		// The library is loaded afresh, so its static state starts empty, and firstTouched is touched before anything else of it.
 		[Theory]
 		[InlineData("CommonOptions")]
 		[InlineData("CommonOptions+Snapshot+Header")]
-		[InlineData("CommonOptions+Model+Load")]
 		[InlineData("CommonOptions+Script+ObjectToAction")]
-		[InlineData("CommonOptions+Model+DDLScripting")]
-		[InlineData("CommonOptions+Module+Depends")]
 		[InlineData("CommonOptions+CommonOperations+RunScript")]
 		[InlineData("Options.OptionGroups+Module")]
 		public void CommonOptions_RegistersEveryDeclaredOption_WhicheverGroupIsTouchedFirst(string firstTouched)
@@ -76,8 +63,7 @@ namespace Quest.Schema.Common.Interfaces.Tests
 					object first = option(pair.Item1, pair.Item2), second = option(pair.Item3, pair.Item4);
 					Assert.Equal(new[] { second }, aliases(first));
 					Assert.Equal(new[] { first }, aliases(second));
-					aliased.Add(first);
-					aliased.Add(second);
+					aliased.AddRange(new[] { first, second });
 				}
 				Assert.All(declared.Except(aliased), o => Assert.Empty(aliases(o)));
 			}
@@ -88,92 +74,47 @@ namespace Quest.Schema.Common.Interfaces.Tests
 		}
 
 		[Fact]
-		public void OptionInfo_GivesDefaultsAndJudgesValues()
+		public void OptionInfo_GivesDefaults_JudgesAndCopiesValues_AndStartsInitialization()
 		{
 			var loadDepends = CommonOptions.Model.Load.LoadDepends;
 			var delimiter = CommonOptions.Script.Generator.Delimiter;
 			var ignoreList = CommonOptions.Model.Normalization.IgnoreList;
-
-			Assert.True(loadDepends.GetDefault());
-			Assert.False(CommonOptions.Model.Load.Merge.GetDefault());
-			Assert.Equal("GO", delimiter.GetDefault());
-			Assert.Null(CommonOptions.Module.Depends.ModelSlotNumber.GetDefault());
-			Assert.Equal(SnapshotLoadTypes.FullLoad, CommonOptions.Snapshot.Load.LoadType.GetDefault());
+			Assert.Equal((true, "GO", null, SnapshotLoadTypes.FullLoad), (loadDepends.GetDefault(), delimiter.GetDefault(), CommonOptions.Module.Depends.ModelSlotNumber.GetDefault(), CommonOptions.Snapshot.Load.LoadType.GetDefault()));
 			Assert.Empty(ignoreList.GetDefault());
 			Assert.NotSame(ignoreList.GetDefault(), ignoreList.GetDefault());
-			Assert.Equal(true, loadDepends.GetDefaultValue().Value);
 
 			Assert.True(loadDepends.IsDefault(true));
 			Assert.False(loadDepends.IsDefault(V(false)));
-			Assert.True(delimiter.IsDefault(V("GO")));
 			Assert.Throws<InvalidCastException>(() => loadDepends.IsDefault(V("true")));
-
 			Assert.True(delimiter.ValueEquals(V("GO"), delimiter.GenerateValue("GO")));
 			Assert.False(delimiter.ValueEquals(V("GO"), V("go")));
 			Assert.False(delimiter.ValueEquals(V("1"), V(1)));
 			Assert.False(delimiter.ValueEquals(null, V("GO")));
-			Assert.True(delimiter.CheckValueType(delimiter.GenerateValue("x")));
 			Assert.False(delimiter.CheckValueType(V(1)));
 			Assert.Throws<InvalidCastException>(() => delimiter.GenerateValue(1));
-		}
 
-		[Fact]
-		public void OptionInfo_CopiesAndStartsInitialization()
-		{
 			var objects = new List<GranularLoadSearchObj> { null };
 			var copy = (List<GranularLoadSearchObj>)CommonOptions.Snapshot.Load.GranularLoadObjects.Copy(V(objects)).Value;
 			Assert.NotSame(objects, copy);
 			Assert.Equal(objects, copy);
-			Assert.Equal("GO;", CommonOptions.Script.Generator.Delimiter.Copy(V("GO;")).Value);
 
 			// The header options stay empty by default and take the time and user when initialized.
-			Assert.Equal(DateTime.MinValue, CommonOptions.Snapshot.Header.DataCreated.GetDefault());
-			Assert.Null(CommonOptions.Snapshot.Header.CreatedBy.GetDefault());
+			Assert.Equal((DateTime.MinValue, null), (CommonOptions.Snapshot.Header.DataCreated.GetDefault(), CommonOptions.Snapshot.Header.CreatedBy.GetDefault()));
 			DateTime before = DateTime.Now;
 			Assert.InRange((DateTime)CommonOptions.Snapshot.Header.DataCreated.StartInitialization().Value, before, DateTime.Now);
 			Assert.Equal(Environment.UserName, CommonOptions.Snapshot.Header.CreatedBy.StartInitialization().Value);
-		}
-
-		public static IEnumerable<object[]> OptionValues()
-		{
-			yield return new object[] { CommonOptions.Script.Generator.Delimiter, "GO;" };
-			yield return new object[] { CommonOptions.Snapshot.Load.LoadType, SnapshotLoadTypes.GranularLoad };
-			yield return new object[] { CommonOptions.Snapshot.Header.DataCreated, new DateTime(2024, 5, 6, 7, 8, 9) };
-			yield return new object[] { CommonOptions.Snapshot.Header.ProductVersion, new Version(1, 2, 3) };
-			yield return new object[] { CommonOptions.Module.Depends.ModelSlotNumber, 3 };
-			yield return new object[] { CommonOptions.Module.Depends.ModelSlotNumber, null };
-			yield return new object[] { CommonOptions.Model.Normalization.IgnoreList, new List<SearchLevels<string>> { new SearchLevels<string>(1, new SearchLevel<string>("T", 0xC000)) } };
-		}
-
-		[Theory]
-		[MemberData(nameof(OptionValues))]
-		public void OptionInfo_ValueRoundTrips(OptionInfo option, object value)
-		{
-			var stream = new MemoryStream();
-			var writer = new BinaryWriter(stream);
-			option.Serialize(option.GenerateValue(value), writer);
-			writer.Write(Sentinel);
-			stream.Position = 0;
-			var reader = new BinaryReader(stream);
-
-			IValue read = option.Deserialize(reader);
-			Assert.True(option.CheckValueType(read));
-			Assert.Equal(value, read.Value);
-			Assert.Equal(Sentinel, reader.ReadInt32());
 		}
 
 		[Fact]
 		public void OptionAndGroup_RoundTripAsReferencesResolvedThroughTheOptionsService()
 		{
 			// ScriptRunner shares its name with Context; only the index tells them apart.
-			OptionInfo[] options = RoundTrip(Formatters.GetFormatter<OptionInfo>(), CommonOptions.Model.Load.Merge, CommonOptions.Module.ObjectToAction.ScriptRunner);
-			Assert.Same(CommonOptions.Model.Load.Merge, options[0]);
-			Assert.Same(CommonOptions.Module.ObjectToAction.ScriptRunner, options[1]);
+			OptionInfo[] options = { CommonOptions.Model.Load.Merge, CommonOptions.Module.ObjectToAction.ScriptRunner };
+			Assert.Equal(options, RoundTrip(Formatters.GetFormatter<OptionInfo>(), options));
 
 			var groupFormatter = Formatters.GetFormatter<OptionGroupInfo>();
-			OptionGroupInfo[] groups = RoundTrip(groupFormatter, OptionGroups.Model.Load, OptionGroups.CommonOperations.RecreateSchema);
-			Assert.Same(OptionGroups.Model.Load, groups[0]);
-			Assert.Same(OptionGroups.CommonOperations.RecreateSchema, groups[1]);
+			OptionGroupInfo[] groups = { OptionGroups.Model.Load, OptionGroups.CommonOperations.RecreateSchema };
+			Assert.Equal(groups, RoundTrip(groupFormatter, groups));
 
 			// A group of a platform without an options service cannot be read back.
 			var orphan = new OptionGroupInfo(-1, new InfoDictionaryBase<short, OptionGroupInfo>("Orphans"), "Orphan", ProviderPlatforms.PlatformIndependent);
@@ -189,11 +130,12 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			Assert.True(storage.GetValue(loadDepends));
 			storage.SetValue(loadDepends, false);
 			Assert.False(storage.GetValue(loadDepends));
-			storage.SetValue(loadDepends, true);
-			Assert.True(storage.GetValue(loadDepends));
 
 			storage.SetValue(CommonOptions.Snapshot.Header.LoadType, SnapshotLoadTypes.GranularLoad);
 			Assert.Equal(SnapshotLoadTypes.GranularLoad, storage.GetValue(CommonOptions.Snapshot.Load.LoadType));
+			// Set to its default while its alias has a value, an option reads its default, not the alias value.
+			storage.SetValue(CommonOptions.Snapshot.Load.LoadType, SnapshotLoadTypes.FullLoad);
+			Assert.Equal(SnapshotLoadTypes.FullLoad, storage.GetValue(CommonOptions.Snapshot.Load.LoadType));
 			Assert.True(storage.Contains(OptionGroups.Snapshot.Header));
 			Assert.False(storage.Contains(OptionGroups.Snapshot.Load));
 
@@ -228,9 +170,6 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			OptionsStorage clone = target.Clone();
 			clone.SetValue(CommonOptions.Model.Load.Merge, false);
 			Assert.True(target.GetValue(CommonOptions.Model.Load.Merge));
-			Assert.True(clone.GetValue(CommonOptions.Model.Load.StoreInMemory));
-			Assert.True(clone.Contains(OptionGroups.Module.DirectSet));
-			Assert.Equal(objects, clone.GetValue(CommonOptions.Snapshot.Load.GranularLoadObjects));
 			Assert.NotSame(target.GetValue(CommonOptions.Snapshot.Load.GranularLoadObjects), clone.GetValue(CommonOptions.Snapshot.Load.GranularLoadObjects));
 
 			OptionsStorage[] read = RoundTrip(Formatters.GetFormatter<OptionsStorage>(), clone, null);

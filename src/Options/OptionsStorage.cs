@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using Quest.Shared;
 using Quest.Shared.Decorators.Values;
 using Quest.Shared.Serialization;
@@ -140,7 +141,7 @@ namespace Quest.Schema.Common.Interfaces.Options
 		/// <summary>
 		/// Sets the value of <paramref name="option"/>. A default value is dropped, so the option
 		/// reads as its default again, unless the option is
-		/// <see cref="OptionConfig.AlwaysAddValue"/>.
+		/// <see cref="OptionConfig.AlwaysAddValue"/> or an alias of it has a value here.
 		/// </summary>
 		public void SetValue<T>(OptionInfo<T> option, T value)
 		{
@@ -148,7 +149,7 @@ namespace Quest.Schema.Common.Interfaces.Options
 			{
 				throw new ArgumentNullException("option");
 			}
-			if (!option.AlwaysAddValue && option.IsDefault(value))
+			if (!option.AlwaysAddValue && option.IsDefault(value) && !option.Aliases.Any(m_values.ContainsKey))
 			{
 				m_values.Remove(option);
 			}
