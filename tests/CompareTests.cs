@@ -15,6 +15,7 @@ using Quest.Shared.Dictionary;
 using Quest.Shared.Localization;
 using Quest.Shared.Serialization;
 using Xunit;
+using static Quest.Schema.Common.Interfaces.Tests.Serialized;
 
 namespace Quest.Schema.Common.Interfaces.Tests
 {
@@ -28,17 +29,6 @@ namespace Quest.Schema.Common.Interfaces.Tests
 		static SearchLevels<string> Named(string name)
 		{
 			return new SearchLevels<string>(1, new SearchLevel<string>("db", 0x4000), new SearchLevel<string>(name, 0xC000));
-		}
-
-		static T RoundTrip<T>(T value)
-		{
-			Formatter<T> formatter = Formatters.GetFormatter<T>();
-			var stream = new MemoryStream();
-			formatter.SerializeTo(value, new BinaryWriter(stream));
-			stream.Position = 0;
-			T result = formatter.DeserializeFrom(new BinaryReader(stream));
-			Assert.Equal(stream.Length, stream.Position);
-			return result;
 		}
 
 		sealed class TypeNames : Localizer<int, string>

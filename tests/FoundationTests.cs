@@ -19,21 +19,12 @@ using Quest.Shared.Collections;
 using Quest.Shared.Dictionary;
 using Quest.Shared.Serialization;
 using Xunit;
+using static Quest.Schema.Common.Interfaces.Tests.Serialized;
 
 namespace Quest.Schema.Common.Interfaces.Tests
 {
 	public class FoundationTests
 	{
-		static T RoundTrip<T>(Formatter<T> formatter, T value)
-		{
-			var stream = new MemoryStream();
-			formatter.SerializeTo(value, new BinaryWriter(stream));
-			stream.Position = 0;
-			T result = formatter.DeserializeFrom(new BinaryReader(stream));
-			Assert.Equal(stream.Length, stream.Position);
-			return result;
-		}
-
 		#region Search paths
 
 		// Last type 0x8000C123 keeps only 0xC000 as strong type (sub-type and sign bits dropped).

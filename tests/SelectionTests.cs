@@ -7,6 +7,7 @@ using Quest.Schema.Common.Interfaces.Compare;
 using Quest.Schema.Common.Interfaces.Tree.Search;
 using Quest.Shared.Serialization;
 using Xunit;
+using static Quest.Schema.Common.Interfaces.Tests.Serialized;
 
 namespace Quest.Schema.Common.Interfaces.Tests
 {
@@ -19,17 +20,6 @@ namespace Quest.Schema.Common.Interfaces.Tests
 		static SearchLevels<string> P(string name, int type = Table)
 		{
 			return new SearchLevels<string>(1, new SearchLevel<string>("db", 0x4000), new SearchLevel<string>(name, type));
-		}
-
-		static T RoundTrip<T>(T value)
-		{
-			Formatter<T> formatter = Formatters.GetFormatter<T>();
-			var stream = new MemoryStream();
-			formatter.SerializeTo(value, new BinaryWriter(stream));
-			stream.Position = 0;
-			T result = formatter.DeserializeFrom(new BinaryReader(stream));
-			Assert.Equal(stream.Length, stream.Position);
-			return result;
 		}
 
 		static SelectedObjectCollection Collection(params SelectedObject[] items)

@@ -10,6 +10,7 @@ using Quest.Shared.Memorizing;
 using Quest.Shared.Serialization;
 using Quest.Shared.Utils;
 using Xunit;
+using static Quest.Schema.Common.Interfaces.Tests.Serialized;
 
 namespace Quest.Schema.Common.Interfaces.Tests
 {
@@ -35,22 +36,6 @@ namespace Quest.Schema.Common.Interfaces.Tests
 		private abstract class PlatformService : GlobalService { }
 
 		private sealed class ConcretePlatformService : PlatformService { }
-
-		private static T RoundTrip<T>(Formatter<T> formatter, T value)
-		{
-			using (var stream = new MemoryStream())
-			{
-				var writer = new BinaryWriter(stream);
-				formatter.SerializeTo(value, writer);
-				writer.Flush();
-				stream.Position = 0;
-				T result = formatter.DeserializeFrom(new BinaryReader(stream));
-				Assert.Equal(stream.Length, stream.Position);
-				return result;
-			}
-		}
-
-		private static T RoundTrip<T>(T value) => RoundTrip(Formatters.GetFormatter<T>(), value);
 
 		[Fact]
 		public void Formatters_RoundTripBuiltInKinds()

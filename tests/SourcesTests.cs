@@ -11,13 +11,13 @@ using Quest.Shared;
 using Quest.Shared.Serialization;
 using Xunit;
 using static Quest.Schema.Common.Interfaces.Sources.SourceInfoTypes;
+using static Quest.Schema.Common.Interfaces.Tests.Serialized;
 
 namespace Quest.Schema.Common.Interfaces.Tests
 {
 	public class SourcesTests : IDisposable
 	{
 		const ProviderPlatforms Mssql = ProviderPlatforms.MSSQL;
-		const int NextField = 0x5EED;
 		static readonly OptionInfo<string> Description = CommonOptions.Snapshot.Header.Description;
 		static readonly OptionInfo<bool> ExcludePermissions = CommonOptions.Snapshot.LoadExtra.ExcludePermissions;
 		readonly List<string> m_files = new List<string>();
@@ -58,20 +58,6 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			using (Stream stream = reader.GetData())
 				stream.CopyTo(copy);
 			return copy.ToArray();
-		}
-
-		/// <summary> Writes the value and a field after it, and reads both back. </summary>
-		static T RoundTrip<T>(T value)
-		{
-			var stream = new MemoryStream();
-			var writer = new BinaryWriter(stream);
-			Formatters.GetFormatter<T>().SerializeTo(value, writer);
-			writer.Write(NextField);
-			stream.Position = 0;
-			var reader = new BinaryReader(stream);
-			T result = Formatters.GetFormatter<T>().DeserializeFrom(reader);
-			Assert.Equal(NextField, reader.ReadInt32());
-			return result;
 		}
 
 		static OptionsStorage ScriptOptions(string description)
