@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
@@ -119,6 +120,35 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			// A group of a platform without an options service cannot be read back.
 			var orphan = new OptionGroupInfo(-1, new InfoDictionaryBase<short, OptionGroupInfo>("Orphans"), "Orphan", ProviderPlatforms.PlatformIndependent);
 			Assert.Throws<ApplicationException>(() => RoundTrip(groupFormatter, orphan));
+		}
+
+		[Fact]
+		public void OptionAndGroup_AreReadBackAsTheFirstUseOfAFreshlyLoadedLibrary()
+		{
+			var stream = new MemoryStream();
+			var writer = new BinaryWriter(stream);
+			Formatters.GetFormatter<OptionInfo>().SerializeTo(CommonOptions.Snapshot.Header.Description, writer);
+			Formatters.GetFormatter<OptionGroupInfo>().SerializeTo(OptionGroups.Snapshot.Header, writer);
+
+			var context = new AssemblyLoadContext("References", true);
+			try
+			{
+				Assembly library = context.LoadFromAssemblyPath(typeof(CommonOptions).Assembly.Location);
+				MethodInfo getFormatter = library.GetType("Quest.Shared.Serialization.Formatters", true).GetMethod("GetFormatter");
+				var reader = new BinaryReader(new MemoryStream(stream.ToArray()));
+				Func<string, object> read = type =>
+				{
+					object formatter = getFormatter.MakeGenericMethod(library.GetType("Quest.Schema.Common.Interfaces.Options." + type, true)).Invoke(null, null);
+					return formatter.GetType().GetMethod("DeserializeFrom").Invoke(formatter, new object[] { reader });
+				};
+				object option = read("OptionInfo"), group = read("OptionGroupInfo");
+				Assert.Same(library.GetType("Quest.Schema.Common.Interfaces.CommonOptions+Snapshot+Header", true).GetField("Description").GetValue(null), option);
+				Assert.Same(library.GetType("Quest.Schema.Common.Interfaces.Options.OptionGroups+Snapshot", true).GetField("Header").GetValue(null), group);
+			}
+			finally
+			{
+				context.Unload();
+			}
 		}
 
 		[Fact]

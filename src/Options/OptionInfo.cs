@@ -32,6 +32,8 @@ namespace Quest.Schema.Common.Interfaces.Options
 			public Formatter()
 				: base((ProviderPlatforms platform) => GlobalServices.Get<OptionsService>(platform).Options)
 			{
+				// The service of ProviderPlatforms.All is registered by OptionGroups.
+				OptionGroups.Initialize();
 			}
 		}
 

@@ -25,13 +25,6 @@ namespace Quest.Schema.Common.Interfaces.Options
 			private readonly Formatter<OptionGroupInfo> m_groupFormatter = Formatters.GetFormatter<OptionGroupInfo>();
 			private readonly Formatter<OptionInfo> m_optionFormatter = Formatters.GetFormatter<OptionInfo>();
 
-			public Formatter()
-			{
-				// Groups and options of ProviderPlatforms.All are read back through the service
-				// that OptionGroups registers.
-				OptionGroups.Initialize();
-			}
-
 			protected override void ProtectedSerializeTo(OptionsStorage value, BinaryWriter writer)
 			{
 				m_platformFormatter.SerializeTo(value.m_platform, writer);
