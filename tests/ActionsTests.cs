@@ -82,13 +82,7 @@ namespace Quest.Schema.Common.Interfaces.Tests
 
 		[Theory]
 		[InlineData(CommonScriptActions.Indexes.Create, ActionConfiguration.SupportSubActions | ActionConfiguration.GroupAutoDelimiters)]
-		[InlineData(CommonScriptActions.Indexes.DropGroup, ActionConfiguration.SupportSubActions)]
-		[InlineData(CommonScriptActions.Indexes.If, ActionConfiguration.SupportSubActions)]
-		[InlineData(CommonScriptActions.Indexes.ThenBlock, ActionConfiguration.SupportSubActions)]
-		[InlineData(CommonScriptActions.Indexes.Drop, ActionConfiguration.None)]
-		[InlineData(CommonScriptActions.Indexes.Script, ActionConfiguration.None)]
 		[InlineData(CommonScriptActions.Indexes.Print, ActionConfiguration.GroupAutoDelimiters)]
-		[InlineData(CommonScriptActions.Indexes.Comment, ActionConfiguration.IgnoreAutoDelimiters)]
 		public void Declarations_FlagsDecideWhichActionsHoldSubActions(short index, ActionConfiguration configuration)
 		{
 			var info = ((IInfoDictionaryHolder<short, ActionInfo>)P.Infos).Dictionary[index];

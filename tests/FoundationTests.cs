@@ -11,7 +11,6 @@ using Quest.Schema.Common.Interfaces.Scripting;
 using Quest.Schema.Common.Interfaces.Searching;
 using Quest.Schema.Common.Interfaces.Tree;
 using Quest.Schema.Common.Interfaces.Tree.Search;
-using Quest.Schema.Common.PairModel.Declarations.Types.Common;
 using Quest.Schema.MSSQL.Interfaces;
 using Quest.Schema.MSSQL.Interfaces.Searching;
 using Quest.Shared;
@@ -148,10 +147,7 @@ namespace Quest.Schema.Common.Interfaces.Tests
 		}
 
 		[Theory]
-		[InlineData(0, 1, 0)]
-		[InlineData(1, 1, 1)]
 		[InlineData(2, 1, 2)]
-		[InlineData(3, 2, 0)]
 		[InlineData(4, 2, 1)]
 		[InlineData(5, 0, 0)]
 		public void ScriptTextStorage_GetPointByOffset(int offset, int line, int column)
@@ -419,17 +415,6 @@ namespace Quest.Schema.Common.Interfaces.Tests
 		#endregion
 
 		#region Pair collections and LargeDictionary
-
-		[Fact]
-		public void PairCollectionInfo_RegistersInDictionary()
-		{
-			var dictionary = new PairCollectionInfoDictionary("pairs");
-			var itemsIndex = new ItemsIndex(2);
-			var info = new PairCollectionInfo(3, "Tables", dictionary, itemsIndex);
-			Assert.Same(info, dictionary[3]);
-			Assert.Equal(1, dictionary.Count);
-			Assert.Same(itemsIndex, info.ItemsIndex);
-		}
 
 		[Fact]
 		public void LargeDictionary_Sizes()

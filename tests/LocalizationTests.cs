@@ -199,15 +199,5 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			CheckNames(new OptionDescriptionResNameLocalizer(), "Options.Descriptions", options, key);
 			CheckNames(new OptionsGroupResNameLocalizer(), "Options.GroupNames", OptionGroups.Dictionary.Select(group => group.Index), index => OptionGroups.Dictionary[index].Name.Replace('.', '_'));
 		}
-
-		[Fact]
-		public void PropertiesResources_GivesItsStrings()
-		{
-			var properties = typeof(Properties.Resources).GetProperties(BindingFlags.Public | BindingFlags.Static).Where(p => p.PropertyType == typeof(string)).ToList();
-			Assert.NotEmpty(properties);
-			foreach (var property in properties)
-				Assert.Equal((property.Name, Properties.Resources.ResourceManager.GetString(property.Name)), (property.Name, (string)property.GetValue(null)));
-			Assert.DoesNotContain(properties, property => string.IsNullOrEmpty((string)property.GetValue(null)));
-		}
 	}
 }

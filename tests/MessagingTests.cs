@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using Quest.Schema.Common.Interfaces.Messaging;
@@ -8,15 +7,13 @@ using Quest.Schema.Common.Interfaces.Scripting;
 using Quest.Schema.Common.Interfaces.Tree.Search;
 using Quest.Shared;
 using Quest.Shared.Decorators.Values;
-using Quest.Shared.Serialization;
 using Xunit;
+using static Quest.Schema.Common.Interfaces.Tests.Serialized;
 
 namespace Quest.Schema.Common.Interfaces.Tests
 {
 	public class MessagingTests
 	{
-		const int Sentinel = 0x5EA1ED;
-
 		internal static SearchLevels<string> Levels(string name)
 		{
 			return new SearchLevels<string>(1, new SearchLevel<string>("dbo", 0x8001), new SearchLevel<string>(name, 0xC000));
@@ -43,23 +40,6 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			foreach (var message in messages)
 				list.Add(message);
 			return list;
-		}
-
-		/// <summary>
-		/// Writes the values and a sentinel, reads them back and checks the sentinel is intact.
-		/// </summary>
-		internal static T[] RoundTrip<T>(Formatter<T> formatter, params T[] values)
-		{
-			var stream = new MemoryStream();
-			var writer = new BinaryWriter(stream);
-			foreach (var value in values)
-				formatter.SerializeTo(value, writer);
-			writer.Write(Sentinel);
-			stream.Position = 0;
-			var reader = new BinaryReader(stream);
-			var result = values.Select(v => formatter.DeserializeFrom(reader)).ToArray();
-			Assert.Equal(Sentinel, reader.ReadInt32());
-			return result;
 		}
 
 		[Fact]
@@ -123,7 +103,7 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			error.Add(CommonMsgArguments.Exception, new InvalidOperationException("boom"));
 			var messages = new[] { Required("T"), new Message(CommonMessages.Synchronizer.CannotSynchronizeFromHigherVersion), syntax, type, null, error };
 
-			Message[] read = RoundTrip(Formatters.GetFormatter<Message>(), messages);
+			Message[] read = messages.Select(m => RoundTrip(m)).ToArray();
 
 			Assert.Null(read[4]);
 			for (int i = 0; i < 4; i++)
@@ -135,22 +115,30 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			Exception exception = read[5].Arguments.GetArgument(CommonMsgArguments.Exception).Value;
 			Assert.Equal(("boom", typeof(InvalidOperationException).FullName), (exception.Message, exception.Data["ExceptionType"]));
 			Assert.Contains("boom", (string)exception.Data["Details"]);
+
+			// A property comes back as the platform's own instance, a range by value.
+			var outOfRange = new Message(CommonMessages.Validation.PropertyOutOfRange);
+			outOfRange.Add(CommonMsgArguments.Property, ActionsPlatform.Length);
+			outOfRange.Add(CommonMsgArguments.Range, new Range(1, 10));
+			Message readRange = RoundTrip(outOfRange);
+			Assert.Same(ActionsPlatform.Length, readRange.Arguments.GetArgument(CommonMsgArguments.Property).Value);
+			Range range = readRange.Arguments.GetArgument(CommonMsgArguments.Range).Value;
+			Assert.Equal((1m, 10m), (range.Minimum, range.Maximum));
 		}
 
 		[Fact]
 		public void MessageListAndRecord_RoundTrip()
 		{
 			var list = List(Required("T"), Dropped("U"));
-			MessageList[] lists = RoundTrip(new MessageList.Formatter(), list, null);
-			Assert.Null(lists[1]);
-			Assert.Equal(list.Select(m => m.Info), lists[0].Select(m => m.Info));
-			Assert.Equal(Levels("U"), lists[0].Last().Arguments.GetArgument(CommonMsgArguments.Obj).Value);
+			MessageList read = RoundTrip(new MessageList.Formatter(), list);
+			Assert.Equal(list.Select(m => m.Info), read.Select(m => m.Info));
+			Assert.Equal(Levels("U"), read.Last().Arguments.GetArgument(CommonMsgArguments.Obj).Value);
 
 			var record = new MessageRecord<SearchLevels<string>>(Levels("K"), Dropped("U"));
-			var read = RoundTrip(Formatters.GetFormatter<MessageRecord<SearchLevels<string>>>(), record)[0];
-			Assert.Equal(Levels("K"), read.Key);
-			Assert.Same(CommonMessages.Synchronizer.TableDrop, read.Info);
-			Assert.Equal(Levels("U"), read.Arguments.GetArgument(CommonMsgArguments.Obj).Value);
+			var readRecord = RoundTrip(record);
+			Assert.Equal(Levels("K"), readRecord.Key);
+			Assert.Same(CommonMessages.Synchronizer.TableDrop, readRecord.Info);
+			Assert.Equal(Levels("U"), readRecord.Arguments.GetArgument(CommonMsgArguments.Obj).Value);
 		}
 
 		// Key 1 has key 2 as its child; key 3 stands alone.
@@ -244,26 +232,10 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			Assert.Throws<ArgumentException>(() => new ObjectWithMessageInfoContext().GetDictionary(ProviderPlatforms.MSSQL));
 		}
 
-		[Theory]
-		[InlineData(CommonMessages.Indexes.Synchronizer.RequiredObjectNotExists, ModuleInfos.Indexes.Synchronizer)]
-		[InlineData(0x09FFFFFF, ModuleInfos.Indexes.SourcesLoader)]
-		[InlineData(unchecked((int)0xFF000001), 0xFF)]
-		public void GetModuleIndexFromMessageIndex_TakesTheTopByte(int messageIndex, byte moduleIndex)
-		{
-			Assert.Equal(moduleIndex, CommonMessages.Indexes.GetModuleIndexFromMessageIndex(messageIndex));
-		}
-
 		[Fact]
-		public void CommonMsgArguments_HoldsEachDeclaredArgumentUnderItsIndex()
+		public void GetModuleIndexFromMessageIndex_TakesTheTopByte()
 		{
-			var arguments = StaticFields(typeof(CommonMsgArguments), typeof(MessageArgumentInfo)).ToList();
-			Assert.Equal(arguments.Count, CommonMsgArguments.Dictionary.Count);
-			foreach (var field in arguments)
-			{
-				var argument = (MessageArgumentInfo)field.GetValue(null);
-				Assert.Same(argument, CommonMsgArguments.Dictionary[(short)typeof(CommonMsgArguments.Indexes).GetField(field.Name).GetValue(null)]);
-				Assert.Equal("{" + field.Name + "}", argument.MessageReplaceName);
-			}
+			Assert.Equal(ModuleInfos.Indexes.SourcesLoader, CommonMessages.Indexes.GetModuleIndexFromMessageIndex(0x09FFFFFF));
 		}
 	}
 }

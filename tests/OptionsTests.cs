@@ -15,7 +15,7 @@ using Quest.Shared.Decorators.Values;
 using Quest.Shared.Dictionary;
 using Quest.Shared.Serialization;
 using Xunit;
-using static Quest.Schema.Common.Interfaces.Tests.MessagingTests;
+using static Quest.Schema.Common.Interfaces.Tests.Serialized;
 
 namespace Quest.Schema.Common.Interfaces.Tests
 {
@@ -111,15 +111,14 @@ namespace Quest.Schema.Common.Interfaces.Tests
 		{
 			// ScriptRunner shares its name with Context; only the index tells them apart.
 			OptionInfo[] options = { CommonOptions.Model.Load.Merge, CommonOptions.Module.ObjectToAction.ScriptRunner };
-			Assert.Equal(options, RoundTrip(Formatters.GetFormatter<OptionInfo>(), options));
+			Assert.Equal(options, options.Select(o => RoundTrip(o)));
 
-			var groupFormatter = Formatters.GetFormatter<OptionGroupInfo>();
 			OptionGroupInfo[] groups = { OptionGroups.Model.Load, OptionGroups.CommonOperations.RecreateSchema };
-			Assert.Equal(groups, RoundTrip(groupFormatter, groups));
+			Assert.Equal(groups, groups.Select(g => RoundTrip(g)));
 
 			// A group of a platform without an options service cannot be read back.
 			var orphan = new OptionGroupInfo(-1, new InfoDictionaryBase<short, OptionGroupInfo>("Orphans"), "Orphan", ProviderPlatforms.PlatformIndependent);
-			Assert.Throws<ApplicationException>(() => RoundTrip(groupFormatter, orphan));
+			Assert.Throws<ApplicationException>(() => RoundTrip(orphan));
 		}
 
 		[Fact]
@@ -202,13 +201,12 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			Assert.True(target.GetValue(CommonOptions.Model.Load.Merge));
 			Assert.NotSame(target.GetValue(CommonOptions.Snapshot.Load.GranularLoadObjects), clone.GetValue(CommonOptions.Snapshot.Load.GranularLoadObjects));
 
-			OptionsStorage[] read = RoundTrip(Formatters.GetFormatter<OptionsStorage>(), clone, null);
-			Assert.Null(read[1]);
-			Assert.Equal(ProviderPlatforms.All, read[0].Platform);
-			Assert.True(read[0].Contains(OptionGroups.Model.Load) && read[0].Contains(OptionGroups.Module.DirectSet) && read[0].Contains(OptionGroups.Snapshot.Load));
-			Assert.Equal((false, true, true), (read[0].GetValue(CommonOptions.Model.Load.Merge), read[0].GetValue(CommonOptions.Model.Load.StoreInMemory), read[0].GetValue(CommonOptions.Model.Load.LoadDepends)));
-			Assert.Null(read[0].GetValue(CommonOptions.Module.DirectSet.ModelLoadOptions));
-			Assert.Equal(objects, read[0].GetValue(CommonOptions.Snapshot.Load.GranularLoadObjects));
+			OptionsStorage read = RoundTrip(clone);
+			Assert.Equal(ProviderPlatforms.All, read.Platform);
+			Assert.True(read.Contains(OptionGroups.Model.Load) && read.Contains(OptionGroups.Module.DirectSet) && read.Contains(OptionGroups.Snapshot.Load));
+			Assert.Equal((false, true, true), (read.GetValue(CommonOptions.Model.Load.Merge), read.GetValue(CommonOptions.Model.Load.StoreInMemory), read.GetValue(CommonOptions.Model.Load.LoadDepends)));
+			Assert.Null(read.GetValue(CommonOptions.Module.DirectSet.ModelLoadOptions));
+			Assert.Equal(objects, read.GetValue(CommonOptions.Snapshot.Load.GranularLoadObjects));
 		}
 	}
 }

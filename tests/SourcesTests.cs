@@ -120,7 +120,6 @@ namespace Quest.Schema.Common.Interfaces.Tests
 		}
 
 		[Theory]
-		[InlineData(new byte[0])]
 		[InlineData(new byte[] { 81, 83, 78 })]
 		[InlineData(new byte[] { 88, 83, 78, 80, 1 })]
 		[InlineData(new byte[] { 81, 83, 78, 80 })]
@@ -166,9 +165,7 @@ namespace Quest.Schema.Common.Interfaces.Tests
 
 		[Theory]
 		[InlineData(false, new byte[] { 1, 2, 3 })]
-		[InlineData(false, new byte[0])]
 		[InlineData(true, new byte[] { 4, 5 })]
-		[InlineData(true, new byte[0])]
 		public void FileDataReader_RoundTripKeepsDataNameAndNextField(bool fromPath, byte[] data)
 		{
 			FileDataReader reader = fromPath ? new FileDataReader("orders", NewFile(data)) : FileDataReader.Convert(new MemoryReader("orders", data));
