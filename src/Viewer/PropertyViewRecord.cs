@@ -5,34 +5,34 @@ using Quest.Schema.Common.Interfaces.ObjectProperties.PropertyValues;
 
 namespace Quest.Schema.Common.Interfaces.Viewer
 {
-	/// <summary>
-	/// One property and its value, as a view lists them.
-	/// </summary>
-	[Serializable]
-	[DebuggerDisplay("{Property}: {Value}")]
-	public sealed class PropertyViewRecord
-	{
-		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-		private readonly PropertyInfo m_property;
-		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-		private readonly IPropertyValue m_value;
+    /// <summary>
+    /// One property and its value, as a view lists them.
+    /// </summary>
+    [Serializable]
+    [DebuggerDisplay("{Property}: {Value}")]
+    public sealed class PropertyViewRecord
+    {
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private readonly PropertyInfo m_property;
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private readonly IPropertyValue m_value;
 
-		public PropertyViewRecord(PropertyInfo property, IPropertyValue value)
-		{
-			if (property == null) throw new ArgumentNullException("property");
+        public PropertyViewRecord(PropertyInfo property, IPropertyValue value)
+        {
+            if (property == null) throw new ArgumentNullException("property");
 
-			m_property = property;
-			m_value = value;
-		}
+            m_property = property;
+            m_value = value;
+        }
 
-		public PropertyInfo Property
-		{
-			[DebuggerStepThrough] get { return m_property; }
-		}
+        public PropertyInfo Property
+        {
+            [DebuggerStepThrough] get { return m_property; }
+        }
 
-		public IPropertyValue Value
-		{
-			[DebuggerStepThrough] get { return m_value; }
-		}
-	}
+        public IPropertyValue Value
+        {
+            [DebuggerStepThrough] get { return m_value; }
+        }
+    }
 }

@@ -1,10 +1,10 @@
 namespace Quest.Schema.Common.Interfaces.Viewer.Template
 {
-	/// <summary>
-	/// Template of a tree view, handed to <see cref="ITreeView{TIndex}.Initialize"/>; its content
-	/// is read by the platform's tree view.
-	/// </summary>
-	public sealed class TreeViewTemplate
-	{
-	}
+    /// <summary>
+    /// Template of a tree view: the object that <see cref="ITreeView{TIndex}.Initialize"/> takes
+    /// and <see cref="ITreeView{TIndex}.Template"/> gives back. It has no members of its own.
+    /// </summary>
+    public sealed class TreeViewTemplate
+    {
+    }
 }

@@ -1,4 +1,4 @@
+// Contents of platform grouping actions; the platform modules declare them.
 namespace Quest.Schema.Common.Interfaces.Actions.Contents.Groups
 {
-	// Contents of platform grouping actions; the platform modules declare them.
 }

@@ -1,4 +1,4 @@
+// Contents of platform DDL actions; the platform modules declare them.
 namespace Quest.Schema.Common.Interfaces.Actions.Contents.Regular.DDL
 {
-	// Contents of platform DDL actions; the platform modules declare them.
 }
