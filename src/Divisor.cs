@@ -6,8 +6,5 @@ namespace Quest.Schema.Common.Interfaces
 	/// </summary>
 	public abstract class Divisor
 	{
-		protected Divisor()
-		{
-		}
 	}
 }

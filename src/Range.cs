@@ -54,10 +54,5 @@ namespace Quest.Schema.Common.Interfaces
 			[DebuggerStepThrough]
 			get { return m_maximum; }
 		}
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "{0}..{1}", m_minimum, m_maximum);
-		}
 	}
 }

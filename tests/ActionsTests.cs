@@ -393,8 +393,8 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			}, records.Select(r => r.Text));
 
 			var unlocalized = new MessageContainerViewer<int>(container).GetMessages();
-			Assert.Equal(3, unlocalized.Count);
-			Assert.Throws<ApplicationException>(() => unlocalized[0].Text);
+			Assert.Equal(3, unlocalized.Count());
+			Assert.Throws<ApplicationException>(() => unlocalized.First().Text);
 			Assert.Null(new MessageContainerViewer<int>(null).GetMessages());
 		}
 	}

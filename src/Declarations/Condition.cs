@@ -7,8 +7,5 @@ namespace Quest.Schema.Common.Interfaces.Declarations
 	public abstract class Condition<TDvsr>
 		where TDvsr : Divisor
 	{
-		protected Condition()
-		{
-		}
 	}
 }

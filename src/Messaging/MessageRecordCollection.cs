@@ -45,32 +45,10 @@ namespace Quest.Schema.Common.Interfaces.Messaging
         }
 
         /// <summary>
-        /// Gets the number of records contained.
-        /// </summary>
-        public int Count
-        {
-            get { return m_list.Count; }
-        }
-
-        /// <summary>
-        /// Gets the record at <paramref name="index"/>.
-        /// </summary>
-        public MessageRecord<T> this[int index]
-        {
-            get { return m_list[index]; }
-        }
-
-        /// <summary>
         /// Adds <paramref name="record"/> and applies <see cref="Localizer"/> to it.
         /// </summary>
-        /// <exception cref="ArgumentNullException"><paramref name="record"/> is <c>null</c>.</exception>
         public void Add(MessageRecord<T> record)
         {
-            if (record == null)
-            {
-                throw new ArgumentNullException("record");
-            }
-
             record.SetLocalizer(m_localizer);
             m_list.Add(record);
         }

@@ -5,15 +5,13 @@ using System.Diagnostics;
 namespace Quest.Schema.Common.Interfaces.OnionMechanism
 {
     /// <summary>
-    /// Holds a content together with its key and the decorators of its children.
+    /// Holds a content together with the decorators of its children.
     /// </summary>
     /// <typeparam name="TKey">The type of key that identifies the content.</typeparam>
     /// <typeparam name="TContent">The type of content.</typeparam>
     [Serializable]
     public sealed class ContentDecorator<TKey, TContent>
     {
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        readonly TKey m_key;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         readonly TContent m_content;
         /// <summary>
@@ -24,21 +22,10 @@ namespace Quest.Schema.Common.Interfaces.OnionMechanism
         /// <summary>
         /// Initializes a new instance of the <see cref="ContentDecorator{TKey,TContent}"/> class.
         /// </summary>
-        /// <param name="key">Key of the content.</param>
         /// <param name="content">Decorated content.</param>
         public ContentDecorator(TKey key, TContent content)
         {
-            m_key = key;
             m_content = content;
-        }
-
-        /// <summary>
-        /// Gets key of the content.
-        /// </summary>
-        public TKey Key
-        {
-            [DebuggerStepThrough]
-            get { return m_key; }
         }
 
         /// <summary>
@@ -75,11 +62,6 @@ namespace Quest.Schema.Common.Interfaces.OnionMechanism
         /// <param name="child">Decorator of the child content.</param>
         public void AddChild(ContentDecorator<TKey, TContent> child)
         {
-            if (child == null)
-            {
-                throw new ArgumentNullException("child");
-            }
-
             if (m_children == null)
             {
                 m_children = new List<ContentDecorator<TKey, TContent>>();

@@ -12,8 +12,7 @@ namespace Quest.Schema.Common.Interfaces.Options
 	/// through the service of the platform written with them.
 	/// </summary>
 	/// <remarks>
-	/// A platform module registers the service of its platform; the one of
-	/// <see cref="ProviderPlatforms.All"/> is registered by <see cref="OptionGroups"/>.
+	/// The service of <see cref="ProviderPlatforms.All"/> is registered by <see cref="OptionGroups"/>.
 	/// </remarks>
 	public class OptionsService : GlobalService
 	{
@@ -29,37 +28,15 @@ namespace Quest.Schema.Common.Interfaces.Options
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private readonly ObjectCache<OptionGroupInfo, OptionsStorage> m_storedOptions;
 
-		public OptionsService(ProviderPlatforms platform, InfoDictionaryBase<int, OptionInfo> options, InfoDictionaryBase<short, OptionGroupInfo> optionGroups)
-			: this(platform, CheckOptions(options), optionGroups)
-		{
-		}
-
 		/// <summary>
 		/// <paramref name="getOptions"/> is asked on each access to <see cref="Options"/>.
 		/// </summary>
 		internal OptionsService(ProviderPlatforms platform, Func<InfoDictionaryBase<int, OptionInfo>> getOptions, InfoDictionaryBase<short, OptionGroupInfo> optionGroups)
 		{
-			if (getOptions == null)
-			{
-				throw new ArgumentNullException("getOptions");
-			}
-			if (optionGroups == null)
-			{
-				throw new ArgumentNullException("optionGroups");
-			}
 			m_platform = platform;
 			m_getOptions = getOptions;
 			m_optionGroups = optionGroups;
 			m_storedOptions = new ObjectCache<OptionGroupInfo, OptionsStorage>(group => new OptionsStorage(m_platform, group));
-		}
-
-		private static Func<InfoDictionaryBase<int, OptionInfo>> CheckOptions(InfoDictionaryBase<int, OptionInfo> options)
-		{
-			if (options == null)
-			{
-				throw new ArgumentNullException("options");
-			}
-			return () => options;
 		}
 
 		/// <summary>
@@ -86,10 +63,6 @@ namespace Quest.Schema.Common.Interfaces.Options
 		/// </summary>
 		public OptionsStorage GetOptions(OptionGroupInfo group)
 		{
-			if (group == null)
-			{
-				throw new ArgumentNullException("group");
-			}
 			return m_storedOptions.GetValue(group);
 		}
 	}

@@ -55,10 +55,5 @@ namespace Quest.Schema.Common.Interfaces.Scripting
 			[DebuggerStepThrough]
 			get { return m_column; }
 		}
-
-		public override string ToString()
-		{
-			return string.Format("Line: {0}, Column: {1}", m_line, m_column);
-		}
 	}
 }

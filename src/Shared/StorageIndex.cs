@@ -22,10 +22,5 @@ namespace Quest.Schema.Common.Interfaces.Shared
 		{
 			[DebuggerStepThrough] get { return m_index; }
 		}
-
-		public override string ToString()
-		{
-			return m_index.ToString(CultureInfo.InvariantCulture);
-		}
 	}
 }

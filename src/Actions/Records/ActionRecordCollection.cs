@@ -17,16 +17,6 @@ namespace Quest.Schema.Common.Interfaces.Actions.Records
 			m_list = new List<ActionRecord>(records);
 		}
 
-		public int Count
-		{
-			get { return m_list.Count; }
-		}
-
-		public ActionRecord this[int index]
-		{
-			get { return m_list[index]; }
-		}
-
 		public IEnumerator<ActionRecord> GetEnumerator()
 		{
 			return m_list.GetEnumerator();

@@ -24,12 +24,6 @@ namespace Quest.Schema.Common.Interfaces.Actions.Storages
 			m_isReadOnly = isReadOnly;
 		}
 
-		public bool IsReadOnly
-		{
-			[DebuggerStepThrough]
-			get { return m_isReadOnly; }
-		}
-
 		/// <summary>
 		/// True once the value was set or changed.
 		/// </summary>

@@ -42,15 +42,6 @@ namespace Quest.Schema.Common.Interfaces.OnionMechanism.StoredObjects
         }
 
         /// <summary>
-        /// Adds content identified with <paramref name="index"/>.
-        /// </summary>
-        /// <exception cref="ArgumentException">The key is already contained.</exception>
-        public void Add(TKey index, TContent content)
-        {
-            m_dictionary.Add(index, content);
-        }
-
-        /// <summary>
         /// Tries to get content identified with <paramref name="index"/>.
         /// </summary>
         public bool TryGetValue(TKey index, out TContent content)

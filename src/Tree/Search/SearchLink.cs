@@ -48,10 +48,6 @@ namespace Quest.Schema.Common.Interfaces.Tree.Search
 		public SearchLink(byte beginTreeLevel, params DirectLink[] links)
 			: base(beginTreeLevel)
 		{
-			if (links == null)
-			{
-				throw new ArgumentNullException("links");
-			}
 			m_links = new List<DirectLink>(links);
 		}
 
@@ -65,18 +61,6 @@ namespace Quest.Schema.Common.Interfaces.Tree.Search
 		{
 			[DebuggerStepThrough]
 			get { return SearchLevelsTypes.DirectLink; }
-		}
-
-		public int Count
-		{
-			[DebuggerStepThrough]
-			get { return m_links.Count; }
-		}
-
-		public DirectLink this[int index]
-		{
-			[DebuggerStepThrough]
-			get { return m_links[index]; }
 		}
 
 		public DirectLink LastLevel

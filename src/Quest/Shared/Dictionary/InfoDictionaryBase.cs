@@ -24,12 +24,6 @@ namespace Quest.Shared.Dictionary
 			m_name = name;
 		}
 
-		public string Name
-		{
-			[DebuggerStepThrough]
-			get { return m_name; }
-		}
-
 		/// <summary>
 		/// Info of the index.
 		/// </summary>
@@ -61,8 +55,6 @@ namespace Quest.Shared.Dictionary
 		/// </summary>
 		public void Add(TInfo info)
 		{
-			if (info == null)
-				throw new ArgumentNullException("info");
 			if (m_infos.ContainsKey(info.Index))
 				throw new ArgumentException(string.Format("'{0}' already has an info with index {1}.", m_name, info.Index), "info");
 			m_infos.Add(info.Index, info);
@@ -77,11 +69,6 @@ namespace Quest.Shared.Dictionary
 		IEnumerator IEnumerable.GetEnumerator()
 		{
 			return GetEnumerator();
-		}
-
-		public override string ToString()
-		{
-			return m_name;
 		}
 	}
 }

@@ -38,12 +38,6 @@ namespace Quest.Shared.Memorizing
 			get { return m_dictionary.Values; }
 		}
 
-		public int Count
-		{
-			[DebuggerStepThrough]
-			get { return m_dictionary.Count; }
-		}
-
 		/// <summary>
 		/// Returns the value of the key, creating and keeping it when it is missing.
 		/// </summary>

@@ -26,10 +26,5 @@ namespace Quest.Shared.Decorators.Values
 			[DebuggerStepThrough]
 			get { return m_value; }
 		}
-
-		public override string ToString()
-		{
-			return m_value == null ? string.Empty : m_value.ToString();
-		}
 	}
 }

@@ -23,9 +23,5 @@ namespace Quest.Shared.Processing.Threading
 				return new MultiThreadingOptions();
 			}
 		}
-
-		public MultiThreadingOptions()
-		{
-		}
 	}
 }
