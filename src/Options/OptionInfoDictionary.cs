@@ -28,14 +28,6 @@ namespace Quest.Schema.Common.Interfaces.Options
 			/// </summary>
 			public void AddAlias<T>(OptionInfo<T> first, OptionInfo<T> second)
 			{
-				if (first == null)
-				{
-					throw new ArgumentNullException("first");
-				}
-				if (second == null)
-				{
-					throw new ArgumentNullException("second");
-				}
 				first.AddAlias(second);
 				second.AddAlias(first);
 			}
@@ -78,10 +70,6 @@ namespace Quest.Schema.Common.Interfaces.Options
 		/// </summary>
 		public void InitializeAliases(Action<AliasDictionary> initializer)
 		{
-			if (initializer == null)
-			{
-				throw new ArgumentNullException("initializer");
-			}
 			if (m_suspendAliases == 0)
 			{
 				initializer(new AliasDictionary());

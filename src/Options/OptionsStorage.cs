@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
@@ -79,10 +78,6 @@ namespace Quest.Schema.Common.Interfaces.Options
 		/// </summary>
 		public OptionsStorage(ProviderPlatforms platform, params OptionGroupInfo[] groups)
 		{
-			if (groups == null)
-			{
-				throw new ArgumentNullException("groups");
-			}
 			m_platform = platform;
 			m_groups = new List<OptionGroupInfo>(groups.Length);
 			m_values = new Dictionary<OptionInfo, IValue>();
@@ -112,10 +107,6 @@ namespace Quest.Schema.Common.Interfaces.Options
 		/// </summary>
 		public T GetValue<T>(OptionInfo<T> option)
 		{
-			if (option == null)
-			{
-				throw new ArgumentNullException("option");
-			}
 			IValue value;
 			if (m_values.TryGetValue(option, out value))
 			{
@@ -138,10 +129,6 @@ namespace Quest.Schema.Common.Interfaces.Options
 		/// </summary>
 		public void SetValue<T>(OptionInfo<T> option, T value)
 		{
-			if (option == null)
-			{
-				throw new ArgumentNullException("option");
-			}
 			if (!option.AlwaysAddValue && option.IsDefault(value) && !option.Aliases.Any(m_values.ContainsKey))
 			{
 				m_values.Remove(option);
@@ -158,10 +145,6 @@ namespace Quest.Schema.Common.Interfaces.Options
 		/// </summary>
 		public void Apply(OptionsStorage options)
 		{
-			if (options == null)
-			{
-				throw new ArgumentNullException("options");
-			}
 			foreach (OptionGroupInfo group in options.m_groups)
 			{
 				AddGroup(group);
@@ -184,10 +167,6 @@ namespace Quest.Schema.Common.Interfaces.Options
 
 		private void AddGroup(OptionGroupInfo group)
 		{
-			if (group == null)
-			{
-				throw new ArgumentNullException("group");
-			}
 			if (!m_groups.Contains(group))
 			{
 				m_groups.Add(group);

@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using System.Globalization;
 
 namespace Quest.Schema.Common.Interfaces.Shared
 {

@@ -1,4 +1,3 @@
-using System;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
@@ -37,9 +36,6 @@ namespace Quest.Schema.Common.Interfaces.Snapshot
 		/// <param name="data">Schema data in the platform's own format</param>
 		public SchemaSnapshot(OptionsStorage metadata, byte[] data)
 		{
-			if (metadata == null) throw new ArgumentNullException("metadata");
-			if (data == null) throw new ArgumentNullException("data");
-
 			m_metadata = metadata;
 			m_data = data;
 			m_platform = new PlatformInfo(metadata.Platform);
@@ -75,8 +71,6 @@ namespace Quest.Schema.Common.Interfaces.Snapshot
 		/// </summary>
 		public void Save(Stream stream)
 		{
-			if (stream == null) throw new ArgumentNullException("stream");
-
 			using (BinaryWriter writer = new BinaryWriter(stream, Encoding.UTF8, true))
 			{
 				WritePackage(writer);
@@ -91,8 +85,6 @@ namespace Quest.Schema.Common.Interfaces.Snapshot
 		/// <exception cref="InvalidSnapshotPackageException">The stream holds no snapshot package.</exception>
 		public static OptionsStorage ReadMetadata(Stream stream)
 		{
-			if (stream == null) throw new ArgumentNullException("stream");
-
 			using (BinaryReader reader = new BinaryReader(stream, Encoding.UTF8, true))
 				return ReadHeader(reader);
 		}
@@ -104,8 +96,6 @@ namespace Quest.Schema.Common.Interfaces.Snapshot
 		/// <exception cref="InvalidSnapshotPackageException">The stream holds no snapshot package.</exception>
 		internal static SchemaSnapshot Load(Stream stream)
 		{
-			if (stream == null) throw new ArgumentNullException("stream");
-
 			using (BinaryReader reader = new BinaryReader(stream, Encoding.UTF8, true))
 				return ReadPackage(reader);
 		}

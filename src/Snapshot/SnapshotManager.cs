@@ -1,4 +1,3 @@
-using System;
 using System.Diagnostics;
 using System.IO;
 using Quest.Shared;
@@ -24,8 +23,6 @@ namespace Quest.Schema.Common.Interfaces.Snapshot
 		/// <exception cref="InvalidSnapshotPackageException">The file holds no snapshot package, or one of another platform.</exception>
 		public SchemaSnapshot Create(string path)
 		{
-			if (path == null) throw new ArgumentNullException("path");
-
 			SchemaSnapshot snapshot;
 			using (FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read))
 				snapshot = SchemaSnapshot.Load(stream);

@@ -1,4 +1,3 @@
-using System;
 using System.Diagnostics;
 using Quest.Schema.Common.Interfaces.Tree.Search;
 
@@ -17,8 +16,6 @@ namespace Quest.Schema.Common.Interfaces.SyncObjects
 
 		public SelectedRowObject(SearchLevels<string> levels, T content)
 		{
-			if (levels == null) throw new ArgumentNullException("levels");
-
 			m_levels = levels;
 			m_content = content;
 		}

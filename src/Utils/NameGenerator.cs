@@ -1,4 +1,3 @@
-using System;
 using System.Text;
 using Quest.Schema.Common.Interfaces.Tree.Search;
 
@@ -15,8 +14,6 @@ namespace Quest.Schema.Common.Interfaces.Utils
 		/// </summary>
 		public virtual string Get(SearchLevels<string> levels)
 		{
-			if (levels == null) throw new ArgumentNullException("levels");
-
 			StringBuilder result = new StringBuilder();
 			foreach (SearchLevel<string> level in levels)
 			{

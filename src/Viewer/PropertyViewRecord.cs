@@ -19,8 +19,6 @@ namespace Quest.Schema.Common.Interfaces.Viewer
 
         public PropertyViewRecord(PropertyInfo property, IPropertyValue value)
         {
-            if (property == null) throw new ArgumentNullException("property");
-
             m_property = property;
             m_value = value;
         }

@@ -18,8 +18,6 @@ namespace Quest.Shared
 		public static void Register<TService>(ProviderPlatforms platform, TService service)
 			where TService : GlobalService
 		{
-			if (service == null)
-				throw new ArgumentNullException("service");
 			ms_services[(typeof(TService), platform)] = service;
 			for (Type type = service.GetType(); type != typeof(GlobalService); type = type.BaseType)
 				ms_services[(type, platform)] = service;

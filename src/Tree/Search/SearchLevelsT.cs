@@ -50,10 +50,6 @@ namespace Quest.Schema.Common.Interfaces.Tree.Search
 		public SearchLevels(byte beginTreeLevel, params SearchLevel<T>[] levels)
 			: base(beginTreeLevel)
 		{
-			if (levels == null)
-			{
-				throw new ArgumentNullException("levels");
-			}
 			m_levels = new List<SearchLevel<T>>(levels);
 		}
 

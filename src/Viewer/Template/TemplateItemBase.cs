@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Diagnostics;
@@ -46,7 +45,6 @@ namespace Quest.Schema.Common.Interfaces.Viewer.Template
             [DebuggerStepThrough] get { return m_itemsIndexes; }
             set
             {
-                if (value == null) throw new ArgumentNullException("value");
                 m_itemsIndexes = value;
             }
         }
@@ -59,7 +57,6 @@ namespace Quest.Schema.Common.Interfaces.Viewer.Template
             [DebuggerStepThrough] get { return m_customLoads; }
             set
             {
-                if (value == null) throw new ArgumentNullException("value");
                 m_customLoads = value;
             }
         }
@@ -83,8 +80,6 @@ namespace Quest.Schema.Common.Interfaces.Viewer.Template
         /// </summary>
         public TemplateFolder AddFolder(string name)
         {
-            if (name == null) throw new ArgumentNullException("name");
-
             TemplateFolder folder = new TemplateFolder(name);
             m_folders.Add(folder);
             return folder;

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 
 namespace Quest.Shared.Collections
@@ -13,8 +12,6 @@ namespace Quest.Shared.Collections
 		/// </summary>
 		public static IComparer<T> GetBackwardComparer<T>(IComparer<T> comparer)
 		{
-			if (comparer == null)
-				throw new ArgumentNullException("comparer");
 			return new BackwardComparer<T>(comparer);
 		}
 

@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -15,8 +14,6 @@ namespace Quest.Shared.Collections
 		public static IEnumerable<TTo> Convert<TFrom, TTo>(this IEnumerable<TFrom> source)
 			where TFrom : TTo
 		{
-			if (source == null)
-				throw new ArgumentNullException("source");
 			foreach (TFrom item in source)
 				yield return item;
 		}
@@ -27,8 +24,6 @@ namespace Quest.Shared.Collections
 		public static IEnumerator<TTo> Convert<TFrom, TTo>(this IEnumerator<TFrom> source)
 			where TFrom : TTo
 		{
-			if (source == null)
-				throw new ArgumentNullException("source");
 			return new ConvertEnumerator<TFrom, TTo>(source);
 		}
 
@@ -37,8 +32,6 @@ namespace Quest.Shared.Collections
 		/// </summary>
 		public static bool IsEmpty<T>(IEnumerable<T> source)
 		{
-			if (source == null)
-				throw new ArgumentNullException("source");
 			ICollection<T> collection = source as ICollection<T>;
 			if (collection != null)
 				return collection.Count == 0;

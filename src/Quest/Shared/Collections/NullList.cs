@@ -43,8 +43,6 @@ namespace Quest.Shared.Collections
 
 		public void CopyTo(T[] array, int arrayIndex)
 		{
-			if (array == null)
-				throw new ArgumentNullException("array");
 		}
 
 		public void Add(T item)

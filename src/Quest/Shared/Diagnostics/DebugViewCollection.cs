@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 
@@ -15,8 +14,6 @@ namespace Quest.Shared.Diagnostics
 
 		public DebugViewCollection(TColl collection)
 		{
-			if (collection == null)
-				throw new ArgumentNullException("collection");
 			m_collection = collection;
 		}
 

@@ -18,8 +18,6 @@ namespace Quest.Shared.Memorizing
 
 		public ObjectCache(Func<TKey, TValue> createMethod)
 		{
-			if (createMethod == null)
-				throw new ArgumentNullException("createMethod");
 			m_createMethod = createMethod;
 		}
 

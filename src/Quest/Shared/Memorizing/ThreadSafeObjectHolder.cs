@@ -20,8 +20,6 @@ namespace Quest.Shared.Memorizing
 
 		public ThreadSafeObjectHolder(Func<T> createMethod)
 		{
-			if (createMethod == null)
-				throw new ArgumentNullException("createMethod");
 			m_createMethod = createMethod;
 		}
 

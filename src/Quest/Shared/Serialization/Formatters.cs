@@ -11,10 +11,10 @@ namespace Quest.Shared.Serialization
 	/// Registry of formatters, one per type, created on first request and then reused.
 	/// </summary>
 	/// <remarks>
-	/// Covers the primitive types, string, DateTime, TimeSpan, Guid, Version, enums (written as their
+	/// Covers bool, short, int, DateTime, string, Version, enums of byte or int (written as their
 	/// underlying value), Nullable, one-dimensional arrays, List, Dictionary and every type marked
 	/// with <see cref="SerializableFormatterAttribute"/>. The attribute is taken from the type
-	/// itself; a base type's attribute serves only when its formatter is one for the requested type.
+	/// itself, not from a base type.
 	/// </remarks>
 	public static class Formatters
 	{
@@ -27,24 +27,10 @@ namespace Quest.Shared.Serialization
 		static Formatters()
 		{
 			Add(new DelegateFormatter<bool>((v, w) => w.Write(v), r => r.ReadBoolean()));
-			Add(new DelegateFormatter<byte>((v, w) => w.Write(v), r => r.ReadByte()));
-			Add(new DelegateFormatter<sbyte>((v, w) => w.Write(v), r => r.ReadSByte()));
 			Add(new DelegateFormatter<short>((v, w) => w.Write(v), r => r.ReadInt16()));
-			Add(new DelegateFormatter<ushort>((v, w) => w.Write(v), r => r.ReadUInt16()));
 			Add(new DelegateFormatter<int>((v, w) => w.Write(v), r => r.ReadInt32()));
-			Add(new DelegateFormatter<uint>((v, w) => w.Write(v), r => r.ReadUInt32()));
-			Add(new DelegateFormatter<long>((v, w) => w.Write(v), r => r.ReadInt64()));
-			Add(new DelegateFormatter<ulong>((v, w) => w.Write(v), r => r.ReadUInt64()));
-			Add(new DelegateFormatter<float>((v, w) => w.Write(v), r => r.ReadSingle()));
-			Add(new DelegateFormatter<double>((v, w) => w.Write(v), r => r.ReadDouble()));
-			Add(new DelegateFormatter<decimal>((v, w) => w.Write(v), r => r.ReadDecimal()));
-			// A char is written as its UTF-16 code unit, so lone surrogates survive.
-			Add(new DelegateFormatter<char>((v, w) => w.Write((ushort)v), r => (char)r.ReadUInt16()));
 			Add(new DelegateFormatter<DateTime>((v, w) => w.Write(v.ToBinary()), r => DateTime.FromBinary(r.ReadInt64())));
-			Add(new DelegateFormatter<TimeSpan>((v, w) => w.Write(v.Ticks), r => new TimeSpan(r.ReadInt64())));
-			Add(new DelegateFormatter<Guid>((v, w) => w.Write(v.ToByteArray()), r => new Guid(r.ReadBytes(16))));
 			Add(new StringFormatter());
-			Add(new ByteArrayFormatter());
 			Add(new VersionFormatter());
 		}
 
@@ -86,9 +72,9 @@ namespace Quest.Shared.Serialization
 
 		static object CreateFormatter(Type type)
 		{
-			object formatter = CreateFromAttribute(type);
-			if (formatter != null)
-				return formatter;
+			SerializableFormatterAttribute attribute = type.GetCustomAttribute<SerializableFormatterAttribute>(false);
+			if (attribute != null)
+				return CreateInstance(CloseFormatterType(attribute.FormatterType, type));
 			if (type.IsEnum)
 				return CreateInstance(typeof(EnumFormatter<>).MakeGenericType(type));
 			if (type.IsSZArray)
@@ -104,38 +90,6 @@ namespace Quest.Shared.Serialization
 					return CreateInstance(typeof(DictionaryFormatter<,>).MakeGenericType(type.GetGenericArguments()));
 			}
 			return ms_none;
-		}
-
-		/// <summary>
-		/// Creates the formatter named by the type's own attribute, else by the nearest base type's
-		/// attribute whose formatter is one for the type; null when there is none.
-		/// </summary>
-		static object CreateFromAttribute(Type type)
-		{
-			Type formatterOfType = typeof(Formatter<>).MakeGenericType(type);
-			SerializableFormatterAttribute attribute = type.GetCustomAttribute<SerializableFormatterAttribute>(false);
-			if (attribute != null)
-			{
-				Type formatterType = CloseFormatterType(attribute.FormatterType, type);
-				if (!formatterOfType.IsAssignableFrom(formatterType))
-					throw new ApplicationException(string.Format("Formatter '{0}' of type '{1}' is not a formatter of that type.", formatterType.FullName, type.FullName));
-				return CreateInstance(formatterType);
-			}
-			for (Type baseType = type.BaseType; baseType != null; baseType = baseType.BaseType)
-			{
-				attribute = baseType.GetCustomAttribute<SerializableFormatterAttribute>(false);
-				if (attribute == null)
-					continue;
-				Type formatterType = attribute.FormatterType;
-				if (formatterType.IsGenericTypeDefinition)
-				{
-					if (!type.IsGenericType || formatterType.GetGenericArguments().Length != type.GetGenericArguments().Length)
-						return null;
-					formatterType = CloseFormatterType(formatterType, type);
-				}
-				return formatterOfType.IsAssignableFrom(formatterType) ? CreateInstance(formatterType) : null;
-			}
-			return null;
 		}
 
 		static Type CloseFormatterType(Type formatterType, Type type)
@@ -223,30 +177,8 @@ namespace Quest.Shared.Serialization
 			}
 		}
 
-		sealed class ByteArrayFormatter : Formatter<byte[]>
-		{
-			public override void SerializeTo(byte[] value, BinaryWriter writer)
-			{
-				if (value == null)
-				{
-					writer.Write(-1);
-					return;
-				}
-				writer.Write(value.Length);
-				writer.Write(value);
-			}
-
-			public override byte[] DeserializeFrom(BinaryReader reader)
-			{
-				int length = reader.ReadInt32();
-				if (length < 0)
-					return null;
-				return reader.ReadBytes(length);
-			}
-		}
-
 		/// <summary>
-		/// Writes an enum value as its underlying integral value.
+		/// Writes an enum value as its underlying byte or int value.
 		/// </summary>
 		sealed class EnumFormatter<T> : Formatter<T>
 			where T : struct, Enum
@@ -258,13 +190,7 @@ namespace Quest.Shared.Serialization
 				switch (ms_typeCode)
 				{
 					case TypeCode.Byte: writer.Write(Convert.ToByte(value)); break;
-					case TypeCode.SByte: writer.Write(Convert.ToSByte(value)); break;
-					case TypeCode.Int16: writer.Write(Convert.ToInt16(value)); break;
-					case TypeCode.UInt16: writer.Write(Convert.ToUInt16(value)); break;
 					case TypeCode.Int32: writer.Write(Convert.ToInt32(value)); break;
-					case TypeCode.UInt32: writer.Write(Convert.ToUInt32(value)); break;
-					case TypeCode.Int64: writer.Write(Convert.ToInt64(value)); break;
-					case TypeCode.UInt64: writer.Write(Convert.ToUInt64(value)); break;
 					default: throw new ApplicationException("Wrong logical branch.");
 				}
 			}
@@ -274,13 +200,7 @@ namespace Quest.Shared.Serialization
 				switch (ms_typeCode)
 				{
 					case TypeCode.Byte: return (T)Enum.ToObject(typeof(T), reader.ReadByte());
-					case TypeCode.SByte: return (T)Enum.ToObject(typeof(T), reader.ReadSByte());
-					case TypeCode.Int16: return (T)Enum.ToObject(typeof(T), reader.ReadInt16());
-					case TypeCode.UInt16: return (T)Enum.ToObject(typeof(T), reader.ReadUInt16());
 					case TypeCode.Int32: return (T)Enum.ToObject(typeof(T), reader.ReadInt32());
-					case TypeCode.UInt32: return (T)Enum.ToObject(typeof(T), reader.ReadUInt32());
-					case TypeCode.Int64: return (T)Enum.ToObject(typeof(T), reader.ReadInt64());
-					case TypeCode.UInt64: return (T)Enum.ToObject(typeof(T), reader.ReadUInt64());
 					default: throw new ApplicationException("Wrong logical branch.");
 				}
 			}

@@ -14,8 +14,6 @@ namespace Quest.Shared.Serialization
 
 		public SerializableFormatterAttribute(Type formatterType)
 		{
-			if (formatterType == null)
-				throw new ArgumentNullException("formatterType");
 			m_formatterType = formatterType;
 		}
 

@@ -16,10 +16,6 @@ namespace Quest.Shared.Utils
 		/// </summary>
 		public static void StreamToStreamAppend(Stream source, Stream destination)
 		{
-			if (source == null)
-				throw new ArgumentNullException("source");
-			if (destination == null)
-				throw new ArgumentNullException("destination");
 			source.CopyTo(destination, BufferSize);
 		}
 
@@ -30,12 +26,6 @@ namespace Quest.Shared.Utils
 		/// <exception cref="EndOfStreamException">The source ends before length bytes.</exception>
 		public static void StreamToStreamAppend(Stream source, Stream destination, long length)
 		{
-			if (source == null)
-				throw new ArgumentNullException("source");
-			if (destination == null)
-				throw new ArgumentNullException("destination");
-			if (length < 0)
-				throw new ArgumentOutOfRangeException("length");
 			byte[] buffer = new byte[(int)Math.Min(BufferSize, Math.Max(length, 1))];
 			while (length > 0)
 			{

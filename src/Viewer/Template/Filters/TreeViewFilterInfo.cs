@@ -32,7 +32,6 @@ namespace Quest.Schema.Common.Interfaces.Viewer.Template.Filters
 		public TreeViewFilterInfo(byte index, TreeViewFilterInfoDictionary dictionary, string name, Func<IViewEditTreeSet, List<T>> getItems)
 			: base(index, dictionary, name)
 		{
-			if (getItems == null) throw new ArgumentNullException("getItems");
 			m_getItems = getItems;
 		}
 

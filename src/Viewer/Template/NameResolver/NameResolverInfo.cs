@@ -16,7 +16,6 @@ namespace Quest.Schema.Common.Interfaces.Viewer.Template.NameResolver
 		public NameResolverInfo(byte index, string name, Func<SearchLevels<string>, string> resolve)
 			: base(index, name)
 		{
-			if (resolve == null) throw new ArgumentNullException("resolve");
 			m_resolve = resolve;
 		}
 

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
@@ -33,7 +32,6 @@ namespace Quest.Schema.Common.Interfaces.Model.Pair.Single.Mapping
 		/// </summary>
 		public void Add(MappingRow<T> row)
 		{
-			if (row == null) throw new ArgumentNullException("row");
 			m_rows.Add(row.Source, row);
 		}
 
@@ -112,8 +110,6 @@ namespace Quest.Schema.Common.Interfaces.Model.Pair.Single.Mapping
 		/// <param name="isRequired">Required rows are demanded by the models, the others are added by the user.</param>
 		public MappingRow(T source, T target, bool isRequired)
 		{
-			if (source == null) throw new ArgumentNullException("source");
-
 			m_source = source;
 			m_target = target;
 			m_isRequired = isRequired;

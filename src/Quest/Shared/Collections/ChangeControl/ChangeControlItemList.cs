@@ -26,8 +26,6 @@ namespace Quest.Shared.Collections.ChangeControl
 		/// </summary>
 		public ChangeControlItemList(List<T> list)
 		{
-			if (list == null)
-				throw new ArgumentNullException("list");
 			m_list = list;
 			foreach (T item in m_list)
 				Attach(item);
@@ -107,8 +105,6 @@ namespace Quest.Shared.Collections.ChangeControl
 		/// </summary>
 		public void AddRange(IEnumerable<T> items)
 		{
-			if (items == null)
-				throw new ArgumentNullException("items");
 			int start = m_list.Count;
 			m_list.AddRange(items);
 			for (int i = start; i < m_list.Count; i++)
