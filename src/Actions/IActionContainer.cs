@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 
 namespace Quest.Schema.Common.Interfaces.Actions
 {
@@ -9,11 +8,6 @@ namespace Quest.Schema.Common.Interfaces.Actions
 	public interface IActionContainer : IEnumerable<ModelAction>
 	{
 		/// <summary>
-		/// Number of top-level actions.
-		/// </summary>
-		int Count { get; }
-
-		/// <summary>
 		/// Id the next added action gets.
 		/// </summary>
 		int NextActionIndex { get; }
@@ -22,19 +16,5 @@ namespace Quest.Schema.Common.Interfaces.Actions
 		/// Looks up a top-level action by id.
 		/// </summary>
 		bool TryGetPrimaryAction(int actionId, out ModelAction action);
-
-		/// <summary>
-		/// Looks up an action by id at any nesting level.
-		/// </summary>
-		bool TryGetAction(int actionId, out ModelAction action);
-
-		/// <summary>
-		/// Looks up the top-level action that is, or contains, the action with the id.
-		/// </summary>
-		bool TryGetPrimaryActionForAction(int actionId, out ModelAction action);
-
-		void Serialize(BinaryWriter writer);
-
-		void Deserialize(BinaryReader reader);
 	}
 }

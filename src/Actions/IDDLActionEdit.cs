@@ -1,5 +1,3 @@
-using Quest.Schema.Common.Interfaces.Tree.Search;
-
 namespace Quest.Schema.Common.Interfaces.Actions
 {
 	/// <summary>
@@ -7,11 +5,5 @@ namespace Quest.Schema.Common.Interfaces.Actions
 	/// </summary>
 	public interface IDDLActionEdit : IActionEdit
 	{
-		/// <summary>
-		/// Object of the action; null until it is set.
-		/// </summary>
-		SearchLevels<string> Obj { get; }
-
-		void SetObject(SearchLevels<string> obj);
 	}
 }

@@ -1,14 +1,9 @@
 namespace Quest.Schema.Common.Interfaces.Compare
 {
 	/// <summary>
-	/// What an overview counts a pair row by: its compare status and its type.
+	/// Pair row as an overview counts it.
 	/// </summary>
 	public interface IPairOverviewItem
 	{
-		/// <summary> Статус сравнения объекта </summary>
-		CompareStatuses Status { get; }
-
-		/// <summary> Тип объекта </summary>
-		int Type { get; }
 	}
 }

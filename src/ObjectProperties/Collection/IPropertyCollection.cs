@@ -8,18 +8,9 @@ namespace Quest.Schema.Common.Interfaces.ObjectProperties.Collection
 	/// </summary>
 	public interface IPropertyCollection : IEnumerable<KeyValuePair<PropertyInfo, IPropertyValue>>
 	{
-		int Count { get; }
-
 		/// <summary>
 		/// Value of the property; setting replaces the value or adds the property.
 		/// </summary>
 		IPropertyValue this[PropertyInfo property] { get; set; }
-
-		bool TryGetValue(PropertyInfo property, out IPropertyValue value);
-
-		/// <summary>
-		/// Returns a collection that can be changed without changing this one.
-		/// </summary>
-		IPropertyCollection Clone();
 	}
 }

@@ -55,11 +55,6 @@ namespace Quest.Schema.Common.Interfaces.ObjectProperties.Collection
 			m_values = new Dictionary<PropertyInfo, IPropertyValue>(capacity);
 		}
 
-		public int Count
-		{
-			get { return m_values.Count; }
-		}
-
 		/// <summary>
 		/// Getting a property that has no value throws KeyNotFoundException.
 		/// </summary>
@@ -69,22 +64,12 @@ namespace Quest.Schema.Common.Interfaces.ObjectProperties.Collection
 			set { m_values[property] = value; }
 		}
 
-		public bool TryGetValue(PropertyInfo property, out IPropertyValue value)
-		{
-			return m_values.TryGetValue(property, out value);
-		}
-
 		public PropertyCollection Clone()
 		{
 			var clone = new PropertyCollection(m_values.Count);
 			foreach (var pair in m_values)
 				clone.m_values.Add(pair.Key, pair.Value);
 			return clone;
-		}
-
-		IPropertyCollection IPropertyCollection.Clone()
-		{
-			return Clone();
 		}
 
 		public IEnumerator<KeyValuePair<PropertyInfo, IPropertyValue>> GetEnumerator()

@@ -5,6 +5,5 @@ namespace Quest.Shared.Diagnostics
 	/// </summary>
 	public interface IDebugViewCollection
 	{
-		DebugItem[] Items { get; }
 	}
 }

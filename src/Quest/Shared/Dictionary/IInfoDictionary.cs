@@ -13,7 +13,5 @@ namespace Quest.Shared.Dictionary
 		TInfo this[TIndex index] { get; }
 
 		int Count { get; }
-
-		bool TryGetValue(TIndex index, out TInfo info);
 	}
 }
