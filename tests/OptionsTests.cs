@@ -116,6 +116,15 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			OptionGroupInfo[] groups = { OptionGroups.Model.Load, OptionGroups.CommonOperations.RecreateSchema };
 			Assert.Equal(groups, groups.Select(g => RoundTrip(g)));
 
+			// An option and a group of the MSSQL caller resolve through the service it registers.
+			var callerGroups = new InfoDictionaryBase<short, OptionGroupInfo>("MSSQL Option Groups");
+			var callerOptions = new OptionInfoDictionary("MSSQL Options");
+			var export = new OptionGroupInfo(-500, callerGroups, "Shop.Export", ProviderPlatforms.MSSQL);
+			OptionInfo batchSize = new OptionInfo<int>(-50001, "BatchSize", callerOptions, ProviderPlatforms.MSSQL, null, null, export, platform => 100, null, null);
+			GlobalServices.Register(ProviderPlatforms.MSSQL, new OptionsService(ProviderPlatforms.MSSQL, () => callerOptions, callerGroups));
+			Assert.Same(batchSize, RoundTrip(batchSize));
+			Assert.Same(export, RoundTrip(export));
+
 			// A group of a platform without an options service cannot be read back.
 			var orphan = new OptionGroupInfo(-1, new InfoDictionaryBase<short, OptionGroupInfo>("Orphans"), "Orphan", ProviderPlatforms.PlatformIndependent);
 			Assert.Throws<ApplicationException>(() => RoundTrip(orphan));

@@ -12,7 +12,8 @@ namespace Quest.Schema.Common.Interfaces.Options
 	/// through the service of the platform written with them.
 	/// </summary>
 	/// <remarks>
-	/// The service of <see cref="ProviderPlatforms.All"/> is registered by <see cref="OptionGroups"/>.
+	/// A platform module registers the service of its platform; the one of
+	/// <see cref="ProviderPlatforms.All"/> is registered by <see cref="OptionGroups"/>.
 	/// </remarks>
 	public class OptionsService : GlobalService
 	{
@@ -31,7 +32,7 @@ namespace Quest.Schema.Common.Interfaces.Options
 		/// <summary>
 		/// <paramref name="getOptions"/> is asked on each access to <see cref="Options"/>.
 		/// </summary>
-		internal OptionsService(ProviderPlatforms platform, Func<InfoDictionaryBase<int, OptionInfo>> getOptions, InfoDictionaryBase<short, OptionGroupInfo> optionGroups)
+		public OptionsService(ProviderPlatforms platform, Func<InfoDictionaryBase<int, OptionInfo>> getOptions, InfoDictionaryBase<short, OptionGroupInfo> optionGroups)
 		{
 			m_platform = platform;
 			m_getOptions = getOptions;
