@@ -976,7 +976,7 @@ namespace Quest.Schema.Common.Interfaces
                     // This option is registered with the name "Context", the same name as the
                     // option above. Lookups by name can therefore not tell the two apart, while
                     // lookups by index can.
-                    CommonOptions.Module.ObjectToAction.ScriptRunner = CommonOptions.Create<IScriptRunner>(CommonOptions.Indexes.Module.ObjectToAction.ScriptRunner, "Context", CommonOptions.Module.ObjectToAction.ms_group, p_platform => null);
+                    CommonOptions.Module.ObjectToAction.ScriptRunner = CommonOptions.Create<IScriptRunner>(CommonOptions.Indexes.Module.ObjectToAction.ScriptRunner, "ScriptRunner", CommonOptions.Module.ObjectToAction.ms_group, p_platform => null);
 
                     CommonOptions.Dictionary.SuspendAliases--;
                 }

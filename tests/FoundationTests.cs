@@ -49,6 +49,8 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			var one = new SearchLevel<string>(a, typeA);
 			var other = new SearchLevel<string>(b, typeB);
 			Assert.Equal(equal, one.Equals(other));
+			if (equal)
+				Assert.Equal(one.GetHashCode(), other.GetHashCode());
 			Assert.Equal(strongEqual, one.EqualsByStrongType(other));
 			Assert.Equal(strongEqual, one.StrongTypeCopy().Equals(other.StrongTypeCopy()));
 		}
@@ -230,7 +232,7 @@ namespace Quest.Schema.Common.Interfaces.Tests
 		[InlineData(0, 10, 0, 10, true)]
 		[InlineData(0, 10, 5, 6, false)]
 		[InlineData(3, 5, 2, 2, false)]
-		[InlineData(5, 1, 5, 1, false)]
+		[InlineData(5, 1, 5, 1, true)]
 		public void ScriptLocation_ContainsLocation(int offset, int length, int innerOffset, int innerLength, bool contains)
 		{
 			Assert.Equal(contains, new ScriptLocation(offset, length).ContainsLocation(new ScriptLocation(innerOffset, innerLength)));

@@ -198,6 +198,7 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			CheckNames(new OptionResNameLocalizer(), "Options.Names", options, key);
 			CheckNames(new OptionDescriptionResNameLocalizer(), "Options.Descriptions", options, key);
 			CheckNames(new OptionsGroupResNameLocalizer(), "Options.GroupNames", OptionGroups.Dictionary.Select(group => group.Index), index => OptionGroups.Dictionary[index].Name.Replace('.', '_'));
+			Assert.All(Enumerable.Range(-71, 11), index => Assert.NotNull(new OptionsGroupResNameLocalizer().Localize((short)index)));
 		}
 	}
 }

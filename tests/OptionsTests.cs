@@ -104,12 +104,12 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			DateTime before = DateTime.Now;
 			Assert.InRange((DateTime)CommonOptions.Snapshot.Header.DataCreated.StartInitialization().Value, before, DateTime.Now);
 			Assert.Equal(Environment.UserName, CommonOptions.Snapshot.Header.CreatedBy.StartInitialization().Value);
+			Assert.Equal(CommonOptions.Model.Load.Merge.GetDefault(), CommonOptions.Model.Load.Merge.StartInitialization().Value);
 		}
 
 		[Fact]
 		public void OptionAndGroup_RoundTripAsReferencesResolvedThroughTheOptionsService()
 		{
-			// ScriptRunner shares its name with Context; only the index tells them apart.
 			OptionInfo[] options = { CommonOptions.Model.Load.Merge, CommonOptions.Module.ObjectToAction.ScriptRunner };
 			Assert.Equal(options, options.Select(o => RoundTrip(o)));
 

@@ -299,6 +299,26 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			Assert.Equal(new[] { "1:b1", "2:c2" }, copy.GetSourcesWithSlotNumbers().Select(p => p.Key + ":" + p.Value.Conn.FriendlyName + p.Value.SlotNumber).OrderBy(s => s));
 		}
 
+		/// <summary>
+		/// Writes what version 1 wrote: no source or target, writable, a list of infos.
+		/// </summary>
+		sealed class LegacySetWriter : CompatibilityClassFormatter<List<SourceInfo>>
+		{
+			protected override short GetCompatibilityVersion(List<SourceInfo> value) { return 1; }
+			protected override void ProtectedSerializeTo(List<SourceInfo> value, BinaryWriter writer) { writer.Write(-1); writer.Write(-1); writer.Write(false); Formatters.GetFormatter<List<SourceInfo>>().SerializeTo(value, writer); }
+			protected override List<SourceInfo> ProtectedDeserializeFrom(short compatibility, BinaryReader reader) { throw new NotSupportedException(); }
+		}
+
+		[Fact]
+		public void SourceInfoCollection_Version1WithSlotGapsGivesTheNextFreeSlot()
+		{
+			var stream = new MemoryStream();
+			new LegacySetWriter().SerializeTo(new List<SourceInfo> { NewConn("a", 0), NewConn("b", 2) }, new BinaryWriter(stream));
+			stream.Position = 0;
+			SourceInfoCollection set = Formatters.GetFormatter<SourceInfoCollection>().DeserializeFrom(new BinaryReader(stream));
+			Assert.Equal(3, set.Add(NewConn("c")));
+		}
+
 		[Fact]
 		public void NormalizeSlots_RenumbersFromZeroAndEachInfoKeepsItsNewSlot()
 		{

@@ -125,9 +125,11 @@ namespace Quest.Schema.Common.Interfaces.Tests
 			raises(() => node.CustomLoads[0].Selected = true);
 			raises(() => node.Sorting.Direction = SortDirections.Ascending);
 			raises(() => node.UseCustomSorting = true);
-			raises(() => node.AddFolder("Constraints"));
+			TemplateEditNode folder = null;
+			raises(() => folder = node.AddFolder("Constraints"));
+			raises(() => folder.FolderName = "Keys");
 			node.UseCustomSorting = true;
-			Assert.Equal(8, changes);
+			Assert.Equal(9, changes);
 			node.Indexes.Add(new ItemsIndexEdit(Columns, 11));
 			node.Indexes.Add(new ItemsIndexEdit(Columns, 0));
 

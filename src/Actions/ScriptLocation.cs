@@ -95,11 +95,11 @@ namespace Quest.Schema.Common.Interfaces.Actions {
         #endregion
 
         /// <summary>
-        /// Needs the inner start strictly before this span's inclusive end, so a one-character span
-        /// (end equals start) never contains anything.
+        /// Needs the inner start at or before this span's inclusive end, so a one-character span
+        /// contains itself.
         /// </summary>
         public bool ContainsLocation(ScriptLocation location) {
-            return Offset <= location.Offset && location.Offset < EndOffset && location.EndOffset <= EndOffset;
+            return Offset <= location.Offset && location.Offset <= EndOffset && location.EndOffset <= EndOffset;
         }
     }
 }

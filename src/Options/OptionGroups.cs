@@ -129,7 +129,7 @@ namespace Quest.Schema.Common.Interfaces.Options
 				ActionFilter = OptionGroups.Create(-66, "Module.ActionFilter");
 				DirectSet = OptionGroups.Create(-67, "Module.DirectSet");
 				ObjectToAction = OptionGroups.Create(-71, "Module.ObjectToAction");
-				PairModelDepends = OptionGroups.Create(-72, "Module.PairModelDepends");
+				PairModelDepends = OptionGroups.Create(-63, "Module.PairModelDepends");
 			}
 
 			internal static void Initialize()

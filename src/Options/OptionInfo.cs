@@ -219,8 +219,7 @@ namespace Quest.Schema.Common.Interfaces.Options
 			: base(index, name, platform, group, config)
 		{
 			// The default value is required because IsDefault and GetDefaultValue both call it.
-			// The other delegates have fallbacks, except startInitializationMethod, which
-			// StartInitialization invokes directly when it is left null.
+			// The other delegates have fallbacks; StartInitialization falls back to the default.
 			if (defaultMethod == null)
 			{
 				throw new System.ArgumentNullException("defaultMethod");
@@ -229,7 +228,7 @@ namespace Quest.Schema.Common.Interfaces.Options
 			m_formatter = formatter ?? GetFormatterDefault();
 			m_defaultMethod = defaultMethod;
 			m_copyMethod = copyMethod ?? DefaultCopyMethod;
-			m_startInitializationMethod = startInitializationMethod;
+			m_startInitializationMethod = startInitializationMethod ?? defaultMethod;
 			// Registers the option as the last step of construction, once all fields are set. A
 			// null dictionary throws here.
 			dictionary.Add(this);
@@ -280,8 +279,7 @@ namespace Quest.Schema.Common.Interfaces.Options
 			{
 				return false;
 			}
-			// Uses the same comparer as for strings, which is the invariant culture. IsDefault
-			// uses object.Equals instead.
+			// Uses the same comparer as IsDefault; for strings it is the invariant culture.
 			return m_comparer.Equals(val.Value, val2.Value);
 		}
 
@@ -322,7 +320,7 @@ namespace Quest.Schema.Common.Interfaces.Options
 		/// </summary>
 		public bool IsDefault(T value)
 		{
-			return object.Equals(value, GetDefault());
+			return m_comparer.Equals(value, GetDefault());
 		}
 
 		protected override IValue GeneralDeserializePropertyValue(BinaryReader reader)

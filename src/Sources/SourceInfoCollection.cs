@@ -349,8 +349,7 @@ namespace Quest.Schema.Common.Interfaces.Sources
 		/// </summary>
 		public void SetAsReadOnly()
 		{
-			// This is one-way, because nothing in the class clears the flag. NormalizeSlots does
-			// not check the flag and still rewrites the slots.
+			// This is one-way, because nothing in the class clears the flag.
 			m_readOnly = true;
 		}
 
@@ -386,6 +385,7 @@ namespace Quest.Schema.Common.Interfaces.Sources
 		/// </summary>
 		public void NormalizeSlots()
 		{
+			CheckReadOnly();
             // Example: slots {2, 5, 9} with the source at 5 become {0, 1, 2} with the source at 1,
             // and the next slot number becomes 3. Items are cloned, so references held to the old
             // SourceInfo objects keep their old slot numbers. No events are raised.
@@ -573,10 +573,9 @@ namespace Quest.Schema.Common.Interfaces.Sources
 						foreach(SourceInfo info in sources)
 							res.Add(info);
 
-						// This overwrites the counter that Add maintained with the count. If the
-						// stored slots were not 0 to n-1, the next automatic slot can collide with
-						// an existing one.
-						res.m_nextSlotNumber = res.Count;
+						// Add has moved the counter past the highest stored slot, which the count
+						// never exceeds, so slots with gaps do not collide with later ones.
+						res.m_nextSlotNumber = Math.Max(res.m_nextSlotNumber, res.Count);
 						res.m_readOnly = readOnly;
 						break;
 					case 2:

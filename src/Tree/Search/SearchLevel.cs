@@ -169,11 +169,11 @@ namespace Quest.Schema.Common.Interfaces.Tree.Search
 
 		/// <summary>
 		/// Built from Index only, so levels whose types differ can still share a hash code; a null
-		/// Index throws here.
+		/// Index gives 0.
 		/// </summary>
 		public override int GetHashCode()
 		{
-			return Index.GetHashCode();
+			return Index == null ? 0 : Index.GetHashCode();
 		}
 
 		public bool Equals(SearchLevel<T> other, IEqualityComparer<T> comparer)

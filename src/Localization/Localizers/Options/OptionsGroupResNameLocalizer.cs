@@ -35,9 +35,7 @@ namespace Quest.Schema.Common.Interfaces.Localization.Localizers.Options
                     return GroupNames.Module_DDLScripting;
                 case -62:
                     return GroupNames.Module_ModelDepends;
-                // -72 sits among the -61 to -71 module groups. Its case position does not matter
-                // to the switch.
-                case -72:
+                case -63:
                     return GroupNames.Module_PairModelDepends;
                 case -64:
                     return GroupNames.Module_ScriptGenerator;

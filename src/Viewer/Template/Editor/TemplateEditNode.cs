@@ -266,6 +266,7 @@ namespace Quest.Schema.Common.Interfaces.Viewer.Template.Editor
 			if (name == null) throw new ArgumentNullException("name");
 			
 			TemplateEditNode item = new TemplateEditNode(Type, name);
+			item.Changed += list_Changed;
 			m_nodes.AddLast(item);
 			OnChanged();
 
