@@ -973,9 +973,6 @@ namespace Quest.Schema.Common.Interfaces
                     CommonOptions.Module.ObjectToAction.Divisor = CommonOptions.Create<Divisor>(CommonOptions.Indexes.Module.ObjectToAction.Divisor, "Divisor", CommonOptions.Module.ObjectToAction.ms_group, p_platform => null);
                     CommonOptions.Module.ObjectToAction.Mode = CommonOptions.Create<GenerationModes>(CommonOptions.Indexes.Module.ObjectToAction.Mode, "Mode", CommonOptions.Module.ObjectToAction.ms_group);
                     CommonOptions.Module.ObjectToAction.Context = CommonOptions.Create<ObjectToActionGenerationContext>(CommonOptions.Indexes.Module.ObjectToAction.Context, "Context", CommonOptions.Module.ObjectToAction.ms_group, p_platform => null);
-                    // This option is registered with the name "Context", the same name as the
-                    // option above. Lookups by name can therefore not tell the two apart, while
-                    // lookups by index can.
                     CommonOptions.Module.ObjectToAction.ScriptRunner = CommonOptions.Create<IScriptRunner>(CommonOptions.Indexes.Module.ObjectToAction.ScriptRunner, "ScriptRunner", CommonOptions.Module.ObjectToAction.ms_group, p_platform => null);
 
                     CommonOptions.Dictionary.SuspendAliases--;
