@@ -95,20 +95,20 @@ namespace Quest.Schema.Common.Interfaces.Scripting
 			}
 			// A trailing '\n' yields an empty last piece, which opens the next line with length
 			// zero.
-			string[] array = value.Split('\n');
-			ScriptLocation value2 = map.Values[map.Count - 1];
+			string[] lines = value.Split('\n');
+			ScriptLocation last = map.Values[map.Count - 1];
 			int key = map.Keys[map.Count - 1];
-			int num = value2.Offset;
-			int num2 = value2.Length;
+			int offset = last.Offset;
+			int length = last.Length;
 			map.RemoveAt(map.Count - 1);
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < lines.Length; i++)
 			{
-				string text = array[i];
-				num2 += text.Length + ((i >= array.Length - 1) ? 0 : 1);
-				map.Add(key, new ScriptLocation(num, num2));
+				string line = lines[i];
+				length += line.Length + ((i >= lines.Length - 1) ? 0 : 1);
+				map.Add(key, new ScriptLocation(offset, length));
 				key++;
-				num += num2;
-				num2 = 0;
+				offset += length;
+				length = 0;
 			}
 		}
 
@@ -139,7 +139,6 @@ namespace Quest.Schema.Common.Interfaces.Scripting
 
 		~ScriptTextStorage()
 		{
-
 			try
 			{
 				if (m_stream != null)
@@ -150,7 +149,6 @@ namespace Quest.Schema.Common.Interfaces.Scripting
 			catch
 			{
 			}
-
 		}
 
 		public int Length
@@ -202,23 +200,22 @@ namespace Quest.Schema.Common.Interfaces.Scripting
 				FillMap(m_lineMap, SplitForFillMap());
 			}
 
-
 			foreach (KeyValuePair<int, ScriptLocation> item in m_lineMap)
 			{
 				if (item.Value.Offset <= offset && offset <= item.Value.EndOffset)
 				{
-					int num = item.Key;
+					int line = item.Key;
 					offset -= item.Value.Offset;
-					string[] array = GetPart(item.Value).Split('\n');
-					for (int i = 0; i < array.Length; i++)
+					string[] lines = GetPart(item.Value).Split('\n');
+					for (int i = 0; i < lines.Length; i++)
 					{
-						int num2 = array[i].Length + ((i == array.Length - 1) ? 0 : 1);
-						if (num2 > offset)
+						int length = lines[i].Length + ((i == lines.Length - 1) ? 0 : 1);
+						if (length > offset)
 						{
-							return new ScriptPoint(num, offset);
+							return new ScriptPoint(line, offset);
 						}
-						offset -= num2;
-						num++;
+						offset -= length;
+						line++;
 					}
 				}
 			}
@@ -254,14 +251,14 @@ namespace Quest.Schema.Common.Interfaces.Scripting
 			// offset 3 is read from byte 8.
 			m_stream.Position = offset * 2 + 2;
 			m_lastPositionChanged = true;
-			byte[] array = new byte[length * 2];
-			m_stream.Read(array, 0, length * 2);
-			return m_writer.Encoding.GetString(array);
+			byte[] bytes = new byte[length * 2];
+			m_stream.Read(bytes, 0, length * 2);
+			return m_writer.Encoding.GetString(bytes);
 		}
 
 		public void CopyToFile(string filePath)
 		{
-			CopyToFile(filePath, null as System.Text.Encoding);
+			CopyToFile(filePath, null);
 		}
 
 		public void CopyToFile(string filePath, TextEncoding encoding)
@@ -273,18 +270,18 @@ namespace Quest.Schema.Common.Interfaces.Scripting
 		/// A null encoding writes UTF-16. Text is copied in chunks of 4096 chars so the whole
 		/// script is never loaded at once.
 		/// </summary>
-		public void CopyToFile(string filePath, System.Text.Encoding encoding)
+		public void CopyToFile(string filePath, Encoding encoding)
 		{
 			Flush();
-			using (FileStream stream = new FileStream(filePath, System.IO.FileMode.Create, System.IO.FileAccess.Write, System.IO.FileShare.Read, 512, System.IO.FileOptions.WriteThrough))
-			using (StreamWriter streamWriter = new StreamWriter(stream, encoding ?? System.Text.Encoding.Unicode))
+			using (FileStream stream = new FileStream(filePath, FileMode.Create, FileAccess.Write, FileShare.Read, 512, FileOptions.WriteThrough))
+			using (StreamWriter streamWriter = new StreamWriter(stream, encoding ?? Encoding.Unicode))
 			{
 				m_stream.Position = 0L;
 				char[] buffer = new char[4096];
 				StreamReader streamReader = new StreamReader(m_stream, m_writer.Encoding);
 				while (!streamReader.EndOfStream)
 				{
-					int count = streamReader.Read(buffer, 0, 4096);
+					int count = streamReader.Read(buffer, 0, buffer.Length);
 					streamWriter.Write(buffer, 0, count);
 				}
 			}
@@ -294,12 +291,12 @@ namespace Quest.Schema.Common.Interfaces.Scripting
 		{
 			Flush();
 			m_stream.Position = 0L;
-			var _buffer = new char[4096];
-			var _reader = new StreamReader(m_stream, m_writer.Encoding);
-			while (!_reader.EndOfStream)
+			var buffer = new char[4096];
+			var reader = new StreamReader(m_stream, m_writer.Encoding);
+			while (!reader.EndOfStream)
 			{
-				int len = _reader.Read(_buffer, 0, 4096);
-				yield return new string(_buffer, 0, len);
+				int len = reader.Read(buffer, 0, buffer.Length);
+				yield return new string(buffer, 0, len);
 			}
 		}
 
@@ -325,7 +322,7 @@ namespace Quest.Schema.Common.Interfaces.Scripting
 			}
 			// DeleteOnClose removes the temporary file when the stream is closed, including from
 			// the finalizer.
-			m_stream = new FileStream(Path.GetTempFileName(), System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite, System.IO.FileShare.ReadWrite, 512, System.IO.FileOptions.DeleteOnClose | System.IO.FileOptions.RandomAccess);
+			m_stream = new FileStream(Path.GetTempFileName(), FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite, 512, FileOptions.DeleteOnClose | FileOptions.RandomAccess);
 			m_writer = new StreamWriter(m_stream, Encoding.Unicode);
 			m_lastPosition = 0L;
 			m_lastPositionChanged = false;
