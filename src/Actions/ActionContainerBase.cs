@@ -35,17 +35,17 @@ namespace Quest.Schema.Common.Interfaces.Actions
 		/// </summary>
 		public static ModelAction FindAction(int actionId, IEnumerable<ModelAction> actions)
 		{
-			foreach (ModelAction action1 in actions)
+			foreach (ModelAction action in actions)
 			{
-				if (action1.Id == actionId)
+				if (action.Id == actionId)
 				{
-					return action1;
+					return action;
 				}
 
-				ModelAction action2 = FindAction(actionId, action1.SubActions);
-				if (action2 != null)
+				ModelAction found = FindAction(actionId, action.SubActions);
+				if (found != null)
 				{
-					return action2;
+					return found;
 				}
 			}
 
@@ -89,11 +89,11 @@ namespace Quest.Schema.Common.Interfaces.Actions
 				return true;
 			}
 
-			foreach (ModelAction action1 in this)
+			foreach (ModelAction primaryAction in this)
 			{
-				if (FindAction(actionId, action1.SubActions) != null)
+				if (FindAction(actionId, primaryAction.SubActions) != null)
 				{
-					action = action1;
+					action = primaryAction;
 					return true;
 				}
 			}

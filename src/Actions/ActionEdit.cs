@@ -57,12 +57,12 @@ namespace Quest.Schema.Common.Interfaces.Actions
 
             // Each ModelAction sub-action is wrapped in a new edit through CreateActionEdit, using
             // the sub-action's own info; the edits are created once and cached by the holder.
-            var res = new List<IActionEdit>(m_action.SubActions.Count);
+            var subActionEdits = new List<IActionEdit>(m_action.SubActions.Count);
 
             foreach (var subAction in m_action.SubActions)
-               res.Add(CreateActionEdit(subAction.Info, subAction));
+               subActionEdits.Add(CreateActionEdit(subAction.Info, subAction));
 
-            return res;
+            return subActionEdits;
             });
          }
 
@@ -238,12 +238,12 @@ namespace Quest.Schema.Common.Interfaces.Actions
          {
          }
 
-      protected override void MoveEditableProperties(IActionEdit firstSatteliteActionEdit)
+      protected override void MoveEditableProperties(IActionEdit firstSatelliteActionEdit)
          {
          // Messages move to the first satellite edit one at a time, so it keeps its own existing
          // messages as well.
          foreach (Message message in Messages)
-            firstSatteliteActionEdit.Messages.Add(message);
+            firstSatelliteActionEdit.Messages.Add(message);
          }
 
       //----------------------------------------------------------------
@@ -524,10 +524,10 @@ namespace Quest.Schema.Common.Interfaces.Actions
          if(levels == null)
             return null;
 
-         var cast = levels as SearchLevels<string>;
+         var stringLevels = levels as SearchLevels<string>;
 
-         if(cast != null)
-            return cast;
+         if(stringLevels != null)
+            return stringLevels;
 
          // Only string-keyed levels are accepted in an action; any other levels type throws.
          throw new ArgumentException("Try resolve id ref field in action", "levels");
@@ -538,12 +538,12 @@ namespace Quest.Schema.Common.Interfaces.Actions
          if (levels == null)
             return null;
 
-         var cast = levels as SearchLevels<string>;
+         var stringLevels = levels as SearchLevels<string>;
 
          // Unlike ResolveLevels, this returns a strongly typed conversion of the levels, not the
          // same instance.
-         if (cast != null)
-            return cast.ToStrongTyped();
+         if (stringLevels != null)
+            return stringLevels.ToStrongTyped();
 
          throw new ArgumentException("Try resolve id ref field in action", "levels");
          }

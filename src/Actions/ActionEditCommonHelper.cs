@@ -34,8 +34,7 @@ namespace Quest.Schema.Common.Interfaces.Actions
             }
             else
             {
-                // Masks through Byte, so only the low eight flag bits survive clearing.
-                content.Configuration = (ActionConfigurations)(((Byte)content.Configuration) & (~((Byte)configuration)));
+                content.Configuration &= ~configuration;
             }
         }
     }

@@ -73,7 +73,6 @@ namespace Quest.Schema.Common.Interfaces.Actions
 		protected abstract ModelAction GeneralDeserialize(BinaryReader reader);
 
 		#endregion serialization
-
 	}
 
 	/// <summary>
@@ -85,8 +84,8 @@ namespace Quest.Schema.Common.Interfaces.Actions
 	{
 		static readonly Formatter<ModelAction<TContent>> ms_actionFormatter = Formatters.GetFormatter<ModelAction<TContent>>();
 
-		public ActionInfo(short index, string name, ActionConfiguration configuration, ProviderPlatforms plaform, InfoDictionaryBase<short, ActionInfo> set)
-			: base(index, name, configuration, plaform, set)
+		public ActionInfo(short index, string name, ActionConfiguration configuration, ProviderPlatforms platform, InfoDictionaryBase<short, ActionInfo> set)
+			: base(index, name, configuration, platform, set)
 		{ }
 
 		protected sealed override void GeneralSerialize(ModelAction value, BinaryWriter writer)

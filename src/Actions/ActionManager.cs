@@ -71,7 +71,7 @@ namespace Quest.Schema.Common.Interfaces.Actions
             {
                 // Numbering starts at 1 for a fresh model and otherwise continues from the old
                 // container, so new ids do not collide with existing ones.
-                var nextActionIndex = 1;
+                var nextActionIndex = ActionContainerBase.BeginIndex;
                 if (m_oldContainer != null)
                     nextActionIndex = m_oldContainer.NextActionIndex;
                 m_newContainer = new ActionContainer(nextActionIndex, m_platform);
@@ -223,7 +223,7 @@ namespace Quest.Schema.Common.Interfaces.Actions
             // GenerateAction has assigned one.
             if (actionEdit.IsNew)
                 throw new ArgumentException("Can't use this method for new action. Use SaveAction instead", "actionEdit");
-            ((IStoragesModelActionEdit) actionEdit).FillStorages(actionEdit.Action.Id, Storages);
+            actionEdit.FillStorages(actionEdit.Action.Id, Storages);
         }
         
         internal override SavingActionStatuses SaveHandling(IActionEdit edit)
@@ -231,10 +231,10 @@ namespace Quest.Schema.Common.Interfaces.Actions
             return m_saveHandling(edit);
         }
 
-        private void IncrementCounter(int actionPosition)
+        private void IncrementCounter(int actionId)
         {
             if (m_actionCounter != null)
-                m_actionCounter.Add(actionPosition);
+                m_actionCounter.Add(actionId);
         }
 
         /// <summary>
@@ -271,13 +271,13 @@ namespace Quest.Schema.Common.Interfaces.Actions
         {
             if (m_oldContainer != null)
             {
-                foreach (var o in m_oldContainer)
-                    yield return o;
+                foreach (var action in m_oldContainer)
+                    yield return action;
             }
             if (m_newContainer != null)
             {
-                foreach (var o in m_newContainer)
-                    yield return o;
+                foreach (var action in m_newContainer)
+                    yield return action;
             }
         }
     }
@@ -361,10 +361,10 @@ namespace Quest.Schema.Common.Interfaces.Actions
         {
             // The edit is cast to ActionOwner, so every IActionEdit passed here must also derive
             // from ActionOwner or the cast throws.
-            var action = (ActionOwner) actionEdit;
+            var owner = (ActionOwner) actionEdit;
 
-            if (action.m_suspendedActions.IsInitialized)
-                action.m_suspendedActions.Value.ChangeActiveSubActions(SuspendedSubActions.SaveHandlingActions);
+            if (owner.m_suspendedActions.IsInitialized)
+                owner.m_suspendedActions.Value.ChangeActiveSubActions(SuspendedSubActions.SaveHandlingActions);
             switch (SaveHandling(actionEdit))
             {
                 case SavingActionStatuses.Save:
@@ -382,14 +382,14 @@ namespace Quest.Schema.Common.Interfaces.Actions
                     break;
                 case SavingActionStatuses.SavePreviousAndPostActionsOnly:
                     // Nothing was suspended, so there is nothing to save.
-                    if (!action.m_suspendedActions.IsInitialized)
+                    if (!owner.m_suspendedActions.IsInitialized)
                         break;
                     // Editable properties move to the first suspended action, which stands in for
                     // the main action that is not saved.
-                    action.MoveEditableProperties(action.m_suspendedActions.Value.FirstSuspended);
+                    owner.MoveEditableProperties(owner.m_suspendedActions.Value.FirstSuspended);
                     if (IsContainer)
                     {
-                        foreach (var subActionEdit in action.m_suspendedActions.Value)
+                        foreach (var subActionEdit in owner.m_suspendedActions.Value)
                         {
                             if (!SaveAction(subActionEdit, this, GetHierarchyDescriptor()))
                                 SaveOutOfContainerMessage();
@@ -399,7 +399,7 @@ namespace Quest.Schema.Common.Interfaces.Actions
                     {
                         // Only statement-level actions are passed upward; other actions are
                         // replaced by their own suspended statements.
-                        m_suspendedActions.Value.AddRange(action.m_suspendedActions.Value.GetRecurciveStatementActions());
+                        m_suspendedActions.Value.AddRange(owner.m_suspendedActions.Value.GetRecurciveStatementActions());
                     }
                     break;
                 case SavingActionStatuses.NoSave:
@@ -429,7 +429,7 @@ namespace Quest.Schema.Common.Interfaces.Actions
 
         protected internal abstract void SaveEditableProperties(IActionEdit actionEdit);
 
-        protected virtual void MoveEditableProperties(IActionEdit firstSatteliteActionEdit)
+        protected virtual void MoveEditableProperties(IActionEdit firstSatelliteActionEdit)
         {
         }
 
@@ -461,20 +461,20 @@ namespace Quest.Schema.Common.Interfaces.Actions
             if (actionEdit.IsNew)
             {
                 var hierarchyDescriptor = actionEdit.GetHierarchyDescriptor();
-                var action = (ActionOwner) actionEdit;
+                var owner = (ActionOwner) actionEdit;
                 // если контейнер не создан, создаем его
-                if (action.m_saveOptions == null)
-                    action.m_saveOptions = new ActionSaveOptions<IActionEdit>();
+                if (owner.m_saveOptions == null)
+                    owner.m_saveOptions = new ActionSaveOptions<IActionEdit>();
                 // Добавление таких действий, как пре и пост
                 ActionSaveOptions<IActionEdit> concatOptions = null;
                 // Suspended children are placed inside this action when the hierarchy allows; the
                 // rest are collected as previous or post actions around it.
-                if (action.m_suspendedActions.IsInitialized)
+                if (owner.m_suspendedActions.IsInitialized)
                 {
                     concatOptions = new ActionSaveOptions<IActionEdit>();
-                    foreach (var subActionEdit in action.m_suspendedActions.Value)
+                    foreach (var subActionEdit in owner.m_suspendedActions.Value)
                     {
-                        if (hierarchyDescriptor != null && !SaveAction(subActionEdit, action, hierarchyDescriptor))
+                        if (hierarchyDescriptor != null && !SaveAction(subActionEdit, owner, hierarchyDescriptor))
                         {
                             // The type set on the edit itself wins; zero means not set, and the
                             // type from its descriptor is used instead.
@@ -487,37 +487,37 @@ namespace Quest.Schema.Common.Interfaces.Actions
                     }
                     // The suspended list is emptied so the same children are not saved twice on a
                     // later call.
-                    action.m_suspendedActions.Clear();
+                    owner.m_suspendedActions.Clear();
                 }
                 // добавляем сейчас
                 if (hierarchyDescriptor != null && parentDescriptor.AllowAddAction(actionEdit.Info, hierarchyDescriptor))
                 {
                     // Order matters: previous actions from the children, then this action's own
                     // previous actions, the action itself, then post actions in the same order.
-                    SaveSatteliteActions(concatOptions, parentOwner, parentDescriptor, StatementParentAddTypes.Previous);
-                    SaveSatteliteActions(action.m_saveOptions, parentOwner, parentDescriptor, StatementParentAddTypes.Previous);
+                    SaveSatelliteActions(concatOptions, parentOwner, parentDescriptor, StatementParentAddTypes.Previous);
+                    SaveSatelliteActions(owner.m_saveOptions, parentOwner, parentDescriptor, StatementParentAddTypes.Previous);
                     parentOwner.DirectSaveAction(actionEdit);
-                    SaveSatteliteActions(concatOptions, parentOwner, parentDescriptor, StatementParentAddTypes.Post);
-                    SaveSatteliteActions(action.m_saveOptions, parentOwner, parentDescriptor, StatementParentAddTypes.Post);
+                    SaveSatelliteActions(concatOptions, parentOwner, parentDescriptor, StatementParentAddTypes.Post);
+                    SaveSatelliteActions(owner.m_saveOptions, parentOwner, parentDescriptor, StatementParentAddTypes.Post);
                     return true;
                 }
                 else
                 {
                     // When the parent refuses the action, the children's leftovers go before the
                     // action's own pending ones, keeping them ahead on a later attempt.
-                    action.m_saveOptions.AddToBegin(concatOptions);
+                    owner.m_saveOptions.AddToBegin(concatOptions);
                     return hierarchyDescriptor == null;
                 }
             }
             throw new NotSupportedException("Save changed action doesn't implemented yet!");
         }
 
-        private static void SaveSatteliteActions(ActionSaveOptions<IActionEdit> saveOptions, ActionOwner parent,
+        private static void SaveSatelliteActions(ActionSaveOptions<IActionEdit> saveOptions, ActionOwner parent,
                                                  IHierarchyDescriptor parentDescriptor,
-                                                 StatementParentAddTypes addTypes)
+                                                 StatementParentAddTypes addType)
         {
             if (saveOptions == null) return;
-            foreach (var subActionEdit in saveOptions.GetSatteliteActions(addTypes))
+            foreach (var subActionEdit in saveOptions.GetSatelliteActions(addType))
             {
                 if (!SaveAction(subActionEdit, parent, parentDescriptor))
                 {
@@ -525,11 +525,10 @@ namespace Quest.Schema.Common.Interfaces.Actions
                     // the parent's options under the same type.
                     if (parent.IsContainer)
                         SaveOutOfContainerMessage();
-                    parent.m_saveOptions.AddAction(subActionEdit, addTypes);
+                    parent.m_saveOptions.AddAction(subActionEdit, addType);
                 }
             }
         }
-
 
         /// <summary>
         /// Выброс сообщения и исключения при попытке сохранить действие вне области сохранения
@@ -558,7 +557,7 @@ namespace Quest.Schema.Common.Interfaces.Actions
         public ActionSaveOptions()
         {
             m_actions = new ObjectCache<StatementParentAddTypes, List<TModelActionEdit>>(
-                (sequence) => new List<TModelActionEdit>());
+                type => new List<TModelActionEdit>());
         }
 
         /// <summary>
@@ -578,7 +577,7 @@ namespace Quest.Schema.Common.Interfaces.Actions
         /// </summary>
         /// <param name="type">Тип действий</param>
         /// <returns>Перечень действий</returns>
-        public IList<TModelActionEdit> GetSatteliteActions(StatementParentAddTypes type)
+        public IList<TModelActionEdit> GetSatelliteActions(StatementParentAddTypes type)
         {
             // TryGetValue does not create a list, so asking for a missing type allocates nothing
             // and yields an empty list.
@@ -589,7 +588,7 @@ namespace Quest.Schema.Common.Interfaces.Actions
         /// Возвращает первое доступное предыдущее действие
         /// </summary>
         /// <returns>Первое действие или null</returns>
-        public TModelActionEdit GetFirstSatteliteAction()
+        public TModelActionEdit GetFirstSatelliteAction()
         {
             List<TModelActionEdit> list;
             // Previous actions have priority; a post action is returned only when no previous list

@@ -35,7 +35,7 @@ namespace Quest.Schema.Common.Interfaces.Actions
 		/// Read in the base constructor before the subclass constructor body runs, so overrides
 		/// must not depend on subclass fields.
 		/// </summary>
-		protected abstract Quest.Shared.ProviderPlatforms Platform { get; } 
+		protected abstract ProviderPlatforms Platform { get; } 
 
         protected CommonInfoDeclarations()
         {

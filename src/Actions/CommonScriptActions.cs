@@ -21,7 +21,6 @@ namespace Quest.Schema.Common.Interfaces.Actions
 			public const short If = -9;
 			public const short ThenBlock = -10;
 			public const short ElseBlock = -11;
-
 		}
 	}
 }

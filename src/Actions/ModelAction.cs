@@ -73,7 +73,7 @@ namespace Quest.Schema.Common.Interfaces.Actions {
         /// stored null.
         /// </summary>
         public virtual IList<ModelAction> SubActions {
-            get { return m_subActions ?? (IList<ModelAction>) NullList<ModelAction>.Instance; }
+            get { return m_subActions ?? NullList<ModelAction>.Instance; }
         }
         bool IModelAction.IsNew { get { return false; } }
         IEnumerable<IModelAction> IModelAction.SubActions { get { return Quest.Shared.Collections.Enumerable.Convert<ModelAction, IModelAction>(SubActions); } }
@@ -104,9 +104,9 @@ namespace Quest.Schema.Common.Interfaces.Actions {
                 // Null and empty lists both write a count of 0, so either one reads back as null.
                 writer.Write(value.m_subActions == null ? 0 : value.m_subActions.Count);
                 if (value.m_subActions != null) {
-                    foreach (ModelAction sub in value.m_subActions) {
-                        writer.Write(sub.Info.Index);
-                        sub.Info.Serialize(sub, writer);
+                    foreach (ModelAction subAction in value.m_subActions) {
+                        writer.Write(subAction.Info.Index);
+                        subAction.Info.Serialize(subAction, writer);
                     }
                 }
                 Serialize3(value, writer);
@@ -119,11 +119,11 @@ namespace Quest.Schema.Common.Interfaces.Actions {
             /// </summary>
             protected sealed override T Deserialize2(ActionInfo info, BinaryReader reader) {
                 int id = reader.ReadInt32();
-                int length = reader.ReadInt32();
+                int subActionCount = reader.ReadInt32();
                 List<ModelAction> subActions = null;
-                if (length != 0) {
-                    subActions = new List<ModelAction>(length);
-                    for (int i = 0; i < length; i++) {
+                if (subActionCount != 0) {
+                    subActions = new List<ModelAction>(subActionCount);
+                    for (int i = 0; i < subActionCount; i++) {
                         short infoIndex = reader.ReadInt16();
                         // Sub-actions are resolved against the parent's platform, so a
                         // sub-action's index must exist in that same platform's dictionary.
@@ -133,10 +133,10 @@ namespace Quest.Schema.Common.Interfaces.Actions {
                 }
                 // Id and sub-actions are applied after construction because Deserialize3 builds
                 // the object from its info and content alone.
-                T o = Deserialize3(info, reader);
-                o.SetId(id);
-                o.SetSubActions(subActions);
-                return o;
+                T action = Deserialize3(info, reader);
+                action.SetId(id);
+                action.SetSubActions(subActions);
+                return action;
             }
             protected abstract T Deserialize3(ActionInfo info, BinaryReader reader);
         }

@@ -45,11 +45,11 @@ namespace Quest.Schema.Common.Interfaces.Actions {
             // MessagesManageStorage instead of the generic storage.
             ActionMessages = CreateInstance<int, EditableMessageList<int>, MessageList, IMessageList, MessageList>(
                 Indexes.ActionMessages, "ActionMessages",
-                new EditableMessageList<int>(-1, o => null, true), 
+                new EditableMessageList<int>(-1, index => null, true), 
                 (ObjectDictionaryContainer<int, MessageList> container, IDictionaryContainer<int, IMessageList> oldContainer) => new MessagesManageStorage<int>(container, oldContainer));
             ObjectMessages = CreateInstance<SearchLevels<string>, EditableMessageList<SearchLevels<string>>, MessageList, IMessageList, MessageList>(
                 Indexes.ObjectMessages, "ObjectMessages",
-                new EditableMessageList<SearchLevels<string>>(null, o => null, true), 
+                new EditableMessageList<SearchLevels<string>>(null, index => null, true), 
                 (ObjectDictionaryContainer<SearchLevels<string>, MessageList> container, IDictionaryContainer<SearchLevels<string>, IMessageList> oldContainer) => new MessagesManageStorage<SearchLevels<string>>(container, oldContainer));
             // No default condition: a missing entry yields null.
             SpecConditions =
@@ -62,7 +62,7 @@ namespace Quest.Schema.Common.Interfaces.Actions {
         /// </summary>
         private static StorageInfo<int, EditableObject<TContent>, TContent, TContent, TContent> CreateInstance<TContent>(
             byte index, string name, TContent defaultObj) {
-            var editObj = new EditableObjectConcrete<int, TContent>(-1, value => defaultObj, true);
+            var editObj = new EditableObjectConcrete<int, TContent>(-1, index => defaultObj, true);
             return new StorageInfo<int, EditableObject<TContent>, TContent, TContent, TContent>(
                 index, name, Dictionary, editObj,
                 (ObjectDictionaryContainer<int, TContent> container, IDictionaryContainer<int, TContent> oldContainer) => new ManageStorageConcrete<int, TContent>(container, oldContainer));

@@ -54,7 +54,7 @@ namespace Quest.Schema.Common.Interfaces.Actions.Viewer {
         /// </summary>
         public IList<PropertyViewRecord> Properties {
             [Diagnostics.DebuggerStepThrough]
-            get { return m_properties ?? (IList<PropertyViewRecord>) NullList<PropertyViewRecord>.Instance; }
+            get { return m_properties ?? NullList<PropertyViewRecord>.Instance; }
         }
     }
 }

@@ -47,8 +47,8 @@ namespace Quest.Schema.Common.Interfaces.Actions.Viewer {
                 if (prevAction != null) {
                     yield return GetAction(-1, prevAction, disableConfiguration);
                     disableConfiguration = ActionConfigurations.None;
-                    foreach (var ch in GetActions(prevAction.Id, prevAction.SubActions)) {
-                        yield return ch;
+                    foreach (var record in GetActions(prevAction.Id, prevAction.SubActions)) {
+                        yield return record;
                     }
                 }
                 prevAction = action;
@@ -59,8 +59,8 @@ namespace Quest.Schema.Common.Interfaces.Actions.Viewer {
             disableConfiguration = ActionConfigurations.EndGroup;
             if (prevAction != null) {
                 yield return GetAction(-1, prevAction, disableConfiguration);
-                foreach (var ch in GetActions(prevAction.Id, prevAction.SubActions)) {
-                    yield return ch;
+                foreach (var record in GetActions(prevAction.Id, prevAction.SubActions)) {
+                    yield return record;
                 }
             }
         }
@@ -69,15 +69,15 @@ namespace Quest.Schema.Common.Interfaces.Actions.Viewer {
 
             foreach (ModelAction action in actions) {
                 yield return GetAction(parentId, action);
-                foreach (var ch in GetActions(action.Id, action.SubActions)) {
-                    yield return ch;
+                foreach (var record in GetActions(action.Id, action.SubActions)) {
+                    yield return record;
                 }
             }
         }
         /// <summary>
         /// No flags are cleared for sub-actions.
         /// </summary>
-        private ActionRecord GetAction(int parentId, ModelAction action) { return GetAction(parentId, action, 0); }
+        private ActionRecord GetAction(int parentId, ModelAction action) { return GetAction(parentId, action, ActionConfigurations.None); }
         private ActionRecord GetAction(int parentId, ModelAction action, ActionConfigurations disableConfiguration) {
             int actionType = m_actionTypeLocalizer.Localize(action);
             int? objType = m_objTypeLocalizer.Localize(action);
