@@ -14,7 +14,7 @@ namespace Quest.Schema.Common.Interfaces.Base
     /// </summary>
     [Serializable]
     public abstract class ObjectWithPlatformInfo<TIndex, TInfo, TContext>
-        where TIndex : System.IEquatable<TIndex>, System.IComparable<TIndex>
+        where TIndex : IEquatable<TIndex>, IComparable<TIndex>
         where TInfo : NamedIndex<TIndex>, IPlatformInfo
         where TContext : ObjectWithInfoContext<TIndex, TInfo>, new()
     {
@@ -76,7 +76,7 @@ namespace Quest.Schema.Common.Interfaces.Base
 			where T : ObjectWithPlatformInfo<TIndex, TInfo, TContext>
         {
             Formatter<TIndex> m_indexFormatter = Formatters.GetFormatter<TIndex>();
-            Formatter<ProviderPlatforms> m_platformFormatter = Quest.Shared.Serialization.Formatters.GetFormatter<ProviderPlatforms>();
+            Formatter<ProviderPlatforms> m_platformFormatter = Formatters.GetFormatter<ProviderPlatforms>();
 
             protected abstract void Serialize2(T value, BinaryWriter writer);
             protected abstract T Deserialize2(TInfo info, BinaryReader reader);

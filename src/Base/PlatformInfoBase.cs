@@ -10,7 +10,7 @@ namespace Quest.Schema.Common.Interfaces.Base
     /// across dictionaries.
     /// </summary>
     public abstract class PlatformInfoBase<TIndex, TInfo> : InfoBase<TIndex, TInfo>, IPlatformInfo
-        where TIndex : System.IEquatable<TIndex>, System.IComparable<TIndex>
+        where TIndex : IEquatable<TIndex>, IComparable<TIndex>
         where TInfo : InfoBase<TIndex, TInfo>
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]

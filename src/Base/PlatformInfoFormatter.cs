@@ -11,11 +11,11 @@ namespace Quest.Schema.Common.Interfaces.Base
 	/// the dictionary returned for that platform.
 	/// </summary>
 	public class PlatformInfoFormatter<TIndex, TInfo> : Formatter<TInfo>
-		where TIndex : System.IEquatable<TIndex>, System.IComparable<TIndex>
+		where TIndex : IEquatable<TIndex>, IComparable<TIndex>
 		where TInfo : PlatformInfoBase<TIndex, TInfo>
 	{
-		static readonly Formatter<TIndex> ms_formatter = Quest.Shared.Serialization.Formatters.GetFormatter<TIndex>();
-		static readonly Formatter<Quest.Shared.ProviderPlatforms> ms_platformFormatter = Quest.Shared.Serialization.Formatters.GetFormatter<Quest.Shared.ProviderPlatforms>();
+		static readonly Formatter<TIndex> ms_indexFormatter = Formatters.GetFormatter<TIndex>();
+		static readonly Formatter<Quest.Shared.ProviderPlatforms> ms_platformFormatter = Formatters.GetFormatter<Quest.Shared.ProviderPlatforms>();
 		readonly Func<Quest.Shared.ProviderPlatforms, InfoDictionaryBase<TIndex, TInfo>> m_getDictionaryMethod;
 
 		/// <summary>
@@ -34,14 +34,14 @@ namespace Quest.Schema.Common.Interfaces.Base
 		public override void SerializeTo(TInfo value, BinaryWriter writer)
 		{
 			ms_platformFormatter.SerializeTo(value.Platform, writer);
-			ms_formatter.SerializeTo(value.Index, writer);
+			ms_indexFormatter.SerializeTo(value.Index, writer);
 		}
 
 		public override TInfo DeserializeFrom(BinaryReader reader)
 		{
 			var platform = ms_platformFormatter.DeserializeFrom(reader);
 			// Platform must be read before the index to match the order SerializeTo writes.
-			return m_getDictionaryMethod(platform)[ms_formatter.DeserializeFrom(reader)];
+			return m_getDictionaryMethod(platform)[ms_indexFormatter.DeserializeFrom(reader)];
 		}
 	}
 }

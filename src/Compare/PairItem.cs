@@ -4,7 +4,6 @@ using Quest.Schema.Common.Interfaces.SyncObjects;
 using Quest.Schema.Common.Interfaces.Viewer;
 using Quest.Schema.Common.Interfaces.Viewer.Template.NameResolver;
 
-
 namespace Quest.Schema.Common.Interfaces.Compare
 {
 	/// <summary>

@@ -52,7 +52,6 @@ namespace Quest.Schema.Common.Interfaces.Compare
             [DebuggerStepThrough] get { return m_typeIndex; }
         }
 
-
         /// <summary>
         /// True only for objects pulled in through a dependency rather than chosen directly.
         /// </summary>

@@ -144,7 +144,7 @@ namespace Quest.Schema.Common.Interfaces.Compare
             return GetOverview(null);
         }
 
-        public SelectedObjectCollectionOverview GetOverview(ICollection<int> avaliableTypes)
+        public SelectedObjectCollectionOverview GetOverview(ICollection<int> availableTypes)
         {
             var currentViewOverview = new SortedList<int, int>();
             var otherOverview = new SortedList<int, int>();
@@ -154,7 +154,7 @@ namespace Quest.Schema.Common.Interfaces.Compare
                 {
                     // A null filter counts every type toward the current view. Empty type lists
                     // are skipped, so they do not appear as zero counts.
-                    if (avaliableTypes == null || avaliableTypes.Contains(pair.Key))
+                    if (availableTypes == null || availableTypes.Contains(pair.Key))
                         currentViewOverview.Add(pair.Key, pair.Value.Count);
                     else
                         otherOverview.Add(pair.Key, pair.Value.Count);
@@ -164,25 +164,25 @@ namespace Quest.Schema.Common.Interfaces.Compare
             return new SelectedObjectCollectionOverview(currentViewOverview, otherOverview);
         }
 
-        public void Split(ICollection<int> avaliableTypes, out SelectedObjectCollection current,
+        public void Split(ICollection<int> availableTypes, out SelectedObjectCollection current,
             out SelectedObjectCollection other)
         {
             // Удаляем подтипы из доступных объектов (оставляем только первичные индекса)
-            if (avaliableTypes != null)
+            if (availableTypes != null)
             {
-                List<int> updateAvaliableTypes = new List<int>();
-                foreach (var id in avaliableTypes)
+                List<int> strongAvailableTypes = new List<int>();
+                foreach (var id in availableTypes)
                 {
                     // Keeps bits 14 to 30 only, which clears the low 14 bits and the sign bit. For
                     // example, 0x00014005 becomes 0x00014000, so subtypes fold into their primary
                     // index.
                     int strongTypeIndex = id & 0x7FFFC000;
-                    if(!updateAvaliableTypes.Contains(strongTypeIndex))
+                    if(!strongAvailableTypes.Contains(strongTypeIndex))
                     {
-                        updateAvaliableTypes.Add(strongTypeIndex);
+                        strongAvailableTypes.Add(strongTypeIndex);
                     }
                 }
-                avaliableTypes = updateAvaliableTypes;
+                availableTypes = strongAvailableTypes;
             }
 
             current = new SelectedObjectCollection();
@@ -190,7 +190,7 @@ namespace Quest.Schema.Common.Interfaces.Compare
 
             foreach (var pair in _list.RawDictionary)
             {
-                if (avaliableTypes == null || avaliableTypes.Contains(pair.Key))
+                if (availableTypes == null || availableTypes.Contains(pair.Key))
                 {
                     // Both results share the SelectedObject instances with this collection.
                     foreach (var selObj in pair.Value)
@@ -202,7 +202,6 @@ namespace Quest.Schema.Common.Interfaces.Compare
                         other.Add(selObj);
                 }
             }
-
         }
 
         /// <summary>
@@ -383,7 +382,7 @@ namespace Quest.Schema.Common.Interfaces.Compare
         public void Clear()
         {
             _dict.Clear();
-            ((MemorizableObject)_list).Clear();
+            _list.Clear();
         }
 
         /// <summary>
@@ -430,7 +429,7 @@ namespace Quest.Schema.Common.Interfaces.Compare
         /// </summary>
         internal void Initialize(List<SelectedObject> objects)
         {
-            ((MemorizableObject)_list).Clear();
+            _list.Clear();
             _dict.Clear();
 
             foreach (var o in objects)
@@ -445,7 +444,7 @@ namespace Quest.Schema.Common.Interfaces.Compare
 
         internal void Initialize(SelectedObjectCollection collection)
         {
-            ((MemorizableObject)_list).Clear();
+            _list.Clear();
             _dict.Clear();
 
             foreach (var pair in collection._list.RawDictionary)
@@ -483,23 +482,23 @@ namespace Quest.Schema.Common.Interfaces.Compare
         private sealed class Formatter : CompatibilityByteClassFormatter<SelectedObjectCollection>
         {
             /// <summary> Форматтер для <c>List&lt;SelectedObject&gt;</c> </summary>
-            private readonly Formatter<List<SelectedObject>> _mListFormatter = Formatters.GetFormatter<List<SelectedObject>>();
+            private readonly Formatter<List<SelectedObject>> _listFormatter = Formatters.GetFormatter<List<SelectedObject>>();
 
             /// <inheritdoc cref="CompatibilityByteClassFormatter{T}.ProtectedSerializeTo"/>
             protected override void ProtectedSerializeTo(SelectedObjectCollection value, BinaryWriter writer)
             {
                 // Serializes from _dict, which holds the same objects as _list.
-                List<SelectedObject> lst = new List<SelectedObject>(value._dict.Values);
-                _mListFormatter.SerializeTo(lst, writer);
+                List<SelectedObject> objects = new List<SelectedObject>(value._dict.Values);
+                _listFormatter.SerializeTo(objects, writer);
             }
 
             /// <inheritdoc cref="CompatibilityByteClassFormatter{T}.ProtectedDeserializeFrom"/>
             protected override SelectedObjectCollection ProtectedDeserializeFrom(byte compatibility, BinaryReader reader)
             {
-                List<SelectedObject> lst = _mListFormatter.DeserializeFrom(reader);
+                List<SelectedObject> objects = _listFormatter.DeserializeFrom(reader);
                 // Rebuilt through Add, which recomputes the type grouping from each path instead
                 // of storing it.
-                return new SelectedObjectCollection(lst.Count, lst);
+                return new SelectedObjectCollection(objects.Count, objects);
             }
 
             /// <inheritdoc cref="CompatibilityFormatter.GetCompatibilityVersion"/>

@@ -9,7 +9,7 @@ namespace Quest.Schema.Common.Interfaces.Compare
 	/// Wraps a SelectedObjectCollection and raises change events after each mutation; every event
 	/// fires only after the collection already holds the new state.
 	/// </summary>
-	public sealed class SelectedObjectController : System.Collections.Generic.IEnumerable<SelectedObject>
+	public sealed class SelectedObjectController : IEnumerable<SelectedObject>
 	{
 		[System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
 		private readonly SelectedObjectCollection m_collection;
@@ -151,10 +151,10 @@ namespace Quest.Schema.Common.Interfaces.Compare
 			Dictionary<SearchLevels<string>, SearchLevels<string>> levels = new Dictionary<SearchLevels<string>, SearchLevels<string>>(m_collection.Count);
 			foreach (ISearchLevelsDecorator<string> item in levelsList)
 			{
-				var nekSL = item.Levels;
-				if (m_collection.Contains(item.Levels) && !levels.ContainsKey(nekSL))
+				var itemLevels = item.Levels;
+				if (m_collection.Contains(item.Levels) && !levels.ContainsKey(itemLevels))
 				{
-					levels.Add(nekSL, nekSL);
+					levels.Add(itemLevels, itemLevels);
 				}
 			}
 
@@ -190,11 +190,11 @@ namespace Quest.Schema.Common.Interfaces.Compare
 		/// The callback returns null to drop an object, an equal value to keep it, or a different
 		/// value to replace it with the same SelectType.
 		/// </summary>
-		public void SyncObjects(System.Func<SearchLevels<string>, SearchLevels<string>> checkAndNormalizeObjMethod)
+		public void SyncObjects(Func<SearchLevels<string>, SearchLevels<string>> checkAndNormalizeObjMethod)
 		{
 			if (checkAndNormalizeObjMethod == null)
 			{
-				throw new System.ArgumentNullException("checkAndNormalizeObjMethod");
+				throw new ArgumentNullException("checkAndNormalizeObjMethod");
 			}
 
 			bool hasChanges = false;
@@ -202,22 +202,22 @@ namespace Quest.Schema.Common.Interfaces.Compare
 			List<SelectedObject> clearedObjects = new List<SelectedObject>(m_collection.Count);
 			foreach (SelectedObject item in m_collection)
 			{
-				var nekSL = checkAndNormalizeObjMethod(item.Levels.ToStrongTyped());
-				if (nekSL == null)
+				var normalizedLevels = checkAndNormalizeObjMethod(item.Levels.ToStrongTyped());
+				if (normalizedLevels == null)
 				{
 					clearedObjects.Add(item);
 					hasChanges = true;
 					continue;
 				}
 
-				if (nekSL.Equals(item.Levels))
+				if (normalizedLevels.Equals(item.Levels))
 				{
 					selectedObjects.Add(item);
 					continue;
 				}
 
 				// A replaced object counts as a change even though it stays selected.
-				selectedObjects.Add(new SelectedObject(nekSL, item.SelectType));
+				selectedObjects.Add(new SelectedObject(normalizedLevels, item.SelectType));
 				hasChanges = true;
 			}
 
@@ -242,5 +242,4 @@ namespace Quest.Schema.Common.Interfaces.Compare
 			return GetEnumerator();
 		}
 	}
-
 }

@@ -60,9 +60,9 @@ namespace Quest.Schema.Common.Interfaces.Messaging
                 var key = reader.ReadInt16();
                 // The stored Index resolves the descriptor, which knows how to read the value. An
                 // unknown index fails here.
-                var info_unit = info.Arguments[key];
-                var value = info_unit.Deserialize(reader);
-                arguments.Add(info_unit, value);
+                var argumentInfo = info.Arguments[key];
+                var value = argumentInfo.Deserialize(reader);
+                arguments.Add(argumentInfo, value);
             }
 
             return arguments;
