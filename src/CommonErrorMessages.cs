@@ -192,7 +192,6 @@ namespace Quest.Schema.Common.Interfaces
 
             internal static void Initialize() { }
 
-
             static Parser()
             {
                 SyntaxError = CreateInstance(Indexes.Parser.SyntaxError,
@@ -203,7 +202,6 @@ namespace Quest.Schema.Common.Interfaces
                 DifferentCountOfForeignKeyColumns = CreateInstance(Indexes.Parser.DifferentCountOfForeignKeyColumns,
                                                         "DifferentCountOfForeignKeyColumns",
                                                         MessageTypes.Error);
-
 
                 // Arguments are the offending property, the failing script text and its position
                 // in the script.
@@ -297,7 +295,6 @@ namespace Quest.Schema.Common.Interfaces
                                                         MessageTypes.Warning,
                                                         CommonMsgArguments.Obj);
 
-
                 RequiredObjectNotExists = CreateInstance(Indexes.Synchronizer.RequiredObjectNotExists,
                                                         "RequiredObjectNotExists",
                                                         MessageTypes.Error,
@@ -319,7 +316,6 @@ namespace Quest.Schema.Common.Interfaces
                                                         CommonMsgArguments.UsedByObj,
                                                         CommonMsgArguments.RequiredForObj);
 
-
                 CannotSynchronizeFromHigherVersion = CreateInstance(Indexes.Synchronizer.CannotSynchronizeFromHigherVersion,
                                                         "CannotSynchronizeFromHigherVersion",
                                                         MessageTypes.Warning);
@@ -335,7 +331,6 @@ namespace Quest.Schema.Common.Interfaces
                                                         "LosingDataNotAllowUpdate",
                                                         MessageTypes.Warning,
                                                         CommonMsgArguments.Obj);
-
             }
         }
 
@@ -462,7 +457,6 @@ namespace Quest.Schema.Common.Interfaces
         public static readonly MessageArgumentInfo<string> ErrorText;
         public static readonly MessageArgumentInfo<SearchLevels<string>> Obj;
 
-
         public static readonly MessageArgumentInfo<Exception> Exception;
         public static readonly MessageArgumentInfo<SearchLevels<string>> ReplaceObj;
         public static readonly MessageArgumentInfo<int> Number;
@@ -474,7 +468,6 @@ namespace Quest.Schema.Common.Interfaces
         public static readonly MessageArgumentInfo<SearchLevels<string>> RequiredForObj;
         public static readonly MessageArgumentInfo<SearchLevels<string>> UsedByObj;
         #endregion
-
 
         #region CustomFormatters
         sealed private class ExceptionFormatter : Formatter<Exception>

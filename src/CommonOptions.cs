@@ -89,7 +89,6 @@ namespace Quest.Schema.Common.Interfaces
 				{
 					public const int Mode = -601;
 					public const int TextStorage = -602;
-
 				}
 			}
 			public abstract class Model
@@ -307,8 +306,7 @@ namespace Quest.Schema.Common.Interfaces
 	    /// </summary>
 	    protected static T DefaultMethod<T>(ProviderPlatforms platform) where T : new()
 		{
-			T _result = new T();
-			return _result;
+			return new T();
 		}
 
 		/// <summary>
@@ -319,9 +317,7 @@ namespace Quest.Schema.Common.Interfaces
 		{
 			return (ProviderPlatforms platform) =>
 			{
-				OptionsService _optionsService = GlobalServices.Get<OptionsService>(platform);
-				OptionsStorage _result = _optionsService.GetOptions(optionsGroup);
-				return _result;
+				return GlobalServices.Get<OptionsService>(platform).GetOptions(optionsGroup);
 			};
 		}
 
@@ -341,21 +337,18 @@ namespace Quest.Schema.Common.Interfaces
         /// </summary>
         internal static OptionInfo<T> Create<T>(int index, string name, OptionGroupInfo group) where T : new()
 		{
-			OptionInfo<T> _result = CommonOptions.Create<T>(index, name, group, DefaultMethod<T>);
-			return _result;
+			return CommonOptions.Create<T>(index, name, group, DefaultMethod<T>);
 		}
 	    /// <summary>
 	    /// The string overload, where the new() constraint cannot be met. The default is null.
 	    /// </summary>
 	    internal static OptionInfo<string> Create(int index, string name, OptionGroupInfo group)
 	    {
-	        OptionInfo<string> _result = CommonOptions.Create(index, name, group, StringDefaultMethod);
-	        return _result;
+	        return CommonOptions.Create(index, name, group, StringDefaultMethod);
 	    }
         internal static OptionInfo<T> Create<T>(int index, string name, OptionGroupInfo group, Func<ProviderPlatforms, T> defaultMethod)
 		{
-			OptionInfo<T> _result = CommonOptions.Create<T>(index, name, group, defaultMethod, OptionConfig.None);
-			return _result;
+			return CommonOptions.Create<T>(index, name, group, defaultMethod, OptionConfig.None);
 		}
 		/// <summary>
 		/// Formatter, comparer, copy method and start-initialization method are passed as null, and
@@ -363,50 +356,41 @@ namespace Quest.Schema.Common.Interfaces
 		/// </summary>
 		internal static OptionInfo<T> Create<T>(int index, string name, OptionGroupInfo group, Func<ProviderPlatforms, T> defaultMethod, OptionConfig config)
 		{
-			OptionInfo<T> _result = CommonOptions.Create(index, name, group, null, null, defaultMethod, null, null, config);
-			return _result;
+			return CommonOptions.Create(index, name, group, null, null, defaultMethod, null, null, config);
 		}
 		internal static OptionInfo<T> Create<T>(int index, string name, OptionGroupInfo group, IEqualityComparer<T> comparer) where T : new()
 		{
-			OptionInfo<T> _result = CommonOptions.Create<T>(index, name, group, comparer, DefaultMethod<T>);
-			return _result;
+			return CommonOptions.Create<T>(index, name, group, comparer, DefaultMethod<T>);
 		}
 		internal static OptionInfo<T> Create<T>(int index, string name, OptionGroupInfo group, IEqualityComparer<T> comparer, Func<ProviderPlatforms, T> defaultMethod)
 		{
-			OptionInfo<T> _result = CommonOptions.Create(index, name, group, comparer, null, defaultMethod);
-			return _result;
+			return CommonOptions.Create(index, name, group, comparer, null, defaultMethod);
 		}
 		internal static OptionInfo<T> Create<T>(int index, string name, OptionGroupInfo group, Formatter<T> formatter) where T : new()
 		{
-			OptionInfo<T> _result = CommonOptions.Create<T>(index, name, group, formatter, DefaultMethod<T>);
-			return _result;
+			return CommonOptions.Create<T>(index, name, group, formatter, DefaultMethod<T>);
 		}
 		internal static OptionInfo<T> Create<T>(int index, string name, OptionGroupInfo group, Formatter<T> formatter, Func<ProviderPlatforms, T> defaultMethod)
 		{
-			OptionInfo<T> _result = CommonOptions.Create(index, name, group, null, formatter, defaultMethod);
-			return _result;
+			return CommonOptions.Create(index, name, group, null, formatter, defaultMethod);
 		}
 		internal static OptionInfo<T> Create<T>(int index, string name, OptionGroupInfo group, IEqualityComparer<T> comparer, Formatter<T> formatter) where T : new()
 		{
-			OptionInfo<T> _result = CommonOptions.Create<T>(index, name, group, comparer, formatter, DefaultMethod<T>);
-			return _result;
+			return CommonOptions.Create<T>(index, name, group, comparer, formatter, DefaultMethod<T>);
 		}
 		internal static OptionInfo<T> Create<T>(int index, string name, OptionGroupInfo group, IEqualityComparer<T> comparer, Formatter<T> formatter, Func<ProviderPlatforms, T> defaultMethod)
 		{
 			// This overload and the two below build OptionInfo<T> directly, using the shorter
 			// constructor that takes no OptionConfig argument.
-			OptionInfo<T> _result = new OptionInfo<T>(index, name, CommonOptions.Dictionary, ProviderPlatforms.All, formatter, comparer, group, defaultMethod, null, null);
-			return _result;
+			return new OptionInfo<T>(index, name, CommonOptions.Dictionary, ProviderPlatforms.All, formatter, comparer, group, defaultMethod, null, null);
 		}
 		internal static OptionInfo<T> Create<T>(int index, string name, OptionGroupInfo group, Formatter<T> formatter, Func<ProviderPlatforms, T> defaultMethod, Func<ProviderPlatforms, T> startInitializationMethod)
 		{
-			OptionInfo<T> _result = CommonOptions.Create(index, name, group, null, formatter, defaultMethod, startInitializationMethod);
-			return _result;
+			return CommonOptions.Create(index, name, group, null, formatter, defaultMethod, startInitializationMethod);
 		}
 		internal static OptionInfo<T> Create<T>(int index, string name, OptionGroupInfo group, IEqualityComparer<T> comparer, Formatter<T> formatter, Func<ProviderPlatforms, T> defaultMethod, Func<ProviderPlatforms, T> startInitializationMethod)
 		{
-			OptionInfo<T> _result = CommonOptions.Create<T>(index, name, group, comparer, formatter, defaultMethod, null, startInitializationMethod);
-			return _result;
+			return CommonOptions.Create<T>(index, name, group, comparer, formatter, defaultMethod, null, startInitializationMethod);
 		}
 		/// <summary>
 		/// No default method is passed here, so the default provider is null and not
@@ -414,8 +398,7 @@ namespace Quest.Schema.Common.Interfaces
 		/// </summary>
 		internal static OptionInfo<T> Create<T>(int index, string name, OptionGroupInfo group, IEqualityComparer<T> comparer, Func<T, T> copyMethod)
 		{
-			OptionInfo<T> _result = CommonOptions.Create(index, name, group, comparer, null, null, copyMethod, null);
-			return _result;
+			return CommonOptions.Create(index, name, group, comparer, null, null, copyMethod, null);
 		}
 		/// <summary>
 		/// The start-initialization method is separate from the default. The header options use it
@@ -424,8 +407,7 @@ namespace Quest.Schema.Common.Interfaces
 		/// </summary>
 		internal static OptionInfo<T> Create<T>(int index, string name, OptionGroupInfo group, Func<ProviderPlatforms, T> defaultMethod, Func<ProviderPlatforms, T> startInitializationMethod)
 		{
-			OptionInfo<T> _result = new OptionInfo<T>(index, name, CommonOptions.Dictionary, ProviderPlatforms.All, null, null, group, defaultMethod, null, startInitializationMethod);
-			return _result;
+			return new OptionInfo<T>(index, name, CommonOptions.Dictionary, ProviderPlatforms.All, null, null, group, defaultMethod, null, startInitializationMethod);
 		}
 		/// <summary>
 		/// The copy method lets each holder of the value get its own list or object, rather than
@@ -433,13 +415,11 @@ namespace Quest.Schema.Common.Interfaces
 		/// </summary>
 		internal static OptionInfo<T> Create<T>(int index, string name, OptionGroupInfo group, Func<ProviderPlatforms, T> defaultMethod, Func<T, T> copyMethod)
 		{
-			OptionInfo<T> _result = new OptionInfo<T>(index, name, CommonOptions.Dictionary, ProviderPlatforms.All, null, null, group, defaultMethod, copyMethod, null);
-			return _result;
+			return new OptionInfo<T>(index, name, CommonOptions.Dictionary, ProviderPlatforms.All, null, null, group, defaultMethod, copyMethod, null);
 		}
 		internal static OptionInfo<T> Create<T>(int index, string name, OptionGroupInfo group, IEqualityComparer<T> comparer, Formatter<T> formatter, Func<ProviderPlatforms, T> defaultMethod, Func<T, T> copyMethod, Func<ProviderPlatforms, T> startInitializationMethod)
 		{
-			OptionInfo<T> _result = CommonOptions.Create<T>(index, name, group, comparer, formatter, defaultMethod, copyMethod, startInitializationMethod, OptionConfig.None);
-			return _result;
+			return CommonOptions.Create<T>(index, name, group, comparer, formatter, defaultMethod, copyMethod, startInitializationMethod, OptionConfig.None);
 		}
 		/// <summary>
 		/// The only overload that passes an OptionConfig other than None to OptionInfo&lt;T&gt;.
@@ -447,8 +427,7 @@ namespace Quest.Schema.Common.Interfaces
 		/// </summary>
 		internal static OptionInfo<T> Create<T>(int index, string name, OptionGroupInfo group, IEqualityComparer<T> comparer, Formatter<T> formatter, Func<ProviderPlatforms, T> defaultMethod, Func<T, T> copyMethod, Func<ProviderPlatforms, T> startInitializationMethod, OptionConfig config)
 		{
-			OptionInfo<T> _result = new OptionInfo<T>(index, name, CommonOptions.Dictionary, ProviderPlatforms.All, formatter, comparer, group, defaultMethod, copyMethod, startInitializationMethod, config);
-			return _result;
+			return new OptionInfo<T>(index, name, CommonOptions.Dictionary, ProviderPlatforms.All, formatter, comparer, group, defaultMethod, copyMethod, startInitializationMethod, config);
 		}
 
 		protected CommonOptions()
@@ -528,7 +507,7 @@ namespace Quest.Schema.Common.Interfaces
 						return null;
 					});
 					CommonOptions.Snapshot.Header.ProductVersion = CommonOptions.Create(CommonOptions.Indexes.Snapshot.Header.ProductVersion, "ProductVersion", CommonOptions.Snapshot.Header.ms_group, p_platform => null, p_platform => System.Reflection.Assembly.GetEntryAssembly().GetName().Version);
-					CommonOptions.Snapshot.Header.CreatedBy = CommonOptions.Create(CommonOptions.Indexes.Snapshot.Header.CreatedBy, "CreatedBy", CommonOptions.Snapshot.Header.ms_group, p_platform => null, p_platform => System.Environment.UserName);
+					CommonOptions.Snapshot.Header.CreatedBy = CommonOptions.Create(CommonOptions.Indexes.Snapshot.Header.CreatedBy, "CreatedBy", CommonOptions.Snapshot.Header.ms_group, p_platform => null, p_platform => Environment.UserName);
 					CommonOptions.Snapshot.Header.Description = CommonOptions.Create(CommonOptions.Indexes.Snapshot.Header.Description, "Description", CommonOptions.Snapshot.Header.ms_group);
 
 					CommonOptions.Dictionary.SuspendAliases--;
@@ -627,7 +606,7 @@ namespace Quest.Schema.Common.Interfaces
                     CommentPrintType = CommonOptions.Create<CommentPrintTypes>(CommonOptions.Indexes.Script.Generator.CommentPrintType, "CommentPrintType", ms_group);
                     // The batch separator defaults to "GO". AutoDelimiters, above, defaults to
                     // true.
-                    Delimiter = CommonOptions.Create<string>(CommonOptions.Indexes.Script.Generator.Delimiter, "Delimiter", ms_group, p_platform => "GO");
+                    Delimiter = CommonOptions.Create<string>(CommonOptions.Indexes.Script.Generator.Delimiter, "Delimiter", ms_group, p_platform => ScripterOptions.DefaultDelimiter);
 
                     CommonOptions.Dictionary.SuspendAliases--;
                 }
@@ -709,7 +688,7 @@ namespace Quest.Schema.Common.Interfaces
 					CommonOptions.Model.Sync.ScriptHeaderProductName = CommonOptions.Create(CommonOptions.Indexes.Model.Sync.ScriptHeaderProductName, "ScriptHeaderProductName", CommonOptions.Model.Sync.ms_group);
 					CommonOptions.Model.Sync.IncludeDependentObjects = CommonOptions.Create<bool>(CommonOptions.Indexes.Model.Sync.IncludeDependentObjects, "IncludeDependentObjects", CommonOptions.Model.Sync.ms_group, CommonOptions.True);
 					CommonOptions.Model.Sync.GenerationFilePath = CommonOptions.Create(CommonOptions.Indexes.Model.Sync.GenerationFilePath, "GenerationFilePath", CommonOptions.Model.Sync.ms_group);
-					CommonOptions.Model.Sync.Encoding = CommonOptions.Create(CommonOptions.Indexes.Model.Sync.Encoding, "Encoding", CommonOptions.Model.Sync.ms_group, platforms => TextEncoding.UTF8WithoutBOM);
+					CommonOptions.Model.Sync.Encoding = CommonOptions.Create(CommonOptions.Indexes.Model.Sync.Encoding, "Encoding", CommonOptions.Model.Sync.ms_group, platform => TextEncoding.UTF8WithoutBOM);
 					// The directory and the file name are read from the SchemaService of that
 					// platform each time a default is needed, so they follow that service rather
 					// than being fixed here.

@@ -199,7 +199,7 @@ namespace Quest.Schema.Common.Interfaces.Options
 			return value;
 		}
 
-		private static Formatter<T> GetFormatterDefault()
+		private static Formatter<T> GetDefaultFormatter()
 		{
 			Formatter<T> formatter;
 			if (Formatters.TryGetFormatter<T>(out formatter))
@@ -225,7 +225,7 @@ namespace Quest.Schema.Common.Interfaces.Options
 				throw new System.ArgumentNullException("defaultMethod");
 			}
 			m_comparer = comparer ?? GetComparer();
-			m_formatter = formatter ?? GetFormatterDefault();
+			m_formatter = formatter ?? GetDefaultFormatter();
 			m_defaultMethod = defaultMethod;
 			m_copyMethod = copyMethod ?? DefaultCopyMethod;
 			m_startInitializationMethod = startInitializationMethod ?? defaultMethod;
@@ -273,14 +273,14 @@ namespace Quest.Schema.Common.Interfaces.Options
 		/// <inheritdoc cref="Comparer"/>
 		public override bool ValueEquals(IValue left, IValue right)
 		{
-			IValue<T> val = left as IValue<T>;
-			IValue<T> val2 = right as IValue<T>;
-			if (val == null || val2 == null)
+			IValue<T> leftValue = left as IValue<T>;
+			IValue<T> rightValue = right as IValue<T>;
+			if (leftValue == null || rightValue == null)
 			{
 				return false;
 			}
 			// Uses the same comparer as IsDefault; for strings it is the invariant culture.
-			return m_comparer.Equals(val.Value, val2.Value);
+			return m_comparer.Equals(leftValue.Value, rightValue.Value);
 		}
 
 		/// <inheritdoc cref="OptionInfo.GetDefaultValue"/>

@@ -8,14 +8,10 @@ namespace Quest.Schema.Common.Interfaces.Scripter
   /// </summary>
   public sealed class ScripterOptions
   {
-    // Fields
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     private bool m_autoDelimiters = true;
-    /// <summary>
-    /// The default keeps the same text as DefaultDelimiter.
-    /// </summary>
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    private string m_delimiter = "GO";
+    private string m_delimiter = DefaultDelimiter;
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     private bool m_printDefaults;
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -24,7 +20,6 @@ namespace Quest.Schema.Common.Interfaces.Scripter
     private bool m_useCompiledTemplates;
     public const string DefaultDelimiter = "GO";
 
-    // Properties
     public bool AutoDelimiters
     {
       [DebuggerStepThrough]

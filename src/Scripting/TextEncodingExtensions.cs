@@ -4,7 +4,6 @@ namespace Quest.Schema.Common.Interfaces.Scripting
 {
   public static class TextEncodingExtensions
   {
-    // Methods
     public static Encoding ToEncoding(this TextEncoding value)
     {
       switch (value)

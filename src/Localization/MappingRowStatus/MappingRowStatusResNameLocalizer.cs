@@ -20,7 +20,6 @@ namespace Quest.Schema.Common.Interfaces.Localization.MappingRowStatus
 			{
 				return Quest.Schema.Common.Interfaces.Localization.Resources.MappingRowStatus.Names.Required;
 			}
-
 		}
 	}
 }

@@ -84,97 +84,97 @@ namespace Quest.Schema.Common.Interfaces.Localization.Messaging
 			// resource classes.
 			switch (info.Index)
 			{
-				case 16777217:
+				case CommonMessages.Indexes.Parser.SyntaxError:
 					return Quest.Schema.Common.Interfaces.Localization.Localizers.Messaging.Resources.ScriptParser.SyntaxError;
 
-				case 16777218:
+				case CommonMessages.Indexes.Parser.DifferentCountOfForeignKeyColumns:
 					return Quest.Schema.Common.Interfaces.Localization.Localizers.Messaging.Resources.ScriptParser.DifferentCountOfForeignKeyColumns;
 
-				case 16777220:
+				case CommonMessages.Indexes.Parser.IncorrectSyntax:
 					return Quest.Schema.Common.Interfaces.Localization.Localizers.Messaging.Resources.ScriptParser.IncorrectSyntax;
 
-				case 16777219:
+				case CommonMessages.Indexes.Parser.IncorrectPropertySyntax:
 					return Quest.Schema.Common.Interfaces.Localization.Localizers.Messaging.Resources.ScriptParser.IncorrectPropertySyntax;
 				
-				case 50331649:
+				case CommonMessages.Indexes.Validation.PropertyOutOfRange:
 					return Quest.Schema.Common.Interfaces.Localization.Localizers.Messaging.Resources.Validation.PropertyOutOfRange;
 				
-				case 50331650:
+				case CommonMessages.Indexes.Validation.UnknownActionForServerVersion:
 					return Quest.Schema.Common.Interfaces.Localization.Localizers.Messaging.Resources.Validation.UnknownActionForServerVersion;
 
-				case 50331651:
+				case CommonMessages.Indexes.Validation.UnknownPropertyForServerVersion:
 					return Quest.Schema.Common.Interfaces.Localization.Localizers.Messaging.Resources.Validation.UnknownPropertyForServerVersion;
 
-				case 100663297:
+				case CommonMessages.Indexes.Emulator.ObjectDoesNotExists:
 					return Quest.Schema.Common.Interfaces.Localization.Localizers.Messaging.Resources.Behaviour.ObjectDoesNotExists;
 
-				case 100663298:
+				case CommonMessages.Indexes.Emulator.ObjectAlreadyExists:
 					return Quest.Schema.Common.Interfaces.Localization.Localizers.Messaging.Resources.Behaviour.ObjectAlreadyExists;
 				
-				case 67108866:
+				case CommonMessages.Indexes.Synchronizer.TableRecreate:
 					return Quest.Schema.Common.Interfaces.Localization.Localizers.Messaging.Resources.Synchronizer.TableRecreate;
 
-				case 67108865:
+				case CommonMessages.Indexes.Synchronizer.TableDrop:
 					return Quest.Schema.Common.Interfaces.Localization.Localizers.Messaging.Resources.Synchronizer.TableDrop;
 
-				case 67108867:
+				case CommonMessages.Indexes.Synchronizer.ColumnDrop:
 					return Quest.Schema.Common.Interfaces.Localization.Localizers.Messaging.Resources.Synchronizer.ColumnDrop;
 
-				case 67108869:
+				case CommonMessages.Indexes.Synchronizer.CannotSynchronize:
 					return Quest.Schema.Common.Interfaces.Localization.Localizers.Messaging.Resources.Synchronizer.CannotSynchronize;
 
-				case 67108870:
+				case CommonMessages.Indexes.Synchronizer.StubInsteadEncrypted:
 					return Quest.Schema.Common.Interfaces.Localization.Localizers.Messaging.Resources.Synchronizer.StubInsteadEncrypted;
 
-				case 67108873:
+				case CommonMessages.Indexes.Synchronizer.DropEncrypted:
 					return Quest.Schema.Common.Interfaces.Localization.Localizers.Messaging.Resources.Synchronizer.DropEncrypted;
 
-				case 67108871:
+				case CommonMessages.Indexes.Synchronizer.RequiredObjectNotExists:
 					return Quest.Schema.Common.Interfaces.Localization.Localizers.Messaging.Resources.Synchronizer.RequiredObjectNotExists;
 
-				case 67108872:
+				case CommonMessages.Indexes.Synchronizer.RequiredObjectAlreadyUsed:
 					return Quest.Schema.Common.Interfaces.Localization.Localizers.Messaging.Resources.Synchronizer.RequiredObjectAlreadyUsed;
 
-				case 67108868:
+				case CommonMessages.Indexes.Synchronizer.RequiredObjectAlreadyUsedWithUsedBy:
 					return Quest.Schema.Common.Interfaces.Localization.Localizers.Messaging.Resources.Synchronizer.RequiredObjectAlreadyUsedWithUsedBy;
 
-				case 67108874:
+				case CommonMessages.Indexes.Synchronizer.CannotSynchronizeFromHigherVersion:
 					return Quest.Schema.Common.Interfaces.Localization.Localizers.Messaging.Resources.Synchronizer.CannotSynchronizeFromHigherVersion;
 
-				case 67108876:
+				case CommonMessages.Indexes.Synchronizer.LosingDataNotAllowUpdate:
 					return Quest.Schema.Common.Interfaces.Localization.Localizers.Messaging.Resources.Synchronizer.LosingDataNotAllowUpdate;
 
-				case 67108875:
+				case CommonMessages.Indexes.Synchronizer.LosingData:
 					return Quest.Schema.Common.Interfaces.Localization.Localizers.Messaging.Resources.Synchronizer.LosingData;
 
-				case 33554433:
+				case CommonMessages.Indexes.ScriptGenerator.RuntimeError:
 					return Quest.Schema.Common.Interfaces.Localization.Localizers.Messaging.Resources.ScriptGenerator.RuntimeError;
 
-				case 285212673:
+				case CommonMessages.Indexes.CompatibilityChecker.ObjectNotSupportedForThisServer:
 					return Quest.Schema.Common.Interfaces.Localization.Localizers.Messaging.Resources.CompatibilityChecker.ObjectNotSupportedForThisServer;
 
-				case 285212674:
+				case CommonMessages.Indexes.CompatibilityChecker.PropertyNotSupportedForThisServer:
 					return Quest.Schema.Common.Interfaces.Localization.Localizers.Messaging.Resources.CompatibilityChecker.PropertyNotSupportedForThisServer;
 
-				case 285212675:
+				case CommonMessages.Indexes.CompatibilityChecker.SourceObjectTypeNotSupportedForThisServer:
 					return Quest.Schema.Common.Interfaces.Localization.Localizers.Messaging.Resources.CompatibilityChecker.SourceObjectTypeNotSupportedForThisServer;
 
-				case 285212676:
+				case CommonMessages.Indexes.CompatibilityChecker.ReferenceToNotSupportedObject:
 					return Quest.Schema.Common.Interfaces.Localization.Localizers.Messaging.Resources.CompatibilityChecker.ReferenceToNotSupportedObject;
 
-				case 285212677:
+				case CommonMessages.Indexes.CompatibilityChecker.ReferenceToNotSupportedSystemType:
 					return Quest.Schema.Common.Interfaces.Localization.Localizers.Messaging.Resources.CompatibilityChecker.ReferenceToNotSupportedSystemType;
 
-				case 201326593:
+				case CommonMessages.Indexes.Compare.BrokenObjectExcludedFromCompare:
 					return Quest.Schema.Common.Interfaces.Localization.Localizers.Messaging.Resources.Compare.BrokenObjectExcludedFromCompare;
 
-				case 201326594:
+				case CommonMessages.Indexes.Compare.SmartCompareFailed:
 					return Quest.Schema.Common.Interfaces.Localization.Localizers.Messaging.Resources.Compare.SmartCompareFailed;
 
-				case 150994945:
+				case CommonMessages.Indexes.SourcesLoader.BodyNormalizationFailed:
 					return Quest.Schema.Common.Interfaces.Localization.Localizers.Messaging.Resources.SourcesLoader.BodyNormalizationFailed;
 
-				case 150994946:
+				case CommonMessages.Indexes.SourcesLoader.BodyReadDependenciesFailed:
 					return Quest.Schema.Common.Interfaces.Localization.Localizers.Messaging.Resources.SourcesLoader.BodyReadDependenciesFailed;
 
 				// An index with no case throws. Registering a new message therefore needs a case

@@ -25,143 +25,143 @@ namespace Quest.Schema.Common.Interfaces.Localization.Localizers.Options
             {
                 // Load settings use -1 and -2, while extra load settings start at -102. The gap
                 // keeps these two ranges from overlapping.
-                case -1:
+                case CommonOptions.Indexes.Snapshot.Load.LoadType:
                     return Descriptions.Snapshot_Load_LoadType;
-                case -2:
+                case CommonOptions.Indexes.Snapshot.Load.GranularLoadObjects:
                     return Descriptions.Snapshot_Load_GranularLoadObjects;
-                case -102:
+                case CommonOptions.Indexes.Snapshot.LoadExtra.ExcludeObjectBodies:
                     return Descriptions.Snapshot_LoadExtra_ExcludeObjectBodies;
-                case -103:
+                case CommonOptions.Indexes.Snapshot.LoadExtra.ExcludeDatabasePrincipals:
                     return Descriptions.Snapshot_LoadExtra_ExcludeDatabasePrincipals;
-                case -104:
+                case CommonOptions.Indexes.Snapshot.LoadExtra.ExcludeServerPrincipals:
                     return Descriptions.Snapshot_LoadExtra_ExcludeServerPrincipals;
-                case -105:
+                case CommonOptions.Indexes.Snapshot.LoadExtra.ExcludePermissions:
                     return Descriptions.Snapshot_LoadExtra_ExcludePermissions;
-                case -10801:
+                case CommonOptions.Indexes.Model.Load.LoadDepends:
                     return Descriptions.Model_Load_LoadDepends;
-                case -10802:
+                case CommonOptions.Indexes.Model.Load.StoreInMemory:
                     return Descriptions.Model_Load_StoreInMemory;
-                case -10803:
+                case CommonOptions.Indexes.Model.Load.Merge:
                     return Descriptions.Model_Load_Merge;
-                case -11001:
+                case CommonOptions.Indexes.Model.Sync.PrintScriptHeader:
                     return Descriptions.Model_Sync_PrintScriptHeader;
-                case -11002:
+                case CommonOptions.Indexes.Model.Sync.ScriptHeaderProductName:
                     return Descriptions.Model_Sync_ScriptHeaderProductName;
-                case -11004:
+                case CommonOptions.Indexes.Model.Sync.IncludeDependentObjects:
                     return Descriptions.Model_Sync_IncludeDependentObjects;
-                case -11007:
+                case CommonOptions.Indexes.Model.Sync.Encoding:
                     return Descriptions.Model_Sync_Encoding;
-                case -11003:
+                case CommonOptions.Indexes.Model.Sync.GenerationFilePath:
                     return Descriptions.Model_Sync_GenerationFilePath;
-                case -11005:
+                case CommonOptions.Indexes.Model.Sync.GenerationFileDirectory:
                     return Descriptions.Model_Sync_GenerationFileDirectory;
-                case -11006:
+                case CommonOptions.Indexes.Model.Sync.GenerationFileName:
                     return Descriptions.Model_Sync_GenerationFileName;
-                case -11201:
+                case CommonOptions.Indexes.Model.CompatibilityChecker.CreateNotSupportedPropertyMessages:
                     return Descriptions.Model_CompatibilityChecker_CreateNotSupportedPropertyMessages;
-                case -11202:
+                case CommonOptions.Indexes.Model.CompatibilityChecker.CreateNotSupportedObjectMessages:
                     return Descriptions.Model_CompatibilityChecker_CreateNotSupportedObjectMessages;
-                case -11401:
+                case CommonOptions.Indexes.Model.DDLScripting.PrintObjectHeaders:
                     return Descriptions.Model_DDLScripting_PrintObjectHeaders;
-                case -11402:
+                case CommonOptions.Indexes.Model.DDLScripting.DropIfExists:
                     return Descriptions.Model_DDLScripting_DropIfExists;
-                case -11404:
+                case CommonOptions.Indexes.Model.DDLScripting.IncludePropertyDefaults:
                     return Descriptions.Model_DDLScripting_IncludePropertyDefaults;
-                case -11403:
+                case CommonOptions.Indexes.Model.DDLScripting.IncludeDependObjects:
                     return Descriptions.Model_DDLScripting_IncludeDependObjects;
-                case -11405:
+                case CommonOptions.Indexes.Model.DDLScripting.OnlyDepends:
                     return Descriptions.Model_DDLScripting_OnlyDepends;
                 // Identifiers -201 to -207 are listed out of order. -206, -207 and -205 are placed
                 // before -201.
-                case -206:
+                case CommonOptions.Indexes.Script.ObjectToAction.ObjectHeaderCommentType:
                     return Descriptions.Script_ObjectToAction_ObjectHeaderCommentType;
-                case -207:
+                case CommonOptions.Indexes.Script.ObjectToAction.IncludePropertyDefaults:
                     return Descriptions.Script_ObjectToAction_IncludePropertyDefaults;
-                case -205:
+                case CommonOptions.Indexes.Script.ObjectToAction.ObjectHeaderTemplate:
                     return Descriptions.Script_ObjectToAction_ObjectHeaderTemplate;
-                case -201:
+                case CommonOptions.Indexes.Script.ObjectToAction.CreateNotSupportedPropertyMessages:
                     return Descriptions.Script_ObjectToAction_CreateNotSupportedPropertyMessages;
-                case -202:
+                case CommonOptions.Indexes.Script.ObjectToAction.CheckObjectExists:
                     return Descriptions.Script_ObjectToAction_CheckObjectExists;
-                case -203:
+                case CommonOptions.Indexes.Script.ObjectToAction.DropIfExists:
                     return Descriptions.Script_ObjectToAction_DropIfExists;
-                case -204:
+                case CommonOptions.Indexes.Script.ObjectToAction.PrintObjectHeader:
                     return Descriptions.Script_ObjectToAction_PrintObjectHeader;
-                case -401:
+                case CommonOptions.Indexes.Script.Generator.PrintDefaults:
                     return Descriptions.Script_Generator_PrintDefaults;
-                case -402:
+                case CommonOptions.Indexes.Script.Generator.AutoDelimiters:
                     return Descriptions.Script_Generator_AutoDelimiters;
-                case -403:
+                case CommonOptions.Indexes.Script.Generator.GenerateActionHeaders:
                     return Descriptions.Script_Generator_GenerateActionHeaders;
-                case -404:
+                case CommonOptions.Indexes.Script.Generator.CommentPrintType:
                     return Descriptions.Script_Generator_CommentPrintType;
-                case -405:
+                case CommonOptions.Indexes.Script.Generator.Delimiter:
                     return Descriptions.Script_Generator_Delimiter;
-                case -601:
+                case CommonOptions.Indexes.Script.Parser.Mode:
                     return Descriptions.Script_Parser_Mode;
-                case -602:
+                case CommonOptions.Indexes.Script.Parser.TextStorage:
                     return Descriptions.Script_Parser_TextStorage;
-                case -22402:
+                case CommonOptions.Indexes.Module.DDLScripting.ModelSlotNumber:
                     return Descriptions.Module_DDLScripting_ModelSlotNumber;
-                case -22601:
+                case CommonOptions.Indexes.Module.ModelDepends.Options:
                     return Descriptions.Module_ModelDepends_Options;
-                case -22603:
+                case CommonOptions.Indexes.Module.ModelDepends.CalculateDependsForAllAtOnce:
                     return Descriptions.Module_ModelDepends_CalculateDependsForAllAtOnce;
-                case -22602:
+                case CommonOptions.Indexes.Module.ModelDepends.ModelSlotNumber:
                     return Descriptions.Module_ModelDepends_ModelSlotNumber;
-                case -11601:
+                case CommonOptions.Indexes.Model.Normalization.IgnoreList:
                     return Descriptions.Model_Normalization_IgnoreList;
-                case -22002:
+                case CommonOptions.Indexes.Module.ScriptGenerator.DiagnosticActionId:
                     return Descriptions.Module_ScriptGenerator_DiagnosticActionId;
-                case -22201:
+                case CommonOptions.Indexes.Module.SourcesLoader.ThreadingOptions:
                     return Descriptions.Module_SourcesLoader_ThreadingOptions;
-                case -22202:
+                case CommonOptions.Indexes.Module.SourcesLoader.NeedMerge:
                     return Descriptions.Module_SourcesLoader_NeedMerge;
-                case -21601:
+                case CommonOptions.Indexes.Module.ActionFilter.FilteredActionIndexes:
                     return Descriptions.Module_ActionFilter_FilteredActionIndexes;
                 // This DirectSet range starts at -21800, not -21801. That means -21800 is a valid
                 // identifier.
-                case -21800:
+                case CommonOptions.Indexes.Module.DirectSet.Actions:
                     return Descriptions.Module_DirectSet_Actions;
-                case -21801:
+                case CommonOptions.Indexes.Module.DirectSet.ActionMessages:
                     return Descriptions.Module_DirectSet_ActionMessages;
-                case -21802:
+                case CommonOptions.Indexes.Module.DirectSet.ScriptContainer:
                     return Descriptions.Module_DirectSet_ScriptContainer;
-                case -21803:
+                case CommonOptions.Indexes.Module.DirectSet.SpecConditions:
                     return Descriptions.Module_DirectSet_SpecConditions;
-                case -21804:
+                case CommonOptions.Indexes.Module.DirectSet.ActionModes:
                     return Descriptions.Module_DirectSet_ActionModes;
-                case -21805:
+                case CommonOptions.Indexes.Module.DirectSet.Divisor:
                     return Descriptions.Module_DirectSet_Divisor;
-                case -21806:
+                case CommonOptions.Indexes.Module.DirectSet.Sources:
                     return Descriptions.Module_DirectSet_Sources;
-                case -21807:
+                case CommonOptions.Indexes.Module.DirectSet.SnapshotLoadOptions:
                     return Descriptions.Module_DirectSet_SnapshotLoadOptions;
-                case -21808:
+                case CommonOptions.Indexes.Module.DirectSet.ModelLoadOptions:
                     return Descriptions.Module_DirectSet_ModelLoadOptions;
-                case -21809:
+                case CommonOptions.Indexes.Module.DirectSet.Models:
                     return Descriptions.Module_DirectSet_Models;
-                case -21810:
+                case CommonOptions.Indexes.Module.DirectSet.MappingTable:
                     return Descriptions.Module_DirectSet_MappingTable;
-                case -21811:
+                case CommonOptions.Indexes.Module.DirectSet.PairModel:
                     return Descriptions.Module_DirectSet_PairModel;
-                case -21812:
+                case CommonOptions.Indexes.Module.DirectSet.SelectedObjects:
                     return Descriptions.Module_DirectSet_SelectedObjects;
-                case -21813:
+                case CommonOptions.Indexes.Module.DirectSet.ObjectMessages:
                     return Descriptions.Module_DirectSet_ObjectMessages;
                 // Snapshot header fields occupy -51 to -56, between the load and extra load
                 // ranges.
-                case -51:
+                case CommonOptions.Indexes.Snapshot.Header.LoadType:
                     return Descriptions.Snapshot_Header_LoadType;
-                case -52:
+                case CommonOptions.Indexes.Snapshot.Header.DataCreated:
                     return Descriptions.Snapshot_Header_DataCreated;
-                case -53:
+                case CommonOptions.Indexes.Snapshot.Header.ProductName:
                     return Descriptions.Snapshot_Header_ProductName;
-                case -54:
+                case CommonOptions.Indexes.Snapshot.Header.ProductVersion:
                     return Descriptions.Snapshot_Header_ProductVersion;
-                case -55:
+                case CommonOptions.Indexes.Snapshot.Header.CreatedBy:
                     return Descriptions.Snapshot_Header_CreatedBy;
-                case -56:
+                case CommonOptions.Indexes.Snapshot.Header.Description:
                     return Descriptions.Snapshot_Header_Description;
                 // An unknown identifier is treated as a programming error and is never turned into
                 // a fallback text. The exception escapes to the caller of the cache.

@@ -21,143 +21,143 @@ namespace Quest.Schema.Common.Interfaces.Localization.Localizers.Options
             // effect, but duplicate labels would not compile.
             switch (value)
             {
-                case -1:
+                case CommonOptions.Indexes.Snapshot.Load.LoadType:
                     return Names.Snapshot_Load_LoadType;
-                case -2:
+                case CommonOptions.Indexes.Snapshot.Load.GranularLoadObjects:
                     return Names.Snapshot_Load_GranularLoadObjects;
-                case -102:
+                case CommonOptions.Indexes.Snapshot.LoadExtra.ExcludeObjectBodies:
                     return Names.Snapshot_LoadExtra_ExcludeObjectBodies;
-                case -103:
+                case CommonOptions.Indexes.Snapshot.LoadExtra.ExcludeDatabasePrincipals:
                     return Names.Snapshot_LoadExtra_ExcludeDatabasePrincipals;
-                case -104:
+                case CommonOptions.Indexes.Snapshot.LoadExtra.ExcludeServerPrincipals:
                     return Names.Snapshot_LoadExtra_ExcludeServerPrincipals;
-                case -105:
+                case CommonOptions.Indexes.Snapshot.LoadExtra.ExcludePermissions:
                     return Names.Snapshot_LoadExtra_ExcludePermissions;
                 // Model load settings occupy -10801 to -10803.
-                case -10801:
+                case CommonOptions.Indexes.Model.Load.LoadDepends:
                     return Names.Model_Load_LoadDepends;
-                case -10802:
+                case CommonOptions.Indexes.Model.Load.StoreInMemory:
                     return Names.Model_Load_StoreInMemory;
-                case -10803:
+                case CommonOptions.Indexes.Model.Load.Merge:
                     return Names.Model_Load_Merge;
-                case -11001:
+                case CommonOptions.Indexes.Model.Sync.PrintScriptHeader:
                     return Names.Model_Sync_PrintScriptHeader;
-                case -11002:
+                case CommonOptions.Indexes.Model.Sync.ScriptHeaderProductName:
                     return Names.Model_Sync_ScriptHeaderProductName;
-                case -11004:
+                case CommonOptions.Indexes.Model.Sync.IncludeDependentObjects:
                     return Names.Model_Sync_IncludeDependentObjects;
-                case -11007:
+                case CommonOptions.Indexes.Model.Sync.Encoding:
                     return Names.Model_Sync_Encoding;
-                case -11003:
+                case CommonOptions.Indexes.Model.Sync.GenerationFilePath:
                     return Names.Model_Sync_GenerationFilePath;
-                case -11005:
+                case CommonOptions.Indexes.Model.Sync.GenerationFileDirectory:
                     return Names.Model_Sync_GenerationFileDirectory;
-                case -11006:
+                case CommonOptions.Indexes.Model.Sync.GenerationFileName:
                     return Names.Model_Sync_GenerationFileName;
-                case -11201:
+                case CommonOptions.Indexes.Model.CompatibilityChecker.CreateNotSupportedPropertyMessages:
                     return Names.Model_CompatibilityChecker_CreateNotSupportedPropertyMessages;
-                case -11202:
+                case CommonOptions.Indexes.Model.CompatibilityChecker.CreateNotSupportedObjectMessages:
                     return Names.Model_CompatibilityChecker_CreateNotSupportedObjectMessages;
-                case -11401:
+                case CommonOptions.Indexes.Model.DDLScripting.PrintObjectHeaders:
                     return Names.Model_DDLScripting_PrintObjectHeaders;
-                case -11402:
+                case CommonOptions.Indexes.Model.DDLScripting.DropIfExists:
                     return Names.Model_DDLScripting_DropIfExists;
-                case -11404:
+                case CommonOptions.Indexes.Model.DDLScripting.IncludePropertyDefaults:
                     return Names.Model_DDLScripting_IncludePropertyDefaults;
-                case -11403:
+                case CommonOptions.Indexes.Model.DDLScripting.IncludeDependObjects:
                     return Names.Model_DDLScripting_IncludeDependObjects;
-                case -11405:
+                case CommonOptions.Indexes.Model.DDLScripting.OnlyDepends:
                     return Names.Model_DDLScripting_OnlyDepends;
                 // Script object-to-action settings occupy -201 to -207 and are listed out of
                 // numeric order.
-                case -206:
+                case CommonOptions.Indexes.Script.ObjectToAction.ObjectHeaderCommentType:
                     return Names.Script_ObjectToAction_ObjectHeaderCommentType;
-                case -207:
+                case CommonOptions.Indexes.Script.ObjectToAction.IncludePropertyDefaults:
                     return Names.Script_ObjectToAction_IncludePropertyDefaults;
-                case -205:
+                case CommonOptions.Indexes.Script.ObjectToAction.ObjectHeaderTemplate:
                     return Names.Script_ObjectToAction_ObjectHeaderTemplate;
-                case -201:
+                case CommonOptions.Indexes.Script.ObjectToAction.CreateNotSupportedPropertyMessages:
                     return Names.Script_ObjectToAction_CreateNotSupportedPropertyMessages;
-                case -202:
+                case CommonOptions.Indexes.Script.ObjectToAction.CheckObjectExists:
                     return Names.Script_ObjectToAction_CheckObjectExists;
-                case -203:
+                case CommonOptions.Indexes.Script.ObjectToAction.DropIfExists:
                     return Names.Script_ObjectToAction_DropIfExists;
-                case -204:
+                case CommonOptions.Indexes.Script.ObjectToAction.PrintObjectHeader:
                     return Names.Script_ObjectToAction_PrintObjectHeader;
-                case -401:
+                case CommonOptions.Indexes.Script.Generator.PrintDefaults:
                     return Names.Script_Generator_PrintDefaults;
-                case -402:
+                case CommonOptions.Indexes.Script.Generator.AutoDelimiters:
                     return Names.Script_Generator_AutoDelimiters;
-                case -403:
+                case CommonOptions.Indexes.Script.Generator.GenerateActionHeaders:
                     return Names.Script_Generator_GenerateActionHeaders;
-                case -404:
+                case CommonOptions.Indexes.Script.Generator.CommentPrintType:
                     return Names.Script_Generator_CommentPrintType;
-                case -405:
+                case CommonOptions.Indexes.Script.Generator.Delimiter:
                     return Names.Script_Generator_Delimiter;
-                case -601:
+                case CommonOptions.Indexes.Script.Parser.Mode:
                     return Names.Script_Parser_Mode;
-                case -602:
+                case CommonOptions.Indexes.Script.Parser.TextStorage:
                     return Names.Script_Parser_TextStorage;
                 // Module settings in this range use five-digit identifiers starting with -22.
-                case -22402:
+                case CommonOptions.Indexes.Module.DDLScripting.ModelSlotNumber:
                     return Names.Module_DDLScripting_ModelSlotNumber;
-                case -22601:
+                case CommonOptions.Indexes.Module.ModelDepends.Options:
                     return Names.Module_ModelDepends_Options;
-                case -22603:
+                case CommonOptions.Indexes.Module.ModelDepends.CalculateDependsForAllAtOnce:
                     return Names.Module_ModelDepends_CalculateDependsForAllAtOnce;
-                case -22602:
+                case CommonOptions.Indexes.Module.ModelDepends.ModelSlotNumber:
                     return Names.Module_ModelDepends_ModelSlotNumber;
-                case -11601:
+                case CommonOptions.Indexes.Model.Normalization.IgnoreList:
                     return Names.Model_Normalization_IgnoreList;
-                case -22002:
+                case CommonOptions.Indexes.Module.ScriptGenerator.DiagnosticActionId:
                     return Names.Module_ScriptGenerator_DiagnosticActionId;
-                case -22201:
+                case CommonOptions.Indexes.Module.SourcesLoader.ThreadingOptions:
                     return Names.Module_SourcesLoader_ThreadingOptions;
-                case -22202:
+                case CommonOptions.Indexes.Module.SourcesLoader.NeedMerge:
                     return Names.Module_SourcesLoader_NeedMerge;
-                case -21601:
+                case CommonOptions.Indexes.Module.ActionFilter.FilteredActionIndexes:
                     return Names.Module_ActionFilter_FilteredActionIndexes;
-                case -21800:
+                case CommonOptions.Indexes.Module.DirectSet.Actions:
                     return Names.Module_DirectSet_Actions;
-                case -21801:
+                case CommonOptions.Indexes.Module.DirectSet.ActionMessages:
                     return Names.Module_DirectSet_ActionMessages;
-                case -21802:
+                case CommonOptions.Indexes.Module.DirectSet.ScriptContainer:
                     return Names.Module_DirectSet_ScriptContainer;
-                case -21803:
+                case CommonOptions.Indexes.Module.DirectSet.SpecConditions:
                     return Names.Module_DirectSet_SpecConditions;
-                case -21804:
+                case CommonOptions.Indexes.Module.DirectSet.ActionModes:
                     return Names.Module_DirectSet_ActionModes;
-                case -21805:
+                case CommonOptions.Indexes.Module.DirectSet.Divisor:
                     return Names.Module_DirectSet_Divisor;
-                case -21806:
+                case CommonOptions.Indexes.Module.DirectSet.Sources:
                     return Names.Module_DirectSet_Sources;
-                case -21807:
+                case CommonOptions.Indexes.Module.DirectSet.SnapshotLoadOptions:
                     return Names.Module_DirectSet_SnapshotLoadOptions;
-                case -21808:
+                case CommonOptions.Indexes.Module.DirectSet.ModelLoadOptions:
                     return Names.Module_DirectSet_ModelLoadOptions;
-                case -21809:
+                case CommonOptions.Indexes.Module.DirectSet.Models:
                     return Names.Module_DirectSet_Models;
-                case -21810:
+                case CommonOptions.Indexes.Module.DirectSet.MappingTable:
                     return Names.Module_DirectSet_MappingTable;
-                case -21811:
+                case CommonOptions.Indexes.Module.DirectSet.PairModel:
                     return Names.Module_DirectSet_PairModel;
-                case -21812:
+                case CommonOptions.Indexes.Module.DirectSet.SelectedObjects:
                     return Names.Module_DirectSet_SelectedObjects;
-                case -21813:
+                case CommonOptions.Indexes.Module.DirectSet.ObjectMessages:
                     return Names.Module_DirectSet_ObjectMessages;
                 // Snapshot header identifiers -51 to -56 are listed last, though numerically they
                 // fall between -2 and -102.
-                case -51:
+                case CommonOptions.Indexes.Snapshot.Header.LoadType:
                     return Names.Snapshot_Header_LoadType;
-                case -52:
+                case CommonOptions.Indexes.Snapshot.Header.DataCreated:
                     return Names.Snapshot_Header_DataCreated;
-                case -53:
+                case CommonOptions.Indexes.Snapshot.Header.ProductName:
                     return Names.Snapshot_Header_ProductName;
-                case -54:
+                case CommonOptions.Indexes.Snapshot.Header.ProductVersion:
                     return Names.Snapshot_Header_ProductVersion;
-                case -55:
+                case CommonOptions.Indexes.Snapshot.Header.CreatedBy:
                     return Names.Snapshot_Header_CreatedBy;
-                case -56:
+                case CommonOptions.Indexes.Snapshot.Header.Description:
                     return Names.Snapshot_Header_Description;
                 // An unknown identifier throws rather than yielding an empty name.
                 default:
