@@ -77,13 +77,13 @@ namespace Quest.Schema.Common.Interfaces.Sources
                 long length = reader.ReadInt64();
                 // The saved bytes go to a new temp file, and exactly that many bytes are read, so
                 // the rest of the stream stays where the next field expects it.
-                var file = Path.GetTempFileName();
-                using (Stream fs = new FileStream(file, FileMode.Create))
+                var tempPath = Path.GetTempFileName();
+                using (Stream fs = new FileStream(tempPath, FileMode.Create))
                         StreamHelper.StreamToStreamAppend(reader.BaseStream, fs, length);
 
                 // The saved file path is kept only as the source name; the data itself is read
                 // from the temp copy, which is deleted when the holder closes.
-                return new FileDataReader(friendlyName, filePath, file, true);
+                return new FileDataReader(friendlyName, filePath, tempPath, true);
             }
 
             protected override short GetCompatibilityVersion(FileDataReader value)
@@ -138,9 +138,9 @@ namespace Quest.Schema.Common.Interfaces.Sources
             m_workingFilePath = workingFilePath;
             if (deleteOnClose)
             {
-                // While this holder is open, other opens must allow sharing it; getData(false)
+                // While this holder is open, other opens must allow sharing it; OpenStream(false)
                 // asks for Read and Delete sharing so that it can coexist with it.
-                m_holderStream = getData(true);
+                m_holderStream = OpenStream(true);
             }
         }
         #endregion Constructors
@@ -178,7 +178,7 @@ namespace Quest.Schema.Common.Interfaces.Sources
         /// <returns>The <see cref="System.IO.Stream" /> object.</returns>
         public override Stream GetData()
         {
-            return this.getData(false);
+            return OpenStream(false);
         }
 
         /// <summary>Gets the name of the friendly.</summary>
@@ -201,7 +201,7 @@ namespace Quest.Schema.Common.Interfaces.Sources
         /// on close; false opens an ordinary read stream that still lets the holder delete the
         /// file.
         /// </summary>
-        private Stream getData(bool deleteOnClose)
+        private Stream OpenStream(bool deleteOnClose)
         {
             return new FileStream(m_workingFilePath, FileMode.Open, FileAccess.Read, //allow reading
                                      deleteOnClose? FileShare.Read : (FileShare.Read | FileShare.Delete), //allow deleting
@@ -225,7 +225,7 @@ namespace Quest.Schema.Common.Interfaces.Sources
             // The file is read into memory before serializing because the file path itself is not
             // carried across.
             m_serializeStream = new MemoryStream();
-            using (var source = getData(false))
+            using (var source = OpenStream(false))
                 StreamHelper.StreamToStreamAppend(source, m_serializeStream);
         }
 
@@ -253,7 +253,7 @@ namespace Quest.Schema.Common.Interfaces.Sources
                     StreamHelper.StreamToStreamAppend(m_serializeStream, fs);
                 }
 
-                m_holderStream = getData(true);
+                m_holderStream = OpenStream(true);
             }
             m_serializeStream = null;
         }

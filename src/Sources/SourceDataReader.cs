@@ -22,7 +22,7 @@ namespace Quest.Schema.Common.Interfaces.Sources
         /// Retrieves the data stream.
         /// </summary>
         /// <returns>The <see cref="System.IO.Stream"/> object.</returns>
-        public abstract System.IO.Stream GetData();
+        public abstract Stream GetData();
 
         /// <summary>
         /// Gets the name of the friendly.

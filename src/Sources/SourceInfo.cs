@@ -326,7 +326,6 @@ namespace Quest.Schema.Common.Interfaces.Sources
                         break;
                     default:
                         throw new ArgumentException("Unknown sourceInfo type!", "type");
-
                 }
             }
         }
@@ -362,7 +361,6 @@ namespace Quest.Schema.Common.Interfaces.Sources
             [DebuggerStepThrough]
             get { return SlotNumber != null; }
         }
-
 
         public int? SlotNumber
         {

@@ -389,7 +389,7 @@ namespace Quest.Schema.Common.Interfaces.Sources
             // Example: slots {2, 5, 9} with the source at 5 become {0, 1, 2} with the source at 1,
             // and the next slot number becomes 3. Items are cloned, so references held to the old
             // SourceInfo objects keep their old slot numbers. No events are raised.
-            var info = new Dictionary<int, SourceInfo>(m_dict.Count);
+            var renumbered = new Dictionary<int, SourceInfo>(m_dict.Count);
 			var numbers = new List<int>(m_dict.Keys);
 			numbers.Sort();
 			int i = 0;
@@ -401,7 +401,7 @@ namespace Quest.Schema.Common.Interfaces.Sources
 				// The clone drops the slot number, so it is given its new key i.
 				var item = m_dict[oldSlot].Clone();
 				item.SetSlotNumber(i);
-				info.Add(i, item);
+				renumbered.Add(i, item);
 
 				if(!sourceMoved && m_sourceSlotNumber.HasValue && m_sourceSlotNumber.Value == oldSlot)
 				{
@@ -417,7 +417,7 @@ namespace Quest.Schema.Common.Interfaces.Sources
 			}
 
 			m_nextSlotNumber = i;
-			m_dict = info;
+			m_dict = renumbered;
 		}
 
 		/// <summary>

@@ -8,13 +8,11 @@ using Quest.Shared.Serialization;
 
 namespace Quest.Schema.Common.Interfaces.Tree
 {
-  using Quest.Schema.Common.Interfaces.Tree.Search;
-
   /// <summary>
   /// Saved as a list of paths only; a compatibility byte in front lets streams written in the older
   /// format still be read.
   /// </summary>
-  [Quest.Shared.Serialization.SerializableFormatter(typeof(Formatter))]
+  [SerializableFormatter(typeof(Formatter))]
 	public sealed class SingleObjectsCollection : IEnumerable<SearchLevels<string>>
 	{
 		private sealed class Formatter : CompatibilityByteClassFormatter<SingleObjectsCollection>
@@ -40,11 +38,11 @@ namespace Quest.Schema.Common.Interfaces.Tree
 					// Sized for the whole legacy list, so unchecked entries leave spare capacity
 					// rather than costing a reallocation.
 					list = new List<SearchLevels<string>>(legacyList.Count);
-					foreach (SingleObject so in legacyList)
+					foreach (SingleObject entry in legacyList)
 					{
-						if (so.Checked)
+						if (entry.Checked)
 						{
-							list.Add(so.Obj);
+							list.Add(entry.Obj);
 						}
 					}
 				}
@@ -83,9 +81,9 @@ namespace Quest.Schema.Common.Interfaces.Tree
 				throw new ArgumentNullException("levelsCollection");
 			}
 			m_list = new List<SearchLevels<string>>(capacity);
-			foreach (ISearchLevelsDecorator<string> value in levelsCollection)
+			foreach (ISearchLevelsDecorator<string> decorator in levelsCollection)
 			{
-				m_list.Add(value.Levels);
+				m_list.Add(decorator.Levels);
 			}
 		}
 

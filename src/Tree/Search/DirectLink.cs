@@ -35,14 +35,12 @@ namespace Quest.Schema.Common.Interfaces.Tree.Search
 
 		public static bool operator ==(DirectLink left, DirectLink right)
 		{
-			bool result = left.Equals(right);
-			return result;
+			return left.Equals(right);
 		}
 
 		public static bool operator !=(DirectLink left, DirectLink right)
 		{
-			bool result = !left.Equals(right);
-			return result;
+			return !left.Equals(right);
 		}
 
 		public DirectLink(int linkId, int typeIndex)
@@ -69,8 +67,7 @@ namespace Quest.Schema.Common.Interfaces.Tree.Search
 
 		public bool Equals(DirectLink other)
 		{
-			bool result = LinkId == other.LinkId && TypeIndex == other.TypeIndex;
-			return result;
+			return LinkId == other.LinkId && TypeIndex == other.TypeIndex;
 		}
 
 		public override bool Equals(object obj)
@@ -80,8 +77,7 @@ namespace Quest.Schema.Common.Interfaces.Tree.Search
 				return false;
 			}
 
-			bool result = obj is DirectLink && Equals((DirectLink)obj);
-			return result;
+			return obj is DirectLink && Equals((DirectLink)obj);
 		}
 
 		/// <summary>
@@ -90,8 +86,7 @@ namespace Quest.Schema.Common.Interfaces.Tree.Search
 		/// </summary>
 		public override int GetHashCode()
 		{
-			int result = LinkId;
-			return result;
+			return LinkId;
 		}
 	}
 }

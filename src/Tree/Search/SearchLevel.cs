@@ -18,7 +18,7 @@ namespace Quest.Schema.Common.Interfaces.Tree.Search
 		/// </summary>
 		public sealed class Formatter : CompatibilityByteClassFormatter<SearchLevel<T>>
 		{
-			private static readonly Formatter<T> ms_formatter;
+			private static readonly Formatter<T> ms_indexFormatter;
 
 			/// <summary>
 			/// Fails on first use of the formatter, not at serialization time, when no formatter
@@ -26,8 +26,8 @@ namespace Quest.Schema.Common.Interfaces.Tree.Search
 			/// </summary>
 			static Formatter()
 			{
-				SearchLevel<T>.Formatter.ms_formatter = Formatters.GetFormatter<T>();
-				if (SearchLevel<T>.Formatter.ms_formatter == null)
+				ms_indexFormatter = Formatters.GetFormatter<T>();
+				if (ms_indexFormatter == null)
 				{
 					throw new ApplicationException("Formatter is null");
 				}
@@ -35,13 +35,13 @@ namespace Quest.Schema.Common.Interfaces.Tree.Search
 
 			protected override void ProtectedSerializeTo(SearchLevel<T> value, BinaryWriter writer)
 			{
-				SearchLevel<T>.Formatter.ms_formatter.SerializeTo(value.Index, writer);
+				ms_indexFormatter.SerializeTo(value.Index, writer);
 				writer.Write(value.TypeIndex);
 			}
 
 			protected override SearchLevel<T> ProtectedDeserializeFrom(byte compatibility, BinaryReader reader)
 			{
-				T index = SearchLevel<T>.Formatter.ms_formatter.DeserializeFrom(reader);
+				T index = ms_indexFormatter.DeserializeFrom(reader);
 				int typeIndex = reader.ReadInt32();
 				return new SearchLevel<T>(index, typeIndex);
 			}
@@ -106,8 +106,7 @@ namespace Quest.Schema.Common.Interfaces.Tree.Search
 
 		public override string ToString()
 		{
-      var toString = string.Format("name=\"{0}\" type=\"{1}\"", Index, SearchLevels.ResolveTypeIndex(m_typeIndex));
-			return toString;
+			return string.Format("name=\"{0}\" type=\"{1}\"", Index, SearchLevels.ResolveTypeIndex(m_typeIndex));
 		}
 
 		public bool Equals(SearchLevel<T> other)
@@ -190,14 +189,12 @@ namespace Quest.Schema.Common.Interfaces.Tree.Search
 		/// </summary>
 		public SearchLevel<T> StrongTypeCopy()
 		{
-			SearchLevel<T> result = new SearchLevel<T>(Index, StrongTypeIndex);
-			return result;
+			return new SearchLevel<T>(Index, StrongTypeIndex);
 		}
 
 		public int GetHashCode(IEqualityComparer<T> comparer)
 		{
-			int result = comparer.GetHashCode(Index).GetHashCode();
-			return result;
+			return comparer.GetHashCode(Index);
 		}
 	}
 }
