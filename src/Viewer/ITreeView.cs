@@ -15,7 +15,7 @@ namespace Quest.Schema.Common.Interfaces.Viewer
 
         void Initialize(TreeViewTemplate template);
 
-        IEnumerable<TreeViewNode<TIndex>> GetItems(TreeViewNode<TIndex> item, Boolean recurseFolders);
+        IEnumerable<TreeViewNode<TIndex>> GetItems(TreeViewNode<TIndex> node, Boolean recurseFolders);
 
         IEnumerable<TreeViewNode<TIndex>> GetItems(TreeViewNode<TIndex> node, ItemsIndex itemsIndex);
 
@@ -25,7 +25,7 @@ namespace Quest.Schema.Common.Interfaces.Viewer
 
         TreeViewNode<TIndex> GetNode(Byte treeLevel);
 
-        TreeViewNode<TIndex> GetNode(SearchLevels<TIndex> objPath);
+        TreeViewNode<TIndex> GetNode(SearchLevels<TIndex> levels);
 
         IEnumerable<Int32> GetTypeIndexes(TreeViewNode<TIndex> node, Boolean recurseFolders);
 

@@ -4,8 +4,7 @@ namespace Quest.Toad
     /// All members are compile-time constants, so their values are inlined into every assembly that
     /// reads them; changing one needs those assemblies rebuilt.
     /// </summary>
-    internal static class 
-ToadWideConstants
+    internal static class ToadWideConstants
     {
         /// <summary>
         /// With IsBeta false, BetaDate stays zero.
@@ -19,9 +18,7 @@ ToadWideConstants
         /// </summary>
         internal const string BranchBuild = "360";
 
-        internal const string
-DevExpressVersion =
-            "v18.2";
+        internal const string DevExpressVersion = "v18.2";
     }
 
     /// <summary>

@@ -1,4 +1,3 @@
-
 namespace Quest.Shared.Dictionary
 {
 	/// <summary>

@@ -16,5 +16,4 @@ namespace Quest.Schema.Common.Interfaces.Viewer.Template.Editor
 
         IViewEditTreeSet Set { get; }
     }
-
 }

@@ -265,12 +265,12 @@ namespace Quest.Schema.Common.Interfaces.Viewer.Template.Editor
 		{
 			if (name == null) throw new ArgumentNullException("name");
 			
-			TemplateEditNode item = new TemplateEditNode(Type, name);
-			item.Changed += list_Changed;
-			m_nodes.AddLast(item);
+			TemplateEditNode folder = new TemplateEditNode(Type, name);
+			folder.Changed += list_Changed;
+			m_nodes.AddLast(folder);
 			OnChanged();
 
-			return item;
+			return folder;
 		}
 
 		public TemplateItem GenerateTemplateItem()

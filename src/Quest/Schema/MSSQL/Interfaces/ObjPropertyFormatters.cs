@@ -98,10 +98,9 @@ namespace Quest.Schema.MSSQL.Interfaces
 			/// </summary>
 			protected sealed override byte GetCompatibilityVersion( object value )
 			{
-				return (byte)1;
+				return 1;
 			}
 			private readonly Formatter<MultiNumberTypes>  m_typeFormatter = Formatters.GetFormatter<MultiNumberTypes>();
-
 		}
 		protected ObjPropertyFormatters()
 		{

@@ -24,7 +24,7 @@ namespace Quest.Shared.Serialization.Declaration
 			writer.Write(value.Scale);
 			writer.Write(value.IsPositive);
 			int[] data = value.Data;
-			for (int i = 0; i < 4; i++)
+			for (int i = 0; i < data.Length; i++)
 				writer.Write(data[i]);
 		}
 
@@ -36,7 +36,7 @@ namespace Quest.Shared.Serialization.Declaration
 			byte scale = reader.ReadByte();
 			bool positive = reader.ReadBoolean();
 			int[] data = new int[4];
-			for (int i = 0; i < 4; i++)
+			for (int i = 0; i < data.Length; i++)
 				data[i] = reader.ReadInt32();
 			return new SqlDecimal(precision, scale, positive, data);
 		}

@@ -39,7 +39,7 @@ namespace Quest.Schema.MSSQL.Interfaces.Searching
 	{
 		public static void Add<TDvsr>
 		(
-			this Dictionary<SearchObjType, SearchObjTypeInfo> list,
+			this Dictionary<SearchObjType, SearchObjTypeInfo> dictionary,
 			int type,
 			byte targetTreeLevel,
 			Condition<TDvsr> condition
@@ -48,11 +48,11 @@ namespace Quest.Schema.MSSQL.Interfaces.Searching
 			TDvsr : Divisor
 		{
 			// Defaults the config to None and forwards to the top-level overload.
-			list.Add( type, targetTreeLevel, SearchObjTypeInfoConfig.None, condition );
+			dictionary.Add( type, targetTreeLevel, SearchObjTypeInfoConfig.None, condition );
 		}
 		public static void Add<TDvsr>
 		(
-			this Dictionary<SearchObjType, SearchObjTypeInfo> list,
+			this Dictionary<SearchObjType, SearchObjTypeInfo> dictionary,
 			int type,
 			byte targetTreeLevel,
 			SearchObjTypeInfoConfig config,
@@ -62,11 +62,11 @@ namespace Quest.Schema.MSSQL.Interfaces.Searching
 			TDvsr : Divisor
 		{
 			//parent type is 0 for any search object at the first level of the div (top level)
-			list.Add(	type, (int)0, targetTreeLevel, config, condition );
+			dictionary.Add( type, 0, targetTreeLevel, config, condition );
 		}
 		public static void Add<TDvsr>
 		(
-			this Dictionary<SearchObjType, SearchObjTypeInfo> list,
+			this Dictionary<SearchObjType, SearchObjTypeInfo> dictionary,
 			int type,
 			int parentType,
 			byte targetTreeLevel,
@@ -75,11 +75,11 @@ namespace Quest.Schema.MSSQL.Interfaces.Searching
 			where
 			TDvsr : Divisor
 		{
-			list.Add( type, parentType, targetTreeLevel, SearchObjTypeInfoConfig.None, condition );
+			dictionary.Add( type, parentType, targetTreeLevel, SearchObjTypeInfoConfig.None, condition );
 		}
 		public static void Add<TDvsr>
 		(
-			this Dictionary<SearchObjType, SearchObjTypeInfo> list,
+			this Dictionary<SearchObjType, SearchObjTypeInfo> dictionary,
 			int type,
 			int parentType,
 			byte targetTreeLevel,
@@ -91,7 +91,7 @@ namespace Quest.Schema.MSSQL.Interfaces.Searching
 		{
 			var key = new SearchObjType( type, parentType );
 			// The info keeps the same key instance that indexes it.
-			list.Add( key, new SearchObjTypeInfo<TDvsr>( key, targetTreeLevel, config, condition ) );
+			dictionary.Add( key, new SearchObjTypeInfo<TDvsr>( key, targetTreeLevel, config, condition ) );
 		}
 
 		public static void Add
@@ -101,7 +101,7 @@ namespace Quest.Schema.MSSQL.Interfaces.Searching
 		)
 		{
 			// Top-level filter with parent type 0, left unchecked.
-			SearchObjectTypesExtensions.Add( set, type, 0 );
+			set.Add( type, 0 );
 		}
 
 		public static void Add
@@ -111,7 +111,7 @@ namespace Quest.Schema.MSSQL.Interfaces.Searching
 			int parentType
 		)
 		{
-			SearchObjectTypesExtensions.Add( set, type, parentType, false );
+			set.Add( type, parentType, false );
 		}
 
 		public static void Add
@@ -121,7 +121,7 @@ namespace Quest.Schema.MSSQL.Interfaces.Searching
 			bool check
 		)
 		{
-			SearchObjectTypesExtensions.Add( set, type, 0, check );
+			set.Add( type, 0, check );
 		}
 		public static void Add
 		(
