@@ -14,10 +14,10 @@ namespace Quest.Schema.Common.Interfaces.Compare
 			this IEnumerable<SyncObjects.SelectedRowObject<Model.Pair.PairModelTreeViewNodeContent>> objects,
 			NameResolverInfo nameResolver)
 		{
-			foreach (var @object in objects)
+			foreach (var row in objects)
 			{
-				yield return new PairItem(nameResolver.Resolve(@object.Levels), @object.Content.Status,
-					@object.Content.TypeIndex, @object.Content);
+				yield return new PairItem(nameResolver.Resolve(row.Levels), row.Content.Status,
+					row.Content.TypeIndex, row.Content);
 			}
 		}
 	}

@@ -28,7 +28,7 @@ namespace Quest.Schema.Common.Interfaces.Compare
 		{
 			// Each property may appear at most once; a second Add with the same key throws
 			// ArgumentException from the Dictionary.
-			m_rules = new Dictionary<PropertyInfo, IPropertyValue> {};
+			m_rules = new Dictionary<PropertyInfo, IPropertyValue>();
 		}
 
 		#region properties
@@ -72,9 +72,9 @@ namespace Quest.Schema.Common.Interfaces.Compare
 			// false.
 			IPropertyValue rawValue;
 			bool found = m_rules.TryGetValue(property, out rawValue);
-			// The cast through object is checked at run time; a stored value of another generic
-			// type throws InvalidCastException even though the key exists.
-			value = (IPropertyValue<TValue>)(object)rawValue;
+			// The cast is checked at run time; a stored value of another generic type throws
+			// InvalidCastException even though the key exists.
+			value = (IPropertyValue<TValue>)rawValue;
 			return found;
 		}
 
